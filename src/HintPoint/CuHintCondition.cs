@@ -1,0 +1,23 @@
+using GameFramework;
+using Proj_CarFactory.Box;
+
+namespace Proj_CarFactory.HintPoint
+{
+    /// <summary>
+    /// Dot count equals the number of openable Cu boxes.
+    /// </summary>
+    public class CuHintCondition : HintPointCondition
+    {
+        public CuHintCondition(UIMonitorConfigConfig _config, int _guid = 0, object _param = null) : base(_config,
+            _guid, _param)
+        {
+            TipsEvent(_config.tipsEvent[0]);
+        }
+
+        protected override void ConditionChange(params object[] arg)
+        {
+            //条件变化的提示
+            condition = ControlBase<BoxControl>.I.CuCount;
+        }
+    }
+}

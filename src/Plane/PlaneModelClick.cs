@@ -1,0 +1,25 @@
+using GameFramework;
+using Proj_CarFactory.Items;
+using Proj_CarFactory.Module;
+using Proj_CarFactory.UI.MainMenu;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+namespace Proj_CarFactory.Plane
+{
+    public class PlaneModelClick : ModelClick
+    {
+        /// <summary>
+        /// Check is on when StallUpdateUI is closed or MainPanelUI is not open, so it is off only
+        /// when both are open.
+        /// </summary>
+        protected override bool NeedCheck()
+        {
+            var isMyOrder = GameFrameEntry.GetModule<UIModule>().GetUI<StallUpdateUI>() == null;
+            var top = GameFrameEntry.GetModule<UIModule>().GetUI<MainPanelUI>() == null;
+            needCheck = isMyOrder || !top;
+            return needCheck;
+        }
+    }
+}
