@@ -1,7 +1,6 @@
 namespace Proj_CarFactory
 {
     using Buff;
-    using Cfg;
     using GameFramework;
     using Proj_CarFactory.Port;
     using Proj_CarFactory.Sell;

@@ -1,6 +1,5 @@
 namespace Proj_CarFactory
 {
-    using Cfg;
     using Buff;
     using System.Collections.Generic;
     using GameFramework;
@@ -16,7 +15,7 @@ namespace Proj_CarFactory
         /// </summary>
         /// <param name="buffType"></param>
         /// <param name="buffDic"></param>
-        public static IBuffOwner CreateBuff(BuffType buffType, ref Dictionary<BuffType, BuffOwnerBase> buffDic, float defultTime)
+        public static BuffOwnerBase CreateBuff(BuffType buffType, ref Dictionary<BuffType, BuffOwnerBase> buffDic, float defultTime)
         {
             BuffData buffData;
             if(buffDic.ContainsKey(buffType))

@@ -1,7 +1,6 @@
 namespace Proj_CarFactory
 {
     using UI.MainMenu;
-    using UI.RewardTips;
     using UnityEngine;
     /// <summary>
     /// Effect ids. Each thousands block groups one feature, so a new id should go in its feature's

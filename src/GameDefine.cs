@@ -24,6 +24,9 @@ namespace Proj_CarFactory {
         AdPool,
         Free,
         Travel,
+        Diamond,
+        VipTime,
+        StockTwo,
     }
 
     /// <summary>
@@ -41,5 +44,6 @@ namespace Proj_CarFactory {
         Gold = 1,
         Stock = 2,
         Diamond = 3,
+        Money = Gold,
     }
 }

@@ -1,12 +1,10 @@
 namespace Proj_CarFactory
 {
-    using Cfg;
     using GameFramework;
     using Proj_CarFactory.Module;
     using Proj_CarFactory.Plane;
     using Proj_CarFactory.Port;
     using Proj_CarFactory.UI.MainMenu;
-    using Proj_CarFactory.UI.ParkingStall;
     using UnityEngine;
     /// <summary>
     /// 这里存放需要挂GameObject的表现层

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using GameFramework;
-using UnityEngine.SceneManagement;
 using System;
 
 namespace Proj_CarFactory

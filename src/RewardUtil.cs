@@ -20,7 +20,7 @@ namespace Proj_CarFactory
             // Throws if the item id is not configured, because GetItem then returns null.
             switch (itemConfig.type)
             {
-                case ItemType.Item:
+                case (int)ItemType.Item:
                     switch (itemConfig.subType)
                     {
                         case (int)ItemsSubType.OfflineEarning:
@@ -59,7 +59,7 @@ namespace Proj_CarFactory
                             break;
                     }
                     break;
-                case ItemType.Box:
+                case (int)ItemType.Box:
                     switch (itemConfig.subType)
                     {
                         // These box types return null, so callers must handle a null reward.

@@ -1,4 +1,3 @@
-using Proj_CarFactory.Homeland;
 using UnityEngine;
 
 namespace Proj_CarFactory.Box {

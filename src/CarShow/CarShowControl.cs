@@ -2,7 +2,6 @@ using Proj_CarFactory.CarType;
 using Proj_CarFactory.Guide;
 using Proj_CarFactory.Map;
 using Proj_CarFactory.Player;
-using Proj_CarFactory.SaveDataByTemporary;
 using System;
 using System.Numerics;
 using DG.Tweening;

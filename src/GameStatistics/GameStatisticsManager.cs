@@ -1,5 +1,4 @@
 using GameFramework;
-using Proj_CarFactory.Events;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,7 +19,7 @@ namespace Proj_CarFactory.GameStatistics
             string jsonstr = ReadLocalData();
             if (!string.IsNullOrEmpty(jsonstr))
             {
-                var data = Tools.Json.ToObject<GameStatisticsJsonData>(jsonstr);
+                var data = GameFramework.Tools.Json.ToObject<GameStatisticsJsonData>(jsonstr);
                 if (data != null)
                 {
                     foreach (var item in data.datas)
@@ -88,7 +87,7 @@ namespace Proj_CarFactory.GameStatistics
 
         public override void OnSave()
         {
-            var json = Tools.Json.ToJson(new GameStatisticsJsonData()
+            var json = GameFramework.Tools.Json.ToJson(new GameStatisticsJsonData()
             {
                 datas = datas.Values.ToList()
             });

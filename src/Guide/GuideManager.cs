@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using GameFramework;
-using Proj_CarFactory.Events;
 using UnityEngine;
 
 namespace Proj_CarFactory.Guide
@@ -19,7 +18,7 @@ namespace Proj_CarFactory.Guide
 			string jsonstr = ReadLocalData();
 			if (!string.IsNullOrEmpty(jsonstr))
 			{
-				var datas = Tools.Json.ToObject<GuideJsonData>(jsonstr);
+				var datas = GameFramework.Tools.Json.ToObject<GuideJsonData>(jsonstr);
 				this.dicGuides = new Dictionary<int, GuideData>();
 				if (datas != null)
 				{
@@ -116,7 +115,7 @@ namespace Proj_CarFactory.Guide
 
 		public override void OnSave()
 		{
-			string json = Tools.Json.ToJson(new GuideJsonData() { datas = dicGuides.Values.ToList() });
+			string json = GameFramework.Tools.Json.ToJson(new GuideJsonData() { datas = dicGuides.Values.ToList() });
 			SaveLocalData(json);
 		}
 	}

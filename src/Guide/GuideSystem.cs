@@ -1,5 +1,4 @@
 using GameFramework;
-using Proj_CarFactory.Events;
 using Proj_CarFactory.UI;
 using Proj_CarFactory.UI.Guide;
 using System;

@@ -435,9 +435,9 @@ namespace Proj_CarFactory.HintPoint
             // hintType is cast directly to RectTransform.Edge, so config values must be 0 to 3,
             // which are Left, Right, Top and Bottom.
             rect_hintPoint.SetInsetAndSizeFromParentEdge((RectTransform.Edge)config.hintType, 0, rect_hintPoint.sizeDelta.x);
-            rect_hintPoint.anchoredPosition = new Vector2(config.offect[0], config.offect[1]);
+            rect_hintPoint.anchoredPosition = new Vector2((float)config.offect[0], (float)config.offect[1]);
             // The Vector3 z scale is 0 because only two values are passed.
-            GO_hintPoint.transform.localScale = new Vector3(config.scale[0], config.scale[1]);
+            GO_hintPoint.transform.localScale = new Vector3((float)config.scale[0], (float)config.scale[1]);
         }
 
         /// <summary>

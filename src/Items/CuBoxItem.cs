@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using GameFramework;
 using Proj_CarFactory.Box;
-using Proj_CarFactory.Carrier.LoadCar;
 using Proj_CarFactory.CarType;
 
 namespace Proj_CarFactory.Items
@@ -39,7 +38,7 @@ namespace Proj_CarFactory.Items
 			ItemsControl.I.ConsumeVirtualCurrency(VirtualCurrency.Gold, DataManagerPool.Instance.GetModel<BoxManager>().GetCuPrice() * num);
 			DataManagerPool.Instance.GetModel<BoxManager>().AddCuNum(num);
 			MsgDispatcher.SendMessageGetKey("RefreshCu" );
-			ReportManager.ReportEvent($"Day0_Box_Buy_{(int)BoxType.Copper}");
+			ReportManager.ReportEvent($"Day0_Box_Buy_{(int)BoxType.Cu}");
 		}
 
 		public override void Add()
@@ -60,7 +59,7 @@ namespace Proj_CarFactory.Items
 			{
 				DataManagerPool.Instance.GetModel<BoxManager>().ReductCuNum(1);
 				_carTypeConfigs.Add(Random());
-				ReportManager.ReportEvent($"Day0_Box_Use_{(int)BoxType.Copper}");
+				ReportManager.ReportEvent($"Day0_Box_Use_{(int)BoxType.Cu}");
 			}
 			//统一访问服务器
 			MsgDispatcher.SendMessage("GainCarTypeData", _carTypeConfigs, false, PlayFunc.CuBox);

@@ -45,19 +45,19 @@ namespace Proj_CarFactory.Items
 		{
 			switch (config.subType)
 			{
-				case ((int)StageItemType.RewardBox):
+				case ((int)StageSubType.CuBox):
 					item = new CuBoxItem(param);
 					break;
-				case ((int)StageItemType.BigRewardBox):
+				case ((int)StageSubType.SliverBox):
 					item = new SliverBoxItem(param);
 					break;
-				case ((int)StageItemType.SuperRewardBox):
+				case ((int)StageSubType.GoldBox):
 					item = new GoldBoxItem(param);
 					break;
-				case ((int)StageItemType.Car):
+				case ((int)StageSubType.CarChip):
 					item = new ChipItem(param);
 					break;
-				case ((int)StageItemType.RepeatCar):
+				case ((int)StageSubType.RepeatCarChip):
 					item = new RepeatChipItem(param);
 					break;
 			}
@@ -76,13 +76,13 @@ namespace Proj_CarFactory.Items
 		{
 			switch (config.subType)
 			{
-				case ((int)VirtualItemType.Gold):
+				case ((int)VirtualSubType.Golds):
 					item = new GoldItem(param);
 					break;
-				case ((int)VirtualItemType.Stock):
+				case ((int)VirtualSubType.stocks):
 					item = new StockItem(param);
 					break;
-				case ((int)VirtualItemType.Diamond):
+				case ((int)VirtualSubType.Diamonds):
 					item = new DiamondItem(param);
 					break;
 			}

@@ -8,6 +8,10 @@ namespace Proj_CarFactory.Items {
     public enum ItemType {
         Virtual = 0,
         Stage = 1,
+        Item = Virtual,
+        Currency = Virtual,
+        Box = Stage,
+        Car = Stage,
     }
     /// <summary>
     /// Values start at 1, so zero is not a stage subtype.

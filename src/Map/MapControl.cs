@@ -2,10 +2,7 @@ using System.Threading.Tasks;
 using DG.Tweening;
 using GameFramework;
 using Proj_CarFactory.CarShow;
-using Proj_CarFactory.UI.Menu;
-using Proj_CarFactory.UI.NextGoalUI;
 using Proj_CarFactory.UI.Rebuild;
-using Proj_CarFactory.UI.RebuildUI;
 using UnityEngine;
 
 namespace Proj_CarFactory.Map

@@ -1,7 +1,5 @@
 using System.Reflection;
 using GameFramework;
-using GameFramework.Download.DownloadHelper;
-using GameFramework.Localization;
 using Proj_CarFactory.Stall;
 using Proj_CarFactory.UI.TipUI;
 using UnityEngine;

@@ -103,7 +103,7 @@ namespace Proj_CarFactory.Module
       List<ModuleWidget> uiNameList = new List<ModuleWidget>();
       if (ConfigMgr.Instance.customModuleOpenDic.ContainsKey(uiName))
       {
-        Dictionary<int,ModuleOpenConfig> ModuleDic = ConfigMgr.Instance.customModuleOpenDic[uiName];
+        Dictionary<string,ModuleOpenConfig> ModuleDic = ConfigMgr.Instance.customModuleOpenDic[uiName];
         foreach(var module in ModuleDic.Values)
         {
           ModuleState state = GetData(module.moduleId).state;

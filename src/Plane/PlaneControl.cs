@@ -53,7 +53,7 @@ namespace Proj_CarFactory.Plane
             var planeState = ModuleOpenControl.I.GetModuleData(ModuleOpenConst.plane).state;
             // A locked module destroys the running state machine so no timer or tween callback
             // keeps driving the plane.
-            if (planeState == ModuleOpenState.NotOpened)
+            if (planeState == ModuleState.Lock)
             {
                 if (m_FsmManager != null)
                 {
@@ -120,7 +120,7 @@ namespace Proj_CarFactory.Plane
         {
             var planeState = ModuleOpenControl.I.GetModuleData(ModuleOpenConst.plane).state;
             // A locked module leaves m_FsmManager and m_Fsm as they were and creates nothing.
-            if (planeState == ModuleOpenState.NotOpened)
+            if (planeState == ModuleState.Lock)
             {
                 return;
             }

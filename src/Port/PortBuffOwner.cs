@@ -1,6 +1,4 @@
 using GameFramework;
-using GameFramework.Event;
-using UnityEngine.EventSystems;
 
 namespace Proj_CarFactory.Port
 {

@@ -1,7 +1,5 @@
 using GameFramework;
-using GameFramework.Event;
 using GameFramework.Tools;
-using Proj_CarFactory.Lottery;
 using Proj_CarFactory.Player;
 using System.Numerics;
 using UnityEngine;

@@ -1,6 +1,5 @@
 namespace Proj_CarFactory.Research
 {
-    using GameFramework.Config;
     using System.Numerics;
     using GameFramework;
 

@@ -1,7 +1,6 @@
 namespace Proj_CarFactory.Research
 {
     using GameFramework;
-    using GameFramework.Config;
     using GameFramework.Tools;
     using System.Collections.Generic;
     using System.Linq;

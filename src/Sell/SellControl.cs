@@ -2,7 +2,6 @@ namespace Proj_CarFactory.Sell
 {
     using Buff;
     using GameFramework;
-    using GameFramework.Config;
     using UnityEngine;
 
     public class SellControl : ControlBase<SellControl>, IControl

@@ -1,7 +1,6 @@
 namespace Proj_CarFactory.Sell
 {
     using GameFramework;
-    using GameFramework.Config;
     using GameFramework.Tools;
     using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using Proj_CarFactory.Table;
 using UnityEngine;
 
 namespace Proj_CarFactory.Stall {
@@ -7,6 +6,7 @@ namespace Proj_CarFactory.Stall {
     /// </summary>
     public enum StallState {
         UnLock,
+        Locked = UnLock,
         UnSelected,
         Selected
     }

@@ -2,7 +2,6 @@ namespace Proj_CarFactory.TaskSystem
 {
     using GameFramework;
     using Items;
-    using Logic;
     using System.Collections.Generic;
     using UI.MainMenu;
     using UnityEngine;

@@ -5,8 +5,6 @@ using UnityEngine.UI;
 
 using GameFramework;
 
-using Proj_CarFactory.ConfigData;
-using Proj_CarFactory.AvgTotalData;
 
 namespace Proj_CarFactory.UI.MainMenu
 {

@@ -44,7 +44,7 @@ namespace Proj_CarFactory.UI.MainMenu
             // character must be a digit or Convert.ToInt32 throws.
             imgAutoBg.SetSprite(spriteName, Convert.ToInt32(spriteName[0].ToString()) + "CarIcon");
             textCarName.text = carTypeMgr.GetCarTypeConfigById(Data.carId).name.Value;
-            UnlockType unlockType = DataManagerPool.Instance.GetModel<StallManager>().GetStallState(ConfigMgr.Instance.dicCarType[Data.carId].stallId);
+            StallState unlockType = DataManagerPool.Instance.GetModel<StallManager>().GetStallState(ConfigMgr.Instance.dicCarType[Data.carId].stallId);
             imgNowQuality.SetSprite(qualityIconPath + qualityId, "PublickBK");
             int rawCount = 0, width = 0;
             // Below quality 1 (including -1), progress counts toward quality 1 itself; collected

@@ -5,7 +5,6 @@ using Proj_CarFactory.ColorArt;
 using Proj_CarFactory.Player;
 using Proj_CarFactory.UI.TipUI;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 namespace Proj_CarFactory.UI.MainMenu

@@ -389,7 +389,7 @@ namespace Proj_CarFactory.UI.MainMenu
 
 			// The button is greyed out whenever it is not interactable, so its look always matches
 			// whether it can be clicked.
-			this.btnATDAwardPay1.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (global::VirtualCurrency.Gold, this.boxMgr.GetCuPrice (), 0);
+			this.btnATDAwardPay1.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (VirtualCurrency.Gold, this.boxMgr.GetCuPrice (), 0);
 			this.btnATDAwardPay1.SetGray (!this.btnATDAwardPay1.interactable);
 		}
 
@@ -403,7 +403,7 @@ namespace Proj_CarFactory.UI.MainMenu
 			RefreshOpenText2 ();
 			imgATDAwardNumberBg2.SetActive (boxMgr.SilverCount > 0);
 
-			this.btnATDAwardPay2.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (global::VirtualCurrency.Diamond, 0, this.boxMgr.GetSilverPrice (), false);
+			this.btnATDAwardPay2.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (VirtualCurrency.Diamond, 0, this.boxMgr.GetSilverPrice (), false);
 			this.btnATDAwardPay2.SetGray (!this.btnATDAwardPay2.interactable);
 		}
 
@@ -417,7 +417,7 @@ namespace Proj_CarFactory.UI.MainMenu
 			RefreshOpenText3 ();
 			imgATDAwardNumberBg3.SetActive (boxMgr.GoldCount > 0);
 
-			this.btnATDAwardPay3.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (global::VirtualCurrency.Diamond, 0, this.boxMgr.GetGoldPrice (), false);
+			this.btnATDAwardPay3.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (VirtualCurrency.Diamond, 0, this.boxMgr.GetGoldPrice (), false);
 			this.btnATDAwardPay3.SetGray (!this.btnATDAwardPay3.interactable);
 		}
 
@@ -425,7 +425,7 @@ namespace Proj_CarFactory.UI.MainMenu
 		{
 			//刷新金币的购买按钮
 			//查询用户金币数是否足够购买，如果足够变为可以交互，如果不够变为不可以交互
-			this.btnATDAwardPay1.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (global::VirtualCurrency.Gold, this.boxMgr.GetCuPrice (), 0);
+			this.btnATDAwardPay1.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (VirtualCurrency.Gold, this.boxMgr.GetCuPrice (), 0);
 			this.btnATDAwardPay1.SetGray (!this.btnATDAwardPay1.interactable);
 		}
 
@@ -433,10 +433,10 @@ namespace Proj_CarFactory.UI.MainMenu
 		{
 			//刷新钻石的购买按钮
 			//查询用户钻石数是否足够购买，如果足够变为可以交互，如果不够变为不可以交互
-			this.btnATDAwardPay2.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (global::VirtualCurrency.Diamond, 0, this.boxMgr.GetSilverPrice (), false);
+			this.btnATDAwardPay2.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (VirtualCurrency.Diamond, 0, this.boxMgr.GetSilverPrice (), false);
 			this.btnATDAwardPay2.SetGray (!this.btnATDAwardPay2.interactable);
 
-			this.btnATDAwardPay3.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (global::VirtualCurrency.Diamond, 0, this.boxMgr.GetGoldPrice (), false);
+			this.btnATDAwardPay3.interactable = ControlBase<PlayerControl>.I.CheckVirtualCurrency (VirtualCurrency.Diamond, 0, this.boxMgr.GetGoldPrice (), false);
 			this.btnATDAwardPay3.SetGray (!this.btnATDAwardPay3.interactable);
 		}
 

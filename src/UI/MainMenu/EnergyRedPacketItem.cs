@@ -5,8 +5,6 @@ using Proj_CarFactory.Player;
 using Proj_CarFactory.Travel;
 using Proj_CarFactory.UI.TipUI;
 using System;
-using UI;
-using UI.PopUp;
 using UnityEngine;
 
 namespace Proj_CarFactory.UI.MainMenu

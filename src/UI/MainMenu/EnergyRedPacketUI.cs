@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using GameFramework;
-using GameFramework.Event;
 using Proj_CarFactory;
-using Proj_CarFactory.CarFactory;
 using Proj_CarFactory.Travel;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Proj_CarFactory.UI.MainMenu

@@ -5,8 +5,6 @@ using Proj_CarFactory.Player;
 using Proj_CarFactory.Research;
 using Proj_CarFactory.Stall;
 using System;
-using UI;
-using UI.PopUp;
 using UnityEngine;
 
 namespace Proj_CarFactory.UI.MainMenu

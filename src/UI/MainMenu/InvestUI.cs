@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Numerics;
 
 using UnityEngine;
+using Vector3 = UnityEngine.Vector3;
 using UnityEngine.UI;
 
 using GameFramework;

@@ -1,4 +1,4 @@
-using NORROTIX;
+using DBTSDK;
 using GameFramework;
 using Proj_CarFactory.Player;
 using UnityEngine;

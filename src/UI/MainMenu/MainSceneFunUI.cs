@@ -234,7 +234,7 @@ namespace Proj_CarFactory.UI.MainMenu
 
         private void btnTaskInfo_Click()
         {
-            if (ModuleOpenControl.GetShowTips(ModuleOpenType.MissionSystem))
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.Task))
             {
                 return;
             }
@@ -279,7 +279,7 @@ namespace Proj_CarFactory.UI.MainMenu
 
         private void btnInvest_Click()
         {
-            if (ModuleOpenControl.GetShowTips(ModuleOpenType.Invest))
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.invest))
             {
                 return;
             }
@@ -296,7 +296,7 @@ namespace Proj_CarFactory.UI.MainMenu
 
         private void btnTreasureBox_Click()
         {
-            if (ModuleOpenControl.GetShowTips(ModuleOpenType.ChestButton))
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.Box))
             {
                 return;
             }
@@ -309,9 +309,9 @@ namespace Proj_CarFactory.UI.MainMenu
         {
             tempReward = new List<RewardItemData>
             {
-                new RewardItemData((long)RewardType.Diamond, "183726316737613135"),
-                new RewardItemData((long)RewardType.VipTime, 99999),
-                new RewardItemData((long)RewardType.StockTwo, "18372631673123123"),
+                new RewardItemData((int)RewardType.Diamond, "183726316737613135"),
+                new RewardItemData((int)RewardType.VipTime, 99999),
+                new RewardItemData((int)RewardType.StockTwo, "18372631673123123"),
                 new RewardItemData(4001, 999),
                 new RewardItemData(5001, 999),
                 new RewardItemData(6001, 999)
@@ -338,7 +338,7 @@ namespace Proj_CarFactory.UI.MainMenu
 
         void btnGlobalTravel_Click()
         {
-            if (ModuleOpenControl.GetShowTips(ModuleOpenType.OpenTravel))
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.Wheel))
             {
                 return;
             }

@@ -54,7 +54,7 @@ namespace Proj_CarFactory.UI.MainMenu
                 }
                 else
                 {
-                    widget.gameObject.GetComponent<Guide.GuideArrowTargetUI>().id = -1;
+                    widget.gameObject.GetComponent<Proj_CarFactory.Guide.GuideArrowTargetUI>().id = -1;
                 }
                 // Keyed by carId. A repeated carId would make Add throw.
                 this.widgetDic.Add(item.carId,widget);

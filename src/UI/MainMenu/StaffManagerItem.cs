@@ -3,15 +3,10 @@ using System.Numerics;
 using DBTSDK;
 using DG.Tweening;
 using GameFramework;
-using ProjCabFactoryIntPro28am;
 using Proj_CarFactory.CarType;
-using Proj_CarFactory.Res;
 using Proj_CarFactory.Sell;
-using Proj_CarFactory.UI.BegTest;
 using Proj_CarFactory.UI.MainMenu;
-using Proj_CarFactory.UI.ShopUI;
 using Proj_CarFactory.UI.TipUI;
-using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.UI;
 

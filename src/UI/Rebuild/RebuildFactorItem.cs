@@ -1,7 +1,6 @@
 using System.Numerics;
 using GameFramework;
 using Proj_CarFactory.Map;
-using Proj_CarFactory.Tool;
 using UnityEngine.UI;
 
 namespace Proj_CarFactory.UI.Rebuild

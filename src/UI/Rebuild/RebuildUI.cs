@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Numerics;
 using GameFramework;
-using Proj_CarFactory.Helper;
 using Proj_CarFactory.Map;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System.Reflection;
 using DG.Tweening;
 using GameFramework;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 namespace Proj_CarFactory.UI.TipUI
 {
@@ -16,9 +15,9 @@ namespace Proj_CarFactory.UI.TipUI
 
         private bool isShowTip = false;
 
-        public float animaInTime => ConfigMgr.Instance.settingConfig.TipUIAnimaInTime;
-        public float animaOutTime => ConfigMgr.Instance.settingConfig.TipUIAnimaOutTime;
-        public float stayTime => ConfigMgr.Instance.settingConfig.TipUIAnimaStayTime;
+        public float animaInTime => (float)ConfigMgr.Instance.settingConfig.TipUIAnimaInTime;
+        public float animaOutTime => (float)ConfigMgr.Instance.settingConfig.TipUIAnimaOutTime;
+        public float stayTime => (float)ConfigMgr.Instance.settingConfig.TipUIAnimaStayTime;
         /// <summary>
         /// TipTextUI keeps at most this many tips; when one more is added, the oldest one starts
         /// leaving.

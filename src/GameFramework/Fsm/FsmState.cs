@@ -1,0 +1,36 @@
+namespace GameFramework.Fsm
+{
+    /// <summary>
+    /// A state of an IFsm&lt;T&gt;.
+    /// </summary>
+    public abstract class FsmState<T> where T : class
+    {
+        protected internal virtual void OnInit(IFsm<T> fsm)
+        {
+        }
+
+        protected internal virtual void OnEnter(IFsm<T> fsm)
+        {
+        }
+
+        protected internal virtual void OnUpdate(IFsm<T> fsm, float elapseSeconds, float realElapseSeconds)
+        {
+        }
+
+        protected internal virtual void OnLeave(IFsm<T> fsm, bool isShutdown)
+        {
+        }
+
+        protected internal virtual void OnDestroy(IFsm<T> fsm)
+        {
+        }
+
+        /// <summary>
+        /// Leaves the current state and enters TState, which must be one of the machine's states.
+        /// </summary>
+        protected void ChangeState<TState>(IFsm<T> fsm) where TState : FsmState<T>
+        {
+            ((Fsm<T>)fsm).ChangeState(typeof(TState));
+        }
+    }
+}

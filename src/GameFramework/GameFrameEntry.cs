@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace GameFramework
+{
+    /// <summary>
+    /// Module registry: modules are created on first use and driven in that order.
+    /// </summary>
+    public static class GameFrameEntry
+    {
+        private static readonly Dictionary<Type, object> s_ModuleMap = new Dictionary<Type, object>();
+        private static readonly List<object> s_Modules = new List<object>();
+
+        public static T GetModule<T>() where T : class, new()
+        {
+            object module;
+            if (!s_ModuleMap.TryGetValue(typeof(T), out module))
+            {
+                module = new T();
+                s_ModuleMap.Add(typeof(T), module);
+                s_Modules.Add(module);
+            }
+            return (T)module;
+        }
+
+        /// <summary>
+        /// Awaits each module's Initialize one after another, in registration order.
+        /// </summary>
+        public static async Task Initialize()
+        {
+            foreach (object module in s_Modules.ToArray())
+            {
+                if (module is IGameModule gameModule)
+                {
+                    await gameModule.Initialize();
+                }
+            }
+        }
+
+        public static void Start()
+        {
+            foreach (object module in s_Modules.ToArray())
+            {
+                (module as IGameModule)?.Start();
+            }
+        }
+
+        public static void Update(float elapseSeconds, float realElapseSeconds)
+        {
+            foreach (object module in s_Modules.ToArray())
+            {
+                (module as IGameModule)?.Update(elapseSeconds, realElapseSeconds);
+            }
+        }
+    }
+}

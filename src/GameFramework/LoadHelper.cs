@@ -1,0 +1,37 @@
+using System.Threading.Tasks;
+using UnityEngine;
+
+namespace GameFramework
+{
+    /// <summary>
+    /// Asset loading through Resources. LoadAsset returns the asset (a prefab template for GameObject);
+    /// LoadPrefab and LoadModelPrefab return a new instance. A missing path gives null, or fails on instantiation.
+    /// </summary>
+    public static class LoadHelper
+    {
+        public static Task<T> LoadAsset<T>(string path) where T : Object
+        {
+            return Task.FromResult(Resources.Load<T>(path));
+        }
+
+        public static async Task<GameObject> LoadPrefab(string path)
+        {
+            return Object.Instantiate(await LoadAsset<GameObject>(path));
+        }
+
+        public static Task<GameObject> LoadModelPrefab(string path)
+        {
+            return LoadPrefab(path);
+        }
+
+        public static Task<AudioClip> LoadSound(string path)
+        {
+            return LoadAsset<AudioClip>(path);
+        }
+
+        public static Task<Texture2D> LoadTexture2DForAtlas(string atlasName, string spriteName)
+        {
+            return LoadAsset<Texture2D>(atlasName + "/" + spriteName);
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GameFramework
+{
+    /// <summary>
+    /// Sits on a Text node and shows the text of Key when Key is set or the node is enabled.
+    /// </summary>
+    public class UILangText : MonoBehaviour
+    {
+        [SerializeField]
+        private string m_Key;
+
+        public string Key
+        {
+            get { return m_Key; }
+            set
+            {
+                m_Key = value;
+                if (isActiveAndEnabled)
+                {
+                    Refresh();
+                }
+            }
+        }
+
+        private void OnEnable()
+        {
+            Refresh();
+        }
+
+        private void Refresh()
+        {
+            Text text = GetComponent<Text>();
+            if (text != null && !string.IsNullOrEmpty(m_Key))
+            {
+                text.text = GameFrameEntry.GetModule<LangModule>().Get(m_Key);
+            }
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GameFramework
+{
+    public static class UIUtils
+    {
+        /// <summary>
+        /// Shows one item per data entry: existing items are reused (activated and passed to refreshItem),
+        /// createItem makes the missing ones (it must add them to items), and surplus items are hidden.
+        /// </summary>
+        public static void RefreshList<TItem, TData>(List<TItem> items, List<TData> datas, Action<TItem, TData> refreshItem, Action<TData> createItem) where TItem : BaseItem
+        {
+            int count = items.Count;
+            for (int i = 0; i < datas.Count; i++)
+            {
+                if (i < count)
+                {
+                    items[i].SetActive(true);
+                    refreshItem(items[i], datas[i]);
+                }
+                else
+                {
+                    createItem(datas[i]);
+                }
+            }
+            for (int i = datas.Count; i < count; i++)
+            {
+                items[i].SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// Depth-first search for a node named nodeName, starting with root itself; inactive nodes count.
+        /// </summary>
+        internal static Transform FindDeep(Transform root, string nodeName)
+        {
+            if (root.name == nodeName)
+            {
+                return root;
+            }
+            for (int i = 0; i < root.childCount; i++)
+            {
+                Transform node = FindDeep(root.GetChild(i), nodeName);
+                if (node != null)
+                {
+                    return node;
+                }
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using GameFramework;
+using GameFramework.Procedure;
+using Proj_CarFactory.Guide;
+using Proj_CarFactory.HintPoint;
+using Proj_CarFactory.Map;
+using Proj_CarFactory.Module;
+using Proj_CarFactory.Plane;
+using Proj_CarFactory.Player;
+using Proj_CarFactory.Research;
+using Proj_CarFactory.Stall;
+using Proj_CarFactory.TaskSystem;
+using Proj_CarFactory.UI.MainMenu;
+
+namespace Proj_CarFactory.Procedure
+{
+    /// <summary>
+    /// Builds the map and binds the scene to the controllers, opens the HUD and the start screen;
+    /// the start screen's first "MainPanel_StartGame" starts tasks, guide and offline earnings.
+    /// </summary>
+    public class ProcedureStarGame : ProcedureBase
+    {
+        protected internal override async void OnEnter()
+        {
+            await MapControl.I.CreateMap();
+            StallGroup.I.InitData();
+            PlaneControl.I.InitData(null);
+            GlobaDataManager.InitGlobaDataManager();
+            ModuleOpenControl.I.InitData();
+            ResearchControl.I.StartResearch();
+            HitPointControl.I.RegisterCondition();
+            HitPointControl.I.PreRegisterCondition();
+            UIModule uiModule = GameFrameEntry.GetModule<UIModule>();
+            uiModule.Show<MainSceneTopUI>();
+            uiModule.Show<MainSceneFunUI>();
+            MsgDispatcher.AddEventListener("MainPanel_StartGame", MainPanel_StartGame);
+            uiModule.Show<MainPanelUI>(true);
+        }
+
+        /// <summary>
+        /// isInit is false when the HUD's Home button reopened the start screen: nothing to start.
+        /// </summary>
+        private void MainPanel_StartGame(params object[] arg)
+        {
+            if (!(bool)arg[0])
+            {
+                return;
+            }
+            TaskSystemControl.I.StartTaskSystem();
+            MsgDispatcher.SendMessage("Logic_TaskReshUI");
+            GuideSystem.I.StartGuideSystem();
+            OfflineControl.I.EnterGameCheckOffline();
+            PlayerControl.I.ActiveUpdate = true;
+            MineGameMain.EnterGame = true;
+        }
+
+        protected internal override void OnLeave()
+        {
+            MsgDispatcher.RemoveEventListener("MainPanel_StartGame", MainPanel_StartGame);
+        }
+    }
+}

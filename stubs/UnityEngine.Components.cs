@@ -1,0 +1,316 @@
+// Stand-in for UnityEngine built-in components and platform statics: Camera, Canvas, renderers, colliders, audio, Animator, Application, Screen, Physics, PlayerPrefs.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11,
+        LinuxPlayer = 13,
+    }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool isPlaying => true;
+
+        /// <summary>EngineLoop.DataFolder.</summary>
+        public static string persistentDataPath => EngineLoop.DataFolder;
+
+        /// <summary>Sends OnApplicationQuit to every behaviour; the process keeps running.</summary>
+        public static void Quit() => EngineLoop.SendAppMessage("OnApplicationQuit");
+    }
+
+    public static class Screen
+    {
+        public static int width => 1080;
+        public static int height => 1920;
+    }
+
+    public static class Physics
+    {
+        private static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore)
+            {
+                s_Ignored.Add(key);
+            }
+            else
+            {
+                s_Ignored.Remove(key);
+            }
+        }
+
+        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => s_Ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+    }
+
+    /// <summary>Ids are handed out per name on first use; "Default" is 0.</summary>
+    public static class SortingLayer
+    {
+        private static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int> { { "Default", 0 } };
+
+        public static int NameToID(string name)
+        {
+            if (!s_Ids.TryGetValue(name ?? "", out int id))
+            {
+                id = s_Ids.Count;
+                s_Ids[name ?? ""] = id;
+            }
+            return id;
+        }
+
+        public static string IDToName(int id) => s_Ids.FirstOrDefault(p => p.Value == id).Key;
+    }
+
+    /// <summary>Kept as a JSON dictionary in DataFolder/prefs.json; every Set writes the file.</summary>
+    public static class PlayerPrefs
+    {
+        private static Dictionary<string, string> s_Values;
+
+        private static string FilePath => Path.Combine(EngineLoop.DataFolder, "prefs.json");
+
+        private static Dictionary<string, string> Values
+        {
+            get
+            {
+                if (s_Values == null)
+                {
+                    s_Values = File.Exists(FilePath)
+                        ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, string>()
+                        : new Dictionary<string, string>();
+                }
+                return s_Values;
+            }
+        }
+
+        internal static void Unload() => s_Values = null;
+
+        private static string Get(string key, char kind) =>
+            Values.TryGetValue(key, out string v) && v.Length > 1 && v[0] == kind ? v.Substring(2) : null;
+
+        private static void Set(string key, char kind, string value)
+        {
+            Values[key] = kind + ":" + value;
+            Save();
+        }
+
+        public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s) : defaultValue;
+
+        public static float GetFloat(string key, float defaultValue = 0f) =>
+            Get(key, 'f') is string s ? float.Parse(s, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
+
+        public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
+
+        public static void SetInt(string key, int value) => Set(key, 'i', value.ToString());
+        public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+        public static void SetString(string key, string value) => Set(key, 's', value ?? "");
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+
+        public static void DeleteKey(string key)
+        {
+            if (Values.Remove(key))
+            {
+                Save();
+            }
+        }
+
+        public static void DeleteAll()
+        {
+            Values.Clear();
+            Save();
+        }
+
+        public static void Save()
+        {
+            Directory.CreateDirectory(EngineLoop.DataFolder);
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+        }
+    }
+
+    /// <summary>Screen and world coordinates coincide in the stand-in (identity camera).</summary>
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            Vector3 p = rect.position;
+            localPoint = new Vector2(screenPoint.x - p.x, screenPoint.y - p.y);
+            return true;
+        }
+
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => new Vector2(worldPoint.x, worldPoint.y);
+    }
+
+    /// <summary>main = first enabled active camera tagged "MainCamera", else the first camera in the scene.</summary>
+    public class Camera : Behaviour
+    {
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+        public float depth { get; set; }
+
+        public static Camera main
+        {
+            get
+            {
+                Camera[] all = FindObjectsOfType<Camera>();
+                return all.FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
+            }
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
+        public Vector3 WorldToScreenPoint(Vector3 position) => position;
+    }
+
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay = 0,
+        ScreenSpaceCamera = 1,
+        WorldSpace = 2,
+    }
+
+    public sealed class Canvas : Behaviour
+    {
+        public RenderMode renderMode { get; set; }
+        public Camera worldCamera { get; set; }
+        public bool overrideSorting { get; set; }
+        public int sortingLayerID { get; set; }
+        public int sortingOrder { get; set; }
+
+        public string sortingLayerName
+        {
+            get => SortingLayer.IDToName(sortingLayerID);
+            set => sortingLayerID = SortingLayer.NameToID(value);
+        }
+    }
+
+    public sealed class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1f;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public sealed class CanvasRenderer : Component
+    {
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public int sortingLayerID { get; set; }
+        public int sortingOrder { get; set; }
+        public Material material { get; set; }
+        public Material sharedMaterial { get; set; }
+
+        public string sortingLayerName
+        {
+            get => SortingLayer.IDToName(sortingLayerID);
+            set => sortingLayerID = SortingLayer.NameToID(value);
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public sealed class TrailRenderer : Renderer
+    {
+        public float time { get; set; } = 5f;
+
+        public void Clear()
+        {
+        }
+    }
+
+    public sealed class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+    }
+
+    public sealed class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+    }
+
+    /// <summary>Parameters are stored; nothing animates.</summary>
+    public sealed class Animator : Behaviour
+    {
+        private readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
+
+        public void SetBool(string name, bool value) => m_Params[name] = value;
+        public void SetFloat(string name, float value) => m_Params[name] = value;
+        public void SetInteger(string name, int value) => m_Params[name] = value;
+        public void SetTrigger(string name) => m_Params[name] = true;
+        public void ResetTrigger(string name) => m_Params.Remove(name);
+        public bool GetBool(string name) => m_Params.TryGetValue(name, out object v) && v is bool b && b;
+        public float GetFloat(string name) => m_Params.TryGetValue(name, out object v) && v is float f ? f : 0f;
+        public int GetInteger(string name) => m_Params.TryGetValue(name, out object v) && v is int i ? i : 0;
+    }
+
+    /// <summary>Plays silently; isPlaying stays true for clip.length seconds of game time (forever when looping).</summary>
+    public sealed class AudioSource : Behaviour
+    {
+        private bool m_Playing;
+        private float m_StartedAt;
+
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public float spatialBlend { get; set; }
+        public float dopplerLevel { get; set; } = 1f;
+        public float panStereo { get; set; }
+
+        private float Elapsed => Time.unscaledTime - m_StartedAt;
+        private float Length => clip != null ? clip.length : 0f;
+
+        public bool isPlaying => m_Playing && (loop || Elapsed < Length);
+
+        public float time
+        {
+            get => !m_Playing ? 0f : loop && Length > 0 ? Elapsed % Length : Math.Min(Elapsed, Length);
+            set => m_StartedAt = Time.unscaledTime - value;
+        }
+
+        public void Play()
+        {
+            m_Playing = clip != null;
+            m_StartedAt = Time.unscaledTime;
+        }
+
+        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
+        {
+        }
+
+        public void Stop() => m_Playing = false;
+
+        public void Pause() => m_Playing = false;
+    }
+}
