@@ -15,15 +15,6 @@ namespace UnityEngine
     {
         private readonly byte[] m_Bytes;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            m_Bytes = Encoding.UTF8.GetBytes(text ?? "");
-        }
-
         internal TextAsset(byte[] bytes)
         {
             m_Bytes = bytes;
@@ -31,35 +22,18 @@ namespace UnityEngine
 
         public string text => Encoding.UTF8.GetString(m_Bytes);
         public byte[] bytes => m_Bytes;
-        public override string ToString() => text;
     }
 
     public class Texture : Object
     {
-        public virtual int width { get; set; } = 1;
-        public virtual int height { get; set; } = 1;
     }
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public sealed class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, name = texture?.name ?? "" };
     }
 
     public sealed class AudioClip : Object
@@ -67,40 +41,8 @@ namespace UnityEngine
         public float length { get; internal set; } = 1f;
     }
 
-    public sealed class Shader : Object
-    {
-        public static Shader Find(string name) => new Shader { name = name };
-    }
-
-    public class Material : Object
-    {
-        public Material(Shader shader)
-        {
-            this.shader = shader;
-        }
-
-        public Material(Material source)
-        {
-            shader = source?.shader;
-            color = source?.color ?? Color.white;
-        }
-
-        public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
-    }
-
-    public sealed class Font : Object
-    {
-    }
-
-    public sealed class Mesh : Object
-    {
-    }
-
     public struct CombineInstance
     {
-        public Mesh mesh;
-        public int subMeshIndex;
     }
 
     /// <summary>
@@ -112,8 +54,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> s_Templates = new Dictionary<string, GameObject>();
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-
-        public static Object Load(string path) => Load(path, typeof(Object));
 
         public static Object Load(string path, Type type)
         {
@@ -129,7 +69,7 @@ namespace UnityEngine
             string shortName = path.Substring(path.LastIndexOf('/') + 1);
             if (type == typeof(Sprite))
             {
-                return Sprite.Create(new Texture2D { name = shortName }, new Rect(0, 0, 1, 1), Vector2.one * 0.5f);
+                return new Sprite { name = shortName };
             }
             if (type == typeof(Texture2D) || type == typeof(Texture))
             {
@@ -139,21 +79,7 @@ namespace UnityEngine
             {
                 return new AudioClip { name = shortName };
             }
-            if (type == typeof(Object))
-            {
-                return (Object)LoadPrefab(path) ?? LoadText(path);
-            }
-            if (type.GetConstructor(Type.EmptyTypes) != null)
-            {
-                var o = (Object)Activator.CreateInstance(type);
-                o.name = shortName;
-                return o;
-            }
             return null;
-        }
-
-        public static void UnloadUnusedAssets()
-        {
         }
 
         internal static void ClearCache() => s_Templates.Clear();

@@ -9,26 +9,18 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
     }
 
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
 
         /// <summary>EngineLoop.DataFolder.</summary>
         public static string persistentDataPath => EngineLoop.DataFolder;
-
-        /// <summary>Sends OnApplicationQuit to every behaviour; the process keeps running.</summary>
-        public static void Quit() => EngineLoop.SendAppMessage("OnApplicationQuit");
     }
 
     public static class Screen
@@ -72,12 +64,13 @@ namespace UnityEngine
             return id;
         }
 
-        public static string IDToName(int id) => s_Ids.FirstOrDefault(p => p.Value == id).Key;
     }
 
     /// <summary>Kept as a JSON dictionary in DataFolder/prefs.json; every Set writes the file.</summary>
     public static class PlayerPrefs
     {
+        private static readonly JsonSerializerOptions s_Json =
+            new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping, WriteIndented = true };
         private static Dictionary<string, string> s_Values;
 
         private static string FilePath => Path.Combine(EngineLoop.DataFolder, "prefs.json");
@@ -136,7 +129,7 @@ namespace UnityEngine
         public static void Save()
         {
             Directory.CreateDirectory(EngineLoop.DataFolder);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, s_Json));
         }
     }
 
@@ -156,50 +149,28 @@ namespace UnityEngine
     /// <summary>main = first enabled active camera tagged "MainCamera", else the first camera in the scene.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-
         public static Camera main
         {
             get
             {
                 Camera[] all = FindObjectsOfType<Camera>();
-                return all.FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")) ?? all.FirstOrDefault();
+                return all.FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera") ?? all.FirstOrDefault();
             }
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
-    }
-
-    public enum RenderMode
-    {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2,
     }
 
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
         public bool overrideSorting { get; set; }
         public int sortingLayerID { get; set; }
         public int sortingOrder { get; set; }
 
         public string sortingLayerName
         {
-            get => SortingLayer.IDToName(sortingLayerID);
             set => sortingLayerID = SortingLayer.NameToID(value);
         }
-    }
-
-    public sealed class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     public sealed class CanvasRenderer : Component
@@ -208,21 +179,13 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingLayerID { get; set; }
         public int sortingOrder { get; set; }
-        public Material material { get; set; }
-        public Material sharedMaterial { get; set; }
 
         public string sortingLayerName
         {
-            get => SortingLayer.IDToName(sortingLayerID);
             set => sortingLayerID = SortingLayer.NameToID(value);
         }
-    }
-
-    public class MeshRenderer : Renderer
-    {
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -238,11 +201,6 @@ namespace UnityEngine
         public void Clear()
         {
         }
-    }
-
-    public sealed class MeshFilter : Component
-    {
-        public Mesh mesh { get; set; }
     }
 
     public class Collider : Component
@@ -266,7 +224,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => m_Params[name] = value;
         public void SetInteger(string name, int value) => m_Params[name] = value;
         public void SetTrigger(string name) => m_Params[name] = true;
-        public void ResetTrigger(string name) => m_Params.Remove(name);
         public bool GetBool(string name) => m_Params.TryGetValue(name, out object v) && v is bool b && b;
         public float GetFloat(string name) => m_Params.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public int GetInteger(string name) => m_Params.TryGetValue(name, out object v) && v is int i ? i : 0;
@@ -280,9 +237,7 @@ namespace UnityEngine
 
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float spatialBlend { get; set; }
         public float dopplerLevel { get; set; } = 1f;
@@ -305,12 +260,6 @@ namespace UnityEngine
             m_StartedAt = Time.unscaledTime;
         }
 
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
-        {
-        }
-
         public void Stop() => m_Playing = false;
-
-        public void Pause() => m_Playing = false;
     }
 }

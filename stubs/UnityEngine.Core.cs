@@ -45,20 +45,12 @@ namespace UnityEngine
 
         public override int GetHashCode() => m_InstanceId;
 
-        /// <summary>Takes effect at the end of the frame (or after t seconds of game time).</summary>
-        public static void Destroy(Object obj, float t = 0f)
+        /// <summary>Takes effect at the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
             if (!IsDead(obj))
             {
-                EngineLoop.QueueDestroy(obj, t);
-            }
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsDead(obj))
-            {
-                EngineLoop.DestroyNow(obj);
+                EngineLoop.QueueDestroy(obj);
             }
         }
 
@@ -73,30 +65,9 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
             (T)Cloner.Clone(original, parent, instantiateInWorldSpace);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
-        {
-            T clone = Instantiate(original, parent, false);
-            Transform t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return clone;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            IEnumerable<GameObject> all = EngineLoop.Roots.SelectMany(r => r.transform.SelfAndDescendants()).Select(t => t.gameObject)
-                .Where(g => g.activeInHierarchy);
-            if (typeof(T) == typeof(GameObject))
-            {
-                return all.Cast<T>().ToArray();
-            }
-            return all.SelectMany(g => g.m_Components).OfType<T>().ToArray();
-        }
+        /// <summary>Components of type T on active scene objects.</summary>
+        internal static T[] FindObjectsOfType<T>() where T : Component =>
+            EngineLoop.Roots.SelectMany(r => r.transform.SelfAndDescendants(false)).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
     }
 
     public sealed class GameObject : Object
@@ -112,14 +83,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         /// <summary>A template (prefab) root stays out of the scene and never wakes.</summary>
@@ -158,8 +121,6 @@ namespace UnityEngine
                 return t.gameObject.m_ActiveSelf && !t.gameObject.m_Template && !m_Destroyed;
             }
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -225,19 +186,6 @@ namespace UnityEngine
             return default;
         }
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                {
-                    list.AddRange(t.gameObject.GetComponents<T>());
-                }
-            }
-            return list.ToArray();
-        }
-
         /// <summary>Finds an active scene object by name, or by path when the name holds '/'.</summary>
         public static GameObject Find(string name)
         {
@@ -256,7 +204,7 @@ namespace UnityEngine
             }
             foreach (GameObject root in EngineLoop.Roots)
             {
-                Transform hit = root.transform.SelfAndDescendants().FirstOrDefault(t => t.name == name);
+                Transform hit = root.transform.SelfAndDescendants(false).FirstOrDefault(t => t.name == name);
                 if (hit != null)
                 {
                     return hit.gameObject;
@@ -279,23 +227,15 @@ namespace UnityEngine
             set => m_GameObject.name = value;
         }
 
-        public string tag
-        {
-            get => m_GameObject.tag;
-            set => m_GameObject.tag = value;
-        }
-
-        public bool CompareTag(string t) => m_GameObject.tag == t;
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
         public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
         public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_GameObject.GetComponentsInParent<T>(includeInactive);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal readonly List<Transform> m_Children = new List<Transform>();
@@ -321,12 +261,6 @@ namespace UnityEngine
             set => m_LocalEuler = value;
         }
 
-        public Quaternion localRotation
-        {
-            get => Quaternion.Euler(m_LocalEuler);
-            set => m_LocalEuler = value.eulerAngles;
-        }
-
         /// <summary>World position is the parent's world position plus localPosition (no scale or rotation).</summary>
         public Vector3 position
         {
@@ -334,27 +268,12 @@ namespace UnityEngine
             set => m_LocalPosition = m_Parent == null ? value : value - m_Parent.position;
         }
 
-        public Vector3 eulerAngles
-        {
-            get => m_Parent == null ? m_LocalEuler : m_Parent.eulerAngles + m_LocalEuler;
-            set => m_LocalEuler = m_Parent == null ? value : value - m_Parent.eulerAngles;
-        }
-
-        public Quaternion rotation
-        {
-            get => Quaternion.Euler(eulerAngles);
-            set => eulerAngles = value.eulerAngles;
-        }
-
-        public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-
         public Transform parent
         {
             get => m_Parent;
             set => SetParent(value, true);
         }
 
-        public Transform root => m_Parent == null ? this : m_Parent.root;
         public int childCount => m_Children.Count;
 
         public Transform GetChild(int index) => m_Children[index];
@@ -377,7 +296,6 @@ namespace UnityEngine
             GameObject go = gameObject;
             bool was = go.activeInHierarchy;
             Vector3 world = position;
-            Vector3 worldEuler = eulerAngles;
             if (m_Parent != null)
             {
                 m_Parent.m_Children.Remove(this);
@@ -399,25 +317,9 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = world;
-                eulerAngles = worldEuler;
             }
             Lifecycle.OnHierarchyActiveChanged(go, was);
         }
-
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
-        {
-            if (m_Parent != null)
-            {
-                m_Parent.m_Children.Remove(this);
-                m_Parent.m_Children.Insert(Mathf.Clamp(index, 0, m_Parent.m_Children.Count), this);
-            }
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         /// <summary>Finds a descendant by a path of child names ("a/b"), like Unity.</summary>
         public Transform Find(string n)
@@ -429,7 +331,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                t = part == ".." ? t.m_Parent : t.m_Children.FirstOrDefault(c => c.name == part);
+                t = t.m_Children.FirstOrDefault(c => c.name == part);
                 if (t == null)
                 {
                     return null;
@@ -437,20 +339,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-            {
-                if (t == parent)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public IEnumerator GetEnumerator() => m_Children.ToList().GetEnumerator();
 
         /// <summary>Pre-order walk; inactive branches are skipped unless includeInactive.</summary>
         internal IEnumerable<Transform> SelfAndDescendants(bool includeInactive = true)
@@ -584,8 +472,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
 
         public void StopAllCoroutines() => Coroutines.StopAll(this);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
@@ -618,14 +504,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class HideInInspector : Attribute
     {
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type requiredComponent)
-        {
-        }
     }
 }
 

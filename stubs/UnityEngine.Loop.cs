@@ -17,7 +17,7 @@ namespace UnityEngine
     {
         private static readonly List<GameObject> s_Roots = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
-        private static readonly List<(Object obj, float at)> s_PendingDestroy = new List<(Object, float)>();
+        private static readonly List<Object> s_PendingDestroy = new List<Object>();
         private static readonly MainThreadContext s_Context = new MainThreadContext();
         internal static readonly List<GameObject> s_Held = new List<GameObject>();
         private static readonly HashSet<KeyCode> s_KeysPending = new HashSet<KeyCode>();
@@ -97,7 +97,7 @@ namespace UnityEngine
 
         public static void Run(float seconds, float dt = 1f / 60)
         {
-            for (float t = 0; t < seconds - 1e-5f; t += dt)
+            for (int n = Frames(seconds, dt); n > 0; n--)
             {
                 Step(dt);
             }
@@ -106,9 +106,9 @@ namespace UnityEngine
         /// <summary>Steps until cond holds (checked before each frame); false if maxSeconds of game time pass first.</summary>
         public static bool RunUntil(Func<bool> cond, float maxSeconds = 30, float dt = 1f / 60)
         {
-            for (float t = 0; !cond(); t += dt)
+            for (int n = Frames(maxSeconds, dt); !cond(); n--)
             {
-                if (t >= maxSeconds - 1e-5f)
+                if (n <= 0)
                 {
                     return false;
                 }
@@ -117,13 +117,18 @@ namespace UnityEngine
             return true;
         }
 
+        private static int Frames(float seconds, float dt) => (int)Math.Ceiling(seconds / dt - 1e-3);
+
         /// <summary>Destroys every scene object now (OnDisable/OnDestroy run), drops pending work, time back to 0.</summary>
         public static void Reset()
         {
             EnsureContext();
-            foreach (GameObject root in s_Roots.ToList())
+            for (int pass = 0; pass < 10 && s_Roots.Count > 0; pass++)
             {
-                DestroyNow(root);
+                foreach (GameObject root in s_Roots.ToList())
+                {
+                    DestroyNow(root);
+                }
             }
             s_Roots.Clear();
             s_Behaviours.Clear();
@@ -214,7 +219,7 @@ namespace UnityEngine
                 }
                 else if (go.GetComponent<UI.Toggle>() is UI.Toggle tg && tg.IsInteractable())
                 {
-                    tg.ClickToggle();
+                    tg.isOn = !tg.isOn;
                 }
             }
             catch (Exception e)
@@ -290,28 +295,22 @@ namespace UnityEngine
             }
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
-            if (!s_PendingDestroy.Any(p => ReferenceEquals(p.obj, obj)))
+            if (!s_PendingDestroy.Contains(obj))
             {
-                s_PendingDestroy.Add((obj, Time.time + delay));
+                s_PendingDestroy.Add(obj);
             }
         }
 
+        /// <summary>OnDestroy may destroy more; those go too, within a bounded number of passes.</summary>
         private static void ProcessDestroys()
         {
-            for (int pass = 0; pass < 100; pass++)
+            for (int pass = 0; pass < 100 && s_PendingDestroy.Count > 0; pass++)
             {
-                var due = s_PendingDestroy.Where(p => p.at <= Time.time).ToList();
-                if (due.Count == 0)
-                {
-                    return;
-                }
-                s_PendingDestroy.RemoveAll(p => p.at <= Time.time);
-                foreach (var p in due)
-                {
-                    DestroyNow(p.obj);
-                }
+                List<Object> due = s_PendingDestroy.ToList();
+                s_PendingDestroy.Clear();
+                due.ForEach(DestroyNow);
             }
         }
 
@@ -624,30 +623,6 @@ namespace UnityEngine
         public override bool keepWaiting => !m_Predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting => m_Predicate();
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float m_Until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            m_Until = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting => Time.realtimeSinceStartup < m_Until;
-    }
-
     /// <summary>Coroutine scheduling: resumes after Update (or at end of frame for WaitForEndOfFrame).</summary>
     internal static class Coroutines
     {
@@ -784,29 +759,22 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-
-        /// <summary>Stand-in: the sum of Step deltas, not the wall clock.</summary>
-        public static float realtimeSinceStartup { get; private set; }
-
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
+        internal static float unscaledTime { get; private set; }
 
         internal static void Advance(float dt)
         {
             frameCount++;
             unscaledDeltaTime = dt;
-            deltaTime = dt * timeScale;
+            deltaTime = dt;
             time += deltaTime;
             unscaledTime += dt;
-            realtimeSinceStartup += dt;
         }
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
+            deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 
@@ -829,14 +797,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Mouse0 = 323,
+        S = 115,
     }
 
     public interface ILogger
@@ -855,16 +816,9 @@ namespace UnityEngine
         public static ILogger unityLogger { get; } = new Logger();
 
         public static void Log(object message) => Print("", message);
-        public static void Log(object message, Object context) => Print("", message);
-        public static void LogFormat(string format, params object[] args) => Print("", string.Format(format, args));
         public static void LogWarning(object message) => Print("Warning: ", message);
-        public static void LogWarning(object message, Object context) => Print("Warning: ", message);
-        public static void LogWarningFormat(string format, params object[] args) => Print("Warning: ", string.Format(format, args));
         public static void LogError(object message) => Error(message?.ToString() ?? "Null");
-        public static void LogError(object message, Object context) => Error(message?.ToString() ?? "Null");
-        public static void LogErrorFormat(string format, params object[] args) => Error(string.Format(format, args));
         public static void LogException(Exception exception) => Error(exception?.ToString() ?? "Null exception");
-        public static void LogException(Exception exception, Object context) => LogException(exception);
 
         private static void Print(string prefix, object message)
         {

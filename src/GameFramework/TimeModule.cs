@@ -20,7 +20,7 @@ namespace GameFramework
             public int Id;
             public float Time;
             public bool Loop;
-            public float Elapsed;
+            public double Elapsed;
             public int Seconds;
             public Action Complete;
             public Action<float> Update;
@@ -110,7 +110,7 @@ namespace GameFramework
             }
             while (IsLive(timer))
             {
-                timer.Update?.Invoke(Math.Min(timer.Elapsed, timer.Time));
+                timer.Update?.Invoke((float)Math.Min(timer.Elapsed, timer.Time));
                 while (IsLive(timer) && timer.Seconds + 1 <= timer.Elapsed && timer.Seconds + 1 <= timer.Time)
                 {
                     timer.Seconds++;

@@ -22,9 +22,10 @@ namespace Proj_CarFactory.Procedure
         protected internal override async void OnEnter()
         {
             await MapControl.I.CreateMap();
+            // Stalls saved in Loop read the work-time multiples as they start.
+            GlobaDataManager.InitGlobaDataManager();
             StallGroup.I.InitData();
             PlaneControl.I.InitData(null);
-            GlobaDataManager.InitGlobaDataManager();
             ModuleOpenControl.I.InitData();
             ResearchControl.I.StartResearch();
             HitPointControl.I.RegisterCondition();

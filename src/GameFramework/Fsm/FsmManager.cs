@@ -41,8 +41,15 @@ namespace GameFramework.Fsm
             m_Current.OnEnter(this);
         }
 
+        /// <summary>
+        /// Ignored once the machine is destroyed (e.g. a late tween callback).
+        /// </summary>
         public void ChangeState(Type stateType)
         {
+            if (m_IsDestroyed)
+            {
+                return;
+            }
             FsmState<T> next = m_States[stateType];
             m_Current?.OnLeave(this, false);
             m_Current = next;
