@@ -19,9 +19,14 @@ namespace GameFramework
             return Object.Instantiate(await LoadAsset<GameObject>(path));
         }
 
-        public static Task<GameObject> LoadModelPrefab(string path)
+        /// <summary>
+        /// Model prefabs come from asset bundles: the instance arrives on a later frame than the one that asked for it.
+        /// </summary>
+        public static async Task<GameObject> LoadModelPrefab(string path)
         {
-            return LoadPrefab(path);
+            int frame = Time.frameCount;
+            await new WaitUntil(() => Time.frameCount > frame + 1);
+            return await LoadPrefab(path);
         }
 
         public static Task<AudioClip> LoadSound(string path)

@@ -4,7 +4,8 @@ using UnityEngine.UI;
 namespace GameFramework
 {
     /// <summary>
-    /// Sits on a Text node and shows the text of Key when Key is set or the node is enabled.
+    /// Sits on a Text node and shows the text of Key when Key is set or the node is enabled while still empty (text
+    /// the code wrote first, often formatted from Key, stays).
     /// </summary>
     public class UILangText : MonoBehaviour
     {
@@ -26,7 +27,11 @@ namespace GameFramework
 
         private void OnEnable()
         {
-            Refresh();
+            Text text = GetComponent<Text>();
+            if (text != null && string.IsNullOrEmpty(text.text))
+            {
+                Refresh();
+            }
         }
 
         private void Refresh()

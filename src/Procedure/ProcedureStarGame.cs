@@ -34,7 +34,16 @@ namespace Proj_CarFactory.Procedure
             uiModule.Show<MainSceneTopUI>();
             uiModule.Show<MainSceneFunUI>();
             MsgDispatcher.AddEventListener("MainPanel_StartGame", MainPanel_StartGame);
+            MsgDispatcher.AddEventListener("Rebuild", Rebuild);
             uiModule.Show<MainPanelUI>(true);
+        }
+
+        /// <summary>
+        /// A move to a new map replaced the scene map: its stalls are bound like the first map's.
+        /// </summary>
+        private void Rebuild(params object[] arg)
+        {
+            StallGroup.I.InitData();
         }
 
         /// <summary>
@@ -57,6 +66,7 @@ namespace Proj_CarFactory.Procedure
         protected internal override void OnLeave()
         {
             MsgDispatcher.RemoveEventListener("MainPanel_StartGame", MainPanel_StartGame);
+            MsgDispatcher.RemoveEventListener("Rebuild", Rebuild);
         }
     }
 }

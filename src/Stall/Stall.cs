@@ -28,12 +28,12 @@ namespace Proj_CarFactory.Stall
         {
             // An existing FSM with the same name is destroyed first, because the name is unique
             // per stall id.
+            m_FsmManager = GameFrameEntry.GetModule<FsmManager>();
             if (m_FsmManager != null && m_FsmManager.HasFsm<IStallCollect>("stall"+data.id))
             {
                 m_FsmManager.DestroyFsm<IStallCollect>("stall"+data.id);
             }
 
-            m_FsmManager = GameFrameEntry.GetModule<FsmManager>();
             // The start state follows the saved collectState.
             m_Fsm = m_FsmManager.CreateFsm<IStallCollect>("stall"+data.id, this, new StallIdleState(), new StallOnceCollectState(), new StallLoopState());
             if (data.collectState == StallCollectionStatu.Idle)
