@@ -234,7 +234,8 @@ namespace Proj_CarFactory
         /// <returns></returns>
         public static double GetLvCostMultiple(int index)
         {
-            // Unlike GetWorkTimeMultiple, this index is used as given, with no 1-based shift.
+            // Stall ids start at 1, as in GetWorkTimeMultiple.
+            index--;
             if (index >= LvCostMultiple.Count)
             {
                 CLog.Log(string.Format("[{0}]:索引大于LvCostMultiple集合[{1}]", index, LvCostMultiple.Count));

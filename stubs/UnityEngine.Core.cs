@@ -507,25 +507,6 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName)
-        {
-        }
-    }
-}
-
-namespace UnityEngine.SceneManagement
-{
-    /// <summary>The stand-in has one scene; only the namespace is imported by src.</summary>
-    public static class SceneManager
-    {
-    }
-}
-
 namespace UnityEngine.EventSystems
 {
     public class UIBehaviour : MonoBehaviour
