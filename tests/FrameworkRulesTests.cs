@@ -23,12 +23,13 @@ namespace CarFactory.Tests
         {
             using var game = new Game();
             string output = game.Play(SaveJobsTests.Start);
-            // The free silver box is due 12 h after the first start; move its save back to 20 s before that.
-            SaveJobsTests.MoveBack(game, "BoxManager", "saveTime", 12 * 3600 - 20);
-            output += game.Play(SaveJobsTests.Script(SaveJobsTests.Start, new[] { "tap btnTreasureBox", "show", "wait 25", "show" }));
+            // The free silver box is due 12 h after the first start; move its save back to 60 s before that (the real
+            // seconds between the two starts also count).
+            SaveJobsTests.MoveBack(game, "BoxManager", "saveTime", 12 * 3600 - 60);
+            output += game.Play(SaveJobsTests.Script(SaveJobsTests.Start, new[] { "tap btnTreasureBox", "show", "wait 55", "show" }));
             string[] shows = SaveJobsTests.Shows(output);
             Assert.DoesNotContain("Exception", output);
-            Assert.Matches("textATDAwardPayTimeDown2: 00:00:[01]\\d", shows[0]);
+            Assert.Matches("textATDAwardPayTimeDown2: 00:00:[0-5]\\d", shows[0]);
             Assert.DoesNotContain("textATDAwardNumber2", shows[0]);
             Assert.Contains("textATDAwardNumber2: 1", shows[1]);
             Assert.DoesNotContain("textATDAwardPayTimeDown2", shows[1]);

@@ -136,7 +136,8 @@ namespace CarFactory.Tests
             Assert.True(Has(s[6], "toggleATD [off]") && s[6].Contains("btnATDAwardPay1"));
             Assert.DoesNotContain("textCollectInfo", s[6]);
             string again = Shows(game.Play(Script(Start, "tap btnTreasureBox", "show", "quit")))[0];
-            Assert.True(Has(again, "textATDAwardPayValue1: 1.1K") && Has(again, "textDiamond: 9750"));
+            // The copper box may draw a repeat chip (+5 diamonds): the diamonds are those kept at quit.
+            Assert.True(Has(again, "textATDAwardPayValue1: 1.1K") && Number(again, "textDiamond") == Number(s[6], "textDiamond"));
             Assert.Matches("textATDAwardPayTimeDown2: 11:59:\\d\\d", again);
         }
 

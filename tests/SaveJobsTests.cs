@@ -72,7 +72,8 @@ namespace CarFactory.Tests
             Assert.Contains("[OfflineEarnUI]", shows[0]);
             Assert.Contains("textTime_HH: 1", shows[0]);
             Assert.Contains("textOfflineEarnRate: x2", shows[0]);
-            Assert.Matches("textOfflineEarnValue: 36\\.\\d+K", shows[0]);
+            // 10 gold for each whole second away: the real seconds between quit and start may be 0 ("36K").
+            Assert.Matches("textOfflineEarnValue: 36(\\.\\d+)?K", shows[0]);
             Assert.Matches("textGold: 72\\.\\d+K", shows[1]);
             Assert.DoesNotContain("[OfflineEarnUI]", shows[1]);
             Assert.Matches("textGold: 108\\.\\d+K", shows[2]);
