@@ -1,11 +1,8 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
+using static CarFactory.Tests.Game;
 
 namespace CarFactory.Tests
 {
@@ -14,32 +11,11 @@ namespace CarFactory.Tests
     /// </summary>
     public class BuildingJobsTests
     {
-        static readonly string[] Start = { "wait 3", "tap btnStartGame" };
-        static readonly string[] FirstCar = { "wait 3", "tap btnStartGame", "tap Stall1", "tap CarTypeItem(Clone)" };
-
         /// <summary>First car, 20 gold collected, then the car show is held: one show, stock 4.</summary>
         static readonly string[] CarShowHeld = Script(FirstCar, "wait 3", "tap Stall1", "wait 3", "tap Stall1",
             "tap CarShowObj", "tap btnTimeCountDown", "quit");
 
         static readonly string[] TwoStalls = { "tap Stall1", "tap CarTypeItem(Clone)", "tap Stall2", "tap CarTypeItem(Clone)" };
-
-        static string[] Script(params object[] parts)
-        {
-            return parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
-        }
-
-        /// <summary>The screens printed by each "show", in order; no exception and every target found.</summary>
-        static string[] Shows(string output)
-        {
-            Assert.DoesNotContain("Exception", output);
-            Assert.DoesNotContain("not found", output);
-            return output.Split("[scene]").SkipLast(1).ToArray();
-        }
-
-        static bool Has(string screen, string line)
-        {
-            return Regex.IsMatch(screen, "^  " + Regex.Escape(line) + "\r?$", RegexOptions.Multiline);
-        }
 
         static int Count(string screen, string text)
         {
@@ -47,22 +23,6 @@ namespace CarFactory.Tests
         }
 
         static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-
-        /// <summary>Writes fields of a manager's save, as a player's earlier progress.</summary>
-        static void Save(Game game, string manager, params (string field, JsonNode value)[] fields)
-        {
-            string file = Path.Combine(game.DataFolder, "prefs.json");
-            var prefs = File.Exists(file)
-                ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
-            JsonNode data = prefs.TryGetValue(manager, out string json) ? JsonNode.Parse(json.Substring(2)) : new JsonObject();
-            foreach (var (field, value) in fields)
-            {
-                data[field] = value;
-            }
-            prefs[manager] = "s:" + data.ToJsonString();
-            Directory.CreateDirectory(game.DataFolder);
-            File.WriteAllText(file, JsonSerializer.Serialize(prefs));
-        }
 
         [Fact]
         public void SalesTimeHiresStaffAndAManagerWhoseRateEndsWithTheTime()

@@ -9,6 +9,7 @@ using Proj_CarFactory.Items;
 using Proj_CarFactory.Player;
 using UnityEngine;
 using Xunit;
+using static CarFactory.Tests.Game;
 
 namespace CarFactory.Tests
 {
@@ -22,12 +23,12 @@ namespace CarFactory.Tests
         public void SilverBoxTimerCountsDownAndFiresAfterTimeAway()
         {
             using var game = new Game();
-            string output = game.Play(SaveJobsTests.Start);
+            string output = game.Play(StartAndWaitOneSecond);
             // The free silver box is due 12 h after the first start; move its save back to 60 s before that (the real
             // seconds between the two starts also count).
-            SaveJobsTests.MoveBack(game, "BoxManager", "saveTime", 12 * 3600 - 60);
-            output += game.Play(SaveJobsTests.Script(SaveJobsTests.Start, new[] { "tap btnTreasureBox", "show", "wait 55", "show" }));
-            string[] shows = SaveJobsTests.Shows(output);
+            MoveBack(game, "BoxManager", "saveTime", 12 * 3600 - 60);
+            output += game.Play(Script(StartAndWaitOneSecond, new[] { "tap btnTreasureBox", "show", "wait 55", "show" }));
+            string[] shows = Shows(output);
             Assert.DoesNotContain("Exception", output);
             Assert.Matches("textATDAwardPayTimeDown2: 00:00:[0-5]\\d", shows[0]);
             Assert.DoesNotContain("textATDAwardNumber2", shows[0]);

@@ -1,8 +1,7 @@
-using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
+using static CarFactory.Tests.Game;
 
 namespace CarFactory.Tests
 {
@@ -11,15 +10,8 @@ namespace CarFactory.Tests
     /// </summary>
     public class ProgressJobsTests
     {
-        static readonly string[] Start = { "wait 3", "tap btnStartGame" };
-        static readonly string[] FirstCar = { "wait 3", "tap btnStartGame", "tap Stall1", "tap CarTypeItem(Clone)" };
         const string Player = "PlayerManager";
         const string Rich = "{\"Glod\":\"1000000000000\",\"Stock\":\"1000000\",\"Diamond\":10000,\"diamondReportTimes\":[0,0,0]}";
-
-        static string[] Script(params object[] parts)
-        {
-            return parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
-        }
 
         /// <summary>Taps the plane every 5 s for 100 s: it is caught while it hovers (its wait is at most 60 s).</summary>
         static string[] CatchPlane()
@@ -27,39 +19,9 @@ namespace CarFactory.Tests
             return Enumerable.Range(0, 20).SelectMany(_ => new[] { "tap fj_1", "wait 5" }).ToArray();
         }
 
-        /// <summary>The screens printed by each "show", in order.</summary>
-        static string[] Shows(string output)
-        {
-            Assert.DoesNotContain("Exception", output);
-            Assert.DoesNotContain("Error", output);
-            return output.Split("[scene]").SkipLast(1).ToArray();
-        }
-
-        /// <summary>Whether the screen has a line "name: value" (the rate may carry "/s").</summary>
-        static bool Has(string screen, string line)
-        {
-            return Regex.IsMatch(screen, "^  " + Regex.Escape(line) + "(/s)?\r?$", RegexOptions.Multiline);
-        }
-
         static int Number(string screen, string name)
         {
             return int.Parse(Regex.Match(screen, "^  " + name + ": (\\d+)", RegexOptions.Multiline).Groups[1].Value);
-        }
-
-        /// <summary>Merges the fields of json into a manager's save (prefs.json in the data folder) before a Play.</summary>
-        static void Save(Game game, string manager, string json)
-        {
-            Directory.CreateDirectory(game.DataFolder);
-            string file = Path.Combine(game.DataFolder, "prefs.json");
-            JsonObject prefs = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsObject() : new JsonObject();
-            string old = (string)prefs[manager];
-            JsonObject data = old == null ? new JsonObject() : JsonNode.Parse(old.Substring(2)).AsObject();
-            foreach (var field in JsonNode.Parse(json).AsObject().ToList())
-            {
-                data[field.Key] = field.Value?.DeepClone();
-            }
-            prefs[manager] = "s:" + data.ToJsonString();
-            File.WriteAllText(file, prefs.ToJsonString());
         }
 
         [Fact]
@@ -189,7 +151,7 @@ namespace CarFactory.Tests
         {
             using var game = new Game();
             string[] s = Shows(game.Play(Script(Start, "wait 25", "tap fj_1", "show", CatchPlane(), "show",
-                "tap btnAirborneSupplyAd", "tap btnAirborneSupply", "show", CatchPlane(), "show", "quit")));
+                "tap btnAirborneSupplyAd", "tap btnAirborneSupply", "show", CatchPlane(), "show", "quit")), tapsMayMiss: true);
             Assert.DoesNotContain("[PubRewardPopUI]", s[0]);
             Assert.Contains("[PubRewardPopUI]", s[1]);
             Assert.Matches("textAirborneSupplyTip: (Goldx|Stockx|Diamondx|Car 101 chip|Repeat chip)", s[1]);
@@ -203,7 +165,7 @@ namespace CarFactory.Tests
             using var game = new Game();
             int cycles = 14, ads = 0, plain = 0;
             string[] s = Shows(game.Play(Script(Start, Enumerable.Range(0, cycles).SelectMany(_ => Script(CatchPlane(), "show",
-                "tap btnAirborneSupplyAd", "show", "tap btnAirborneSupply", "show")).ToArray(), "quit")));
+                "tap btnAirborneSupplyAd", "show", "tap btnAirborneSupply", "show")).ToArray(), "quit")), tapsMayMiss: true);
             for (int i = 0; i < cycles; i++)
             {
                 string popup = s[3 * i], afterAd = s[3 * i + 1], afterClaim = s[3 * i + 2];

@@ -1,10 +1,7 @@
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
+using static CarFactory.Tests.Game;
 
 namespace CarFactory.Tests
 {
@@ -13,44 +10,16 @@ namespace CarFactory.Tests
     /// </summary>
     public class SaveJobsTests
     {
-        internal static readonly string[] Start = { "wait 3", "tap btnStartGame", "wait 1" };
-
         /// <summary>
         /// Parks the first car in stall 1 and collects it 21 times: 210 gold.
         /// </summary>
-        internal static readonly string[] Earn210 = new[] { "tap Stall1", "tap CarTypeItem(Clone)" }
+        static readonly string[] Earn210 = new[] { "tap Stall1", "tap CarTypeItem(Clone)" }
             .Concat(Enumerable.Repeat(new[] { "wait 1", "tap Stall1" }, 21).SelectMany(s => s)).ToArray();
 
         /// <summary>
         /// Buys the 200-gold research: stall 1 produces on its own.
         /// </summary>
-        internal static readonly string[] AutoProduce = { "tap btnInvest", "tap btnInvestProject", "tap btnInvestBack" };
-
-        internal static string[] Script(params IEnumerable<string>[] parts)
-        {
-            return parts.SelectMany(p => p).ToArray();
-        }
-
-        /// <summary>
-        /// Each `show` in the output, in order (the text before its "[scene]" line).
-        /// </summary>
-        internal static string[] Shows(string output)
-        {
-            return output.Split("[scene]");
-        }
-
-        /// <summary>
-        /// Moves a saved time field of a manager back, as if that much time had passed since.
-        /// </summary>
-        internal static void MoveBack(Game game, string manager, string field, int seconds)
-        {
-            string file = Path.Combine(game.DataFolder, "prefs.json");
-            var prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-            JsonNode data = JsonNode.Parse(prefs[manager].Substring(2));
-            data[field] = (int)data[field] - seconds;
-            prefs[manager] = "s:" + data.ToJsonString();
-            File.WriteAllText(file, JsonSerializer.Serialize(prefs));
-        }
+        static readonly string[] AutoProduce = { "tap btnInvest", "tap btnInvestProject", "tap btnInvestBack" };
 
         static bool Dotted(string screen, string button)
         {
@@ -61,11 +30,11 @@ namespace CarFactory.Tests
         public void OfflineEarningsAreOfferedPlainAndDoubledIntoTheStall()
         {
             using var game = new Game();
-            string output = game.Play(Script(Start, Earn210, AutoProduce, new[] { "quit" }));
+            string output = game.Play(Script(StartAndWaitOneSecond, Earn210, AutoProduce, new[] { "quit" }));
             MoveBack(game, "PlayerManager", "gameExitTime", 3600);
-            output += game.Play(Script(Start, new[] { "show", "tap btnGetOfflineEarn", "tap Stall1", "wait 1", "show", "quit" }));
+            output += game.Play(Script(StartAndWaitOneSecond, new[] { "show", "tap btnGetOfflineEarn", "tap Stall1", "wait 1", "show", "quit" }));
             MoveBack(game, "PlayerManager", "gameExitTime", 3600);
-            output += game.Play(Script(Start, new[] { "tap btnOfflineEarnBack", "tap Stall1", "wait 1", "show" }));
+            output += game.Play(Script(StartAndWaitOneSecond, new[] { "tap btnOfflineEarnBack", "tap Stall1", "wait 1", "show" }));
             string[] shows = Shows(output);
             Assert.DoesNotContain("Exception", output);
             // One hour at 10 gold a second: 36K, doubled by the video, then 36K more taken plainly.
@@ -83,7 +52,7 @@ namespace CarFactory.Tests
         public void ResearchDotShowsWhileAffordableAndGoesWhenBought()
         {
             using var game = new Game();
-            string output = game.Play(Script(Start, new[] { "show" }, Earn210, new[] { "wait 1", "show", "tap btnInvest", "show" },
+            string output = game.Play(Script(StartAndWaitOneSecond, new[] { "show" }, Earn210, new[] { "wait 1", "show", "tap btnInvest", "show" },
                 new[] { "tap btnInvestProject", "tap btnInvestBack", "wait 1", "show" }));
             string[] shows = Shows(output);
             Assert.DoesNotContain("Exception", output);
@@ -98,10 +67,11 @@ namespace CarFactory.Tests
         public void GuideStepsAdvanceOnClickMoneyAndEventAndAreSaved()
         {
             using var game = new Game();
-            string output = game.Play(Script(Start, new[] { "show", "tap Stall1", "show", "tap CarTypeItem(Clone)", "wait 1", "show" }));
-            output += game.Play(Script(Start, new[] { "show" }, Earn210.Skip(2), new[] { "wait 1", "show", "tap btnInvest", "show" },
+            string output = game.Play(Script(StartAndWaitOneSecond,
+                new[] { "show", "tap Stall1", "show", "tap CarTypeItem(Clone)", "wait 1", "show" }));
+            output += game.Play(Script(StartAndWaitOneSecond, new[] { "show" }, Earn210.Skip(2), new[] { "wait 1", "show", "tap btnInvest", "show" },
                 new[] { "tap btnInvestProject", "wait 1", "show" }));
-            output += game.Play(Script(Start, new[] { "show" }));
+            output += game.Play(Script(StartAndWaitOneSecond, new[] { "show" }));
             string[] shows = Shows(output);
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("txtDialog: Tap the empty stall", shows[0]);
@@ -119,8 +89,10 @@ namespace CarFactory.Tests
         public void QuitAndNewStartKeepTheManagersData()
         {
             using var game = new Game();
-            string output = game.Play(Script(Start, Earn210, AutoProduce, new[] { "tap SellObj", "tap btnAddSellTime", "tap btnSellBack", "quit" }));
-            output += game.Play(Script(Start, new[] { "show", "tap btnInvest", "show", "tap btnInvestBack", "tap SellObj", "show" }));
+            string output = game.Play(Script(StartAndWaitOneSecond, Earn210, AutoProduce,
+                new[] { "tap SellObj", "tap btnAddSellTime", "tap btnSellBack", "quit" }));
+            output += game.Play(Script(StartAndWaitOneSecond,
+                new[] { "show", "tap btnInvest", "show", "tap btnInvestBack", "tap SellObj", "show" }));
             string[] shows = Shows(output);
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("textGold: 10", shows[0]);

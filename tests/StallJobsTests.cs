@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static CarFactory.Tests.Game;
 
 namespace CarFactory.Tests
 {
@@ -10,33 +11,10 @@ namespace CarFactory.Tests
     /// </summary>
     public class StallJobsTests
     {
-        static readonly string[] Start = { "wait 3", "tap btnStartGame" };
-        static readonly string[] FirstCar = { "wait 3", "tap btnStartGame", "tap Stall1", "tap CarTypeItem(Clone)" };
-
-        /// <summary>The script lines of the parts, in order (a part is a line or a list of lines).</summary>
-        static string[] Script(params object[] parts)
-        {
-            return parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
-        }
-
         /// <summary>n collections from a stall, each after waiting a production cycle.</summary>
         static string[] Taps(int n, string wait = "1", string stall = "Stall1")
         {
             return Enumerable.Range(0, n).SelectMany(_ => new[] { "wait " + wait, "tap " + stall }).ToArray();
-        }
-
-        /// <summary>The screens printed by each "show", in order.</summary>
-        static string[] Shows(string output)
-        {
-            Assert.DoesNotContain("Exception", output);
-            Assert.DoesNotContain("not found", output);
-            return output.Split("[scene]").SkipLast(1).ToArray();
-        }
-
-        /// <summary>Whether the screen has a line "name: value" (the rate may carry "/s").</summary>
-        static bool Has(string screen, string line)
-        {
-            return Regex.IsMatch(screen, "^  " + Regex.Escape(line) + "(/s)?\r?$", RegexOptions.Multiline);
         }
 
         /// <summary>The gold shown on the HUD (below 1000, where it is written out).</summary>
