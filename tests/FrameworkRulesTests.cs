@@ -109,6 +109,25 @@ namespace CarFactory.Tests
         }
 
         [Fact]
+        public void TableRowsAndLanguageTextsComeBackAsTheCallersReadThem()
+        {
+            var stalls = new Dictionary<object, Proj_CarFactory.StallConfig>();
+            var cars = new Dictionary<object, Proj_CarFactory.CarTypeConfig>();
+            var texts = new Dictionary<object, Proj_CarFactory.LanguageConfig>();
+            ConfigRead.readConfig(stalls);
+            ConfigRead.readConfig(cars);
+            ConfigRead.readConfig(texts);
+            Assert.True(ConfigRead.waitLoadComplate().IsCompletedSuccessfully);
+            // Int ids are kept as int, so the callers' dic[id] finds them.
+            Assert.Equal(9, stalls.Count);
+            Assert.Equal("100", stalls[1].cost);
+            Assert.Equal(1, cars[101].stallId);
+            var lang = new LangModule();
+            lang.SetLangData(texts.Values.ToDictionary(t => t.id, t => new LangData { id = t.id, en = t.en }));
+            Assert.Equal("Car 101", lang.Get(cars[101].name.key));
+        }
+
+        [Fact]
         public void BigNumbersPrintWithTheirSuffix()
         {
             BigNumExtension.SetBigNumSymbol(new Dictionary<int, string> { [3] = "K", [6] = "M", [9] = "B", [12] = "T" });
