@@ -37,18 +37,15 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// A running animation. Positions are in seconds after the delay.
+    /// A running animation. Positions are in seconds. There are no delays (SetDelay is not offered).
     /// </summary>
     public abstract class Tween
     {
         internal float duration;
-        internal float delay;
-        internal float delayLeft;
         internal float elapsed;
         internal Ease ease = Ease.OutQuad;
         internal bool autoKill = true;
         internal bool isPlaying = true;
-        internal bool unscaled;
         internal bool speedBased;
         internal bool hasStart;
         internal bool isComplete;
@@ -58,7 +55,11 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         internal TweenCallback<int> onWaypointChange;
 
-        internal virtual float Duration => duration;
+        /// <summary>How far the tween moves, for SetSpeedBased.</summary>
+        internal virtual float Distance => 0;
+
+        /// <summary>Speed-based tweens take Distance / speed once their start is known.</summary>
+        internal float Duration => speedBased && hasStart ? (duration > 0 ? Distance / duration : 0) : duration;
 
         internal bool TargetGone => target is not null && target == null;
 
@@ -68,7 +69,7 @@ namespace DG.Tweening
         /// <summary>Applies the value at position (seconds, 0..Duration).</summary>
         internal abstract void Goto(float position);
 
-        internal virtual void Rewind()
+        internal void Rewind()
         {
             elapsed = 0;
             isComplete = false;
@@ -80,24 +81,13 @@ namespace DG.Tweening
 
         internal void Advance(float dt)
         {
-            if (delayLeft > 0)
-            {
-                delayLeft -= dt;
-                if (delayLeft > 0)
-                {
-                    return;
-                }
-                dt = -delayLeft;
-                delayLeft = 0;
-            }
             if (!hasStart)
             {
                 Startup();
             }
-            float d = Duration;
-            elapsed = Math.Min(elapsed + dt, d);
+            elapsed = Math.Min(elapsed + dt, Duration);
             Goto(elapsed);
-            if (elapsed >= d)
+            if (elapsed >= Duration)
             {
                 Complete();
             }
@@ -150,7 +140,7 @@ namespace DG.Tweening
     public abstract class Tweener : Tween
     {
         /// <summary>Sets a new end value (and duration if &gt; 0) and rewinds, without pausing.</summary>
-        public abstract Tweener ChangeEndValue(object newEndValue, float newDuration = -1, bool snapStartValue = false);
+        public abstract Tweener ChangeEndValue(object newEndValue, float newDuration = -1);
 
         /// <summary>Sets new start and end values (and duration if &gt; 0) and rewinds, without pausing.</summary>
         public abstract Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration = -1);
@@ -177,7 +167,7 @@ namespace DG.Tweening
             this.distance = distance;
         }
 
-        internal override float Duration => speedBased && hasStart ? (duration > 0 ? distance(start, end) / duration : 0) : duration;
+        internal override float Distance => distance(start, end);
 
         internal override void Startup()
         {
@@ -199,39 +189,24 @@ namespace DG.Tweening
             setter(start);
         }
 
-        public override Tweener ChangeEndValue(object newEndValue, float newDuration = -1, bool snapStartValue = false)
-        {
-            if (isKilled)
-            {
-                return this;
-            }
-            end = (T)newEndValue;
-            if (newDuration > 0)
-            {
-                duration = newDuration;
-            }
-            if (snapStartValue)
-            {
-                Startup();
-            }
-            Rewind();
-            return this;
-        }
+        public override Tweener ChangeEndValue(object newEndValue, float newDuration = -1) => Change(hasStart, start, newEndValue, newDuration);
 
-        public override Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration = -1)
+        public override Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration = -1) =>
+            Change(true, (T)newStartValue, newEndValue, newDuration);
+
+        private Tweener Change(bool startKnown, T newStart, object newEndValue, float newDuration)
         {
-            if (isKilled)
+            if (!isKilled)
             {
-                return this;
+                start = newStart;
+                end = (T)newEndValue;
+                hasStart = startKnown;
+                if (newDuration > 0)
+                {
+                    duration = newDuration;
+                }
+                Rewind();
             }
-            start = (T)newStartValue;
-            end = (T)newEndValue;
-            hasStart = true;
-            if (newDuration > 0)
-            {
-                duration = newDuration;
-            }
-            Rewind();
             return this;
         }
     }
@@ -239,7 +214,7 @@ namespace DG.Tweening
     /// <summary>
     /// Moves a transform's localPosition along a Catmull-Rom curve that starts at its current position.
     /// </summary>
-    internal sealed class PathTweener : Tweener
+    internal sealed class PathTweener : Tween
     {
         private readonly Transform transform;
         private readonly Vector3[] waypoints;
@@ -255,7 +230,7 @@ namespace DG.Tweening
             this.duration = duration;
         }
 
-        internal override float Duration => speedBased && hasStart ? (duration > 0 ? total / duration : 0) : duration;
+        internal override float Distance => total;
 
         internal override void Startup()
         {
@@ -297,19 +272,6 @@ namespace DG.Tweening
                 onWaypointChange?.Invoke(lastWaypoint);
             }
         }
-
-        internal override void Rewind()
-        {
-            lastWaypoint = -1;
-            base.Rewind();
-        }
-
-        // From/ChangeEndValue/ChangeValues are not used on paths.
-        internal override void MakeFrom() { }
-
-        public override Tweener ChangeEndValue(object newEndValue, float newDuration = -1, bool snapStartValue = false) => this;
-
-        public override Tweener ChangeValues(object newStartValue, object newEndValue, float newDuration = -1) => this;
 
         private Vector3 P(int i)
         {
@@ -361,7 +323,7 @@ namespace DG.Tweening
             {
                 DOTween.active.Remove(tween);
                 tween.owner = this;
-                length = tween.delay + tween.Duration;
+                length = tween.Duration;
             }
             items.Add(new Item { at = duration, tween = tween, callback = callback });
             duration += length;
@@ -395,29 +357,11 @@ namespace DG.Tweening
                 {
                     t.Startup();
                 }
-                float local = Math.Min(p - item.at - t.delay, t.Duration);
-                if (local < 0)
-                {
-                    continue;
-                }
+                float local = Math.Min(p - item.at, t.Duration);
                 t.Goto(local);
-                if (local >= t.Duration && !t.isComplete)
+                if (local >= t.Duration)
                 {
                     t.Complete();
-                }
-            }
-        }
-
-        internal override void Rewind()
-        {
-            elapsed = 0;
-            isComplete = false;
-            for (int i = items.Count - 1; i >= 0; i--)
-            {
-                items[i].fired = false;
-                if (items[i].tween != null)
-                {
-                    items[i].tween.Rewind();
                 }
             }
         }
@@ -451,8 +395,8 @@ namespace DG.Tweening
             return Float(getter, setter, endValue, duration, null);
         }
 
-        /// <summary>Advances every playing tween by deltaTime (or unscaledDeltaTime for SetUpdate(true)).</summary>
-        public static void ManualUpdate(float deltaTime, float unscaledDeltaTime)
+        /// <summary>Advances every playing tween by deltaTime.</summary>
+        internal static void ManualUpdate(float deltaTime)
         {
             foreach (Tween t in active.ToArray())
             {
@@ -467,7 +411,7 @@ namespace DG.Tweening
                 }
                 try
                 {
-                    t.Advance(t.unscaled ? unscaledDeltaTime : deltaTime);
+                    t.Advance(deltaTime);
                 }
                 catch (Exception e)
                 {
@@ -479,7 +423,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills every tween without completing it.</summary>
-        public static void KillAll()
+        internal static void KillAll()
         {
             foreach (Tween t in active)
             {
@@ -502,17 +446,16 @@ namespace DG.Tweening
 
         internal static Tweener Vector(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, UnityEngine.Object target)
         {
-            return Add(new ValueTweener<Vector3>(getter, setter, endValue, duration,
-                (a, b, t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t), PathTweener.Dist) { target = target });
+            return Add(new ValueTweener<Vector3>(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, PathTweener.Dist) { target = target });
         }
     }
 
     /// <summary>
-    /// Transform shortcuts. The snapping flags are accepted and ignored.
+    /// Transform and UI shortcuts.
     /// </summary>
     public static class ShortcutExtensions
     {
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             return DOTween.Float(() => target.localPosition.y, y =>
             {
@@ -522,12 +465,12 @@ namespace DG.Tweening
         }
 
         /// <summary>Path from the current localPosition through path; mode, resolution and colour change nothing here.</summary>
-        public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.CatmullRom, PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
+        public static Tween DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType, PathMode pathMode, int resolution, Color gizmoColor)
         {
             return DOTween.Add(new PathTweener(target, path, duration) { target = target });
         }
 
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
             return DOTween.Vector(() => target.position, v => target.position = v, endValue, duration, target);
         }
@@ -559,13 +502,7 @@ namespace DG.Tweening
                 target.localScale = new Vector3(s.x, y, s.z);
             }, endValue, duration, target);
         }
-    }
 
-    /// <summary>
-    /// UI shortcuts.
-    /// </summary>
-    public static class DOTweenModuleUI
-    {
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return DOTween.Float(() => target.color.a, a =>
@@ -575,33 +512,24 @@ namespace DG.Tweening
             }, endValue, duration, target);
         }
 
-        public static Tweener DOValue(this Slider target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOValue(this Slider target, float endValue, float duration, bool snapping)
         {
             return DOTween.Float(() => target.value, v => target.value = snapping ? (float)Math.Round(v) : v, endValue, duration, target);
         }
     }
 
     /// <summary>
-    /// Control of a created tween. A null or killed tween is ignored, as in DOTween.
+    /// Control and chained settings of a created tween; each setting returns the tween. A null or killed tween is
+    /// ignored, as in DOTween.
     /// </summary>
-    public static class TweenExtensions
+    public static class TweenSettingsExtensions
     {
-        /// <summary>Stops the tween; with complete, it first jumps to the end and calls OnComplete.</summary>
-        public static void Kill(this Tween t, bool complete = false)
+        /// <summary>Stops the tween where it is.</summary>
+        public static void Kill(this Tween t)
         {
             if (t == null || t.isKilled)
             {
                 return;
-            }
-            if (complete && !t.isComplete)
-            {
-                if (!t.hasStart)
-                {
-                    t.Startup();
-                }
-                t.elapsed = t.Duration;
-                t.Goto(t.elapsed);
-                t.Complete();
             }
             t.isKilled = true;
             (t as Sequence)?.KillChildren();
@@ -610,22 +538,18 @@ namespace DG.Tweening
 
         public static T Pause<T>(this T t) where T : Tween
         {
-            return TweenSettingsExtensions.Set(t, x => x.isPlaying = false);
+            return Set(t, x => x.isPlaying = false);
         }
 
-        /// <summary>Rewinds and plays again (a finished tween only if SetAutoKill(false) kept it).</summary>
+        /// <summary>Rewinds and plays again (a finished tween only if SetAutoKill(false) kept it). The delay
+        /// arguments change nothing, as tweens have no delay here.</summary>
         public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
         {
             if (t == null || t.isKilled)
             {
                 return;
             }
-            if (changeDelayTo >= 0)
-            {
-                t.delay = changeDelayTo;
-            }
             t.Rewind();
-            t.delayLeft = includeDelay ? t.delay : 0;
             t.isPlaying = true;
         }
 
@@ -644,16 +568,10 @@ namespace DG.Tweening
                 this.tween = tween;
             }
 
-            public override bool keepWaiting => tween != null && !tween.isKilled && !tween.isComplete;
+            internal override bool keepWaiting => tween != null && !tween.isKilled && !tween.isComplete;
         }
-    }
 
-    /// <summary>
-    /// Chained settings; each returns the tween.
-    /// </summary>
-    public static class TweenSettingsExtensions
-    {
-        internal static T Set<T>(T t, Action<Tween> apply) where T : Tween
+        private static T Set<T>(T t, Action<Tween> apply) where T : Tween
         {
             if (t != null)
             {
@@ -714,10 +632,10 @@ namespace DG.Tweening
             return Set(t, x => x.speedBased = true);
         }
 
-        /// <summary>True: advance with unscaled time.</summary>
+        /// <summary>Time is never scaled here, so independent update changes nothing.</summary>
         public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
         {
-            return Set(t, x => x.unscaled = isIndependentUpdate);
+            return t;
         }
     }
 }

@@ -24,8 +24,7 @@ namespace AssetBundles
     {
         public static AssetBundleLoadAssetOperation LoadAssetAsync(string assetBundleName, string assetName, Type type)
         {
-            string folder = assetBundleName.EndsWith(".unity3d") ? assetBundleName.Substring(0, assetBundleName.Length - ".unity3d".Length) : assetBundleName;
-            return new AssetBundleLoadAssetOperation(folder + "/" + assetName);
+            return new AssetBundleLoadAssetOperation(assetBundleName.Replace(".unity3d", "") + "/" + assetName);
         }
     }
 
@@ -36,7 +35,7 @@ namespace AssetBundles
     {
         private readonly string path;
 
-        public AssetBundleLoadAssetOperation(string path)
+        internal AssetBundleLoadAssetOperation(string path)
         {
             this.path = path;
         }

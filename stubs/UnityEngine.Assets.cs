@@ -6,29 +6,24 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        private readonly byte[] m_Bytes;
-
-        internal TextAsset(byte[] bytes)
+        internal TextAsset(string text)
         {
-            m_Bytes = bytes;
+            this.text = text;
         }
 
-        public string text => Encoding.UTF8.GetString(m_Bytes);
-        public byte[] bytes => m_Bytes;
+        public string text { get; }
+
+        /// <summary>The text, as in Unity.</summary>
+        public override string ToString() => text;
     }
 
-    public class Texture : Object
-    {
-    }
-
-    public sealed class Texture2D : Texture
+    public sealed class Texture2D : Object
     {
     }
 
@@ -38,7 +33,7 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public float length { get; internal set; } = 1f;
+        public float length => 1f;
     }
 
     public struct CombineInstance
@@ -47,7 +42,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Loads from EngineLoop.ResourcesRoot: GameObject = "path.prefab" (JSON, an inactive template to Instantiate),
-    /// TextAsset = "path" or path + .json/.txt/.bytes, art and audio = a blank object named after the path.
+    /// TextAsset = "path" or "path.json", art and audio = a blank object named after the path.
     /// </summary>
     public static class Resources
     {
@@ -55,43 +50,31 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-        public static Object Load(string path, Type type)
+        internal static Object Load(string path, Type type)
         {
-            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            if (type == typeof(GameObject))
             {
-                GameObject go = LoadPrefab(path);
-                return type == typeof(GameObject) ? go : go?.GetComponent(type);
+                return LoadPrefab(path);
             }
             if (type == typeof(TextAsset))
             {
                 return LoadText(path);
             }
-            string shortName = path.Substring(path.LastIndexOf('/') + 1);
-            if (type == typeof(Sprite))
-            {
-                return new Sprite { name = shortName };
-            }
-            if (type == typeof(Texture2D) || type == typeof(Texture))
-            {
-                return new Texture2D { name = shortName };
-            }
-            if (type == typeof(AudioClip))
-            {
-                return new AudioClip { name = shortName };
-            }
-            return null;
+            var art = (Object)Activator.CreateInstance(type, true);
+            art.name = path.Substring(path.LastIndexOf('/') + 1);
+            return art;
         }
 
         internal static void ClearCache() => s_Templates.Clear();
 
         private static TextAsset LoadText(string path)
         {
-            foreach (string ext in new[] { "", ".json", ".txt", ".bytes" })
+            foreach (string ext in new[] { "", ".json" })
             {
                 string file = Path.Combine(EngineLoop.ResourcesRoot, path + ext);
                 if (File.Exists(file))
                 {
-                    return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(path) };
+                    return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(path) };
                 }
             }
             return null;
@@ -110,7 +93,7 @@ namespace UnityEngine
             }
             try
             {
-                using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
+                using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
                 GameObject go = new PrefabReader(path).Read(doc.RootElement);
                 s_Templates[path] = go;
                 return go;
@@ -127,7 +110,6 @@ namespace UnityEngine
     internal sealed class PrefabReader
     {
         private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
-        private static readonly JsonSerializerOptions s_Json = new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true };
         private readonly string m_Path;
         private readonly List<(Component c, JsonElement e)> m_Members = new List<(Component, JsonElement)>();
         private GameObject m_Root;
@@ -160,8 +142,6 @@ namespace UnityEngine
                 parent.transform.m_Children.Add(go.transform);
             }
             go.m_ActiveSelf = !e.TryGetProperty("active", out JsonElement a) || a.GetBoolean();
-            go.layer = e.TryGetProperty("layer", out JsonElement l) ? l.GetInt32() : 0;
-            go.tag = Str(e, "tag") ?? "Untagged";
             if (e.TryGetProperty("localPosition", out JsonElement lp))
             {
                 go.transform.localPosition = (Vector3)Convert(lp, typeof(Vector3));
@@ -197,12 +177,8 @@ namespace UnityEngine
         private static string Str(JsonElement e, string key) =>
             e.TryGetProperty(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : null;
 
-        internal static Type FindType(string name)
+        private static Type FindType(string name)
         {
-            if (string.IsNullOrEmpty(name))
-            {
-                return null;
-            }
             lock (s_Types)
             {
                 if (s_Types.TryGetValue(name, out Type cached))
@@ -268,10 +244,6 @@ namespace UnityEngine
 
         private object Convert(JsonElement v, Type t)
         {
-            if (v.ValueKind == JsonValueKind.Null)
-            {
-                return t.IsValueType ? Activator.CreateInstance(t) : null;
-            }
             if (v.ValueKind == JsonValueKind.Object && v.TryGetProperty("ref", out JsonElement r))
             {
                 string path = r.GetString();
@@ -286,52 +258,24 @@ namespace UnityEngine
                 }
                 if (typeof(Component).IsAssignableFrom(t))
                 {
-                    return node.GetComponent(t) ?? throw new FormatException("no " + t.Name + " on '" + path + "'");
+                    return node.gameObject.GetComponent(t) ?? throw new FormatException("no " + t.Name + " on '" + path + "'");
                 }
                 return node.gameObject;
             }
-            if (v.ValueKind == JsonValueKind.Object && v.TryGetProperty("asset", out JsonElement a))
-            {
-                return Resources.Load(a.GetString(), t);
-            }
             if (t == typeof(string))
             {
-                return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
+                return v.GetString();
             }
-            if (t.IsEnum)
+            if (t.IsPrimitive)
             {
-                return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString(), true) : Enum.ToObject(t, v.GetInt64());
+                object n = v.ValueKind == JsonValueKind.Number ? v.GetDouble() : v.GetBoolean();
+                return System.Convert.ChangeType(n, t, CultureInfo.InvariantCulture);
             }
-            if (t.IsPrimitive || t == typeof(decimal))
+            if (t == typeof(Vector2) || t == typeof(Vector3))
             {
-                if (v.ValueKind == JsonValueKind.True || v.ValueKind == JsonValueKind.False)
-                {
-                    return System.Convert.ChangeType(v.GetBoolean(), t);
-                }
-                string s = v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
-                return System.Convert.ChangeType(t == typeof(bool) ? (object)bool.Parse(s) : decimal.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture), t, CultureInfo.InvariantCulture);
-            }
-            if (t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Color) || t == typeof(Rect))
-            {
-                if (t == typeof(Color) && v.ValueKind == JsonValueKind.String)
-                {
-                    return ColorUtility.TryParseHtmlString(v.GetString(), out Color col) ? col : throw new FormatException("bad colour " + v);
-                }
-                float[] n = v.EnumerateArray().Select(x => x.GetSingle()).ToArray();
-                float At(int i, float d) => i < n.Length ? n[i] : d;
-                if (t == typeof(Vector2))
-                {
-                    return new Vector2(At(0, 0), At(1, 0));
-                }
-                if (t == typeof(Vector3))
-                {
-                    return new Vector3(At(0, 0), At(1, 0), At(2, 0));
-                }
-                if (t == typeof(Rect))
-                {
-                    return new Rect(At(0, 0), At(1, 0), At(2, 0), At(3, 0));
-                }
-                return new Color(At(0, 0), At(1, 0), At(2, 0), At(3, 1));
+                float[] n = v.EnumerateArray().Select(x => x.GetSingle()).Concat(new float[3]).ToArray();
+                var p = new Vector3(n[0], n[1], n[2]);
+                return t == typeof(Vector2) ? (Vector2)p : p;
             }
             if (typeof(Object).IsAssignableFrom(t) && v.ValueKind == JsonValueKind.String)
             {
@@ -345,23 +289,14 @@ namespace UnityEngine
                 Array.Copy(items, arr, items.Length);
                 return arr;
             }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var list = (IList)Activator.CreateInstance(t);
-                foreach (JsonElement x in v.EnumerateArray())
-                {
-                    list.Add(Convert(x, t.GetGenericArguments()[0]));
-                }
-                return list;
-            }
-            return JsonSerializer.Deserialize(v.GetRawText(), t, s_Json);
+            throw new FormatException("values of type " + t.Name + " are not read");
         }
     }
 
     /// <summary>
-    /// Object.Instantiate: clones a GameObject tree with its components. Values are copied field by field;
-    /// references into the cloned tree point to the clones; arrays and List&lt;T&gt; are copied; delegates,
-    /// UnityEvents and other collections keep the clone's own (initial) value, as Unity does not copy them.
+    /// Object.Instantiate: clones a GameObject tree with its components. Fields are copied; references into the
+    /// cloned tree point to the clones; arrays and List&lt;T&gt; are copied; readonly fields, delegates and other
+    /// collections keep the clone's own (initial) value, as Unity does not copy them.
     /// </summary>
     internal static class Cloner
     {
@@ -373,14 +308,7 @@ namespace UnityEngine
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-            if (srcGo == null)
-            {
-                Object copy = (Object)MemberwiseCopy(original);
-                copy.NewInstanceId();
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject srcGo = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject clone = CloneTree(srcGo, null, map);
             clone.name = srcGo.name + "(Clone)";
@@ -417,7 +345,6 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, true)
             {
-                layer = src.layer,
                 tag = src.tag,
                 m_ActiveSelf = src.m_ActiveSelf,
             };
@@ -458,8 +385,8 @@ namespace UnityEngine
         }
 
         private static bool Skipped(Type t) =>
-            typeof(Delegate).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)
-            || (typeof(IEnumerable).IsAssignableFrom(t) && t != typeof(string) && !t.IsArray && !typeof(Object).IsAssignableFrom(t)
+            typeof(Delegate).IsAssignableFrom(t)
+            || (typeof(IEnumerable).IsAssignableFrom(t) && t != typeof(string) && !t.IsArray
                 && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)));
 
         private static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
@@ -494,8 +421,5 @@ namespace UnityEngine
                     return v;
             }
         }
-
-        private static object MemberwiseCopy(object o) =>
-            typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
     }
 }

@@ -18,9 +18,6 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
         public static int targetFrameRate { get; set; } = -1;
-
-        /// <summary>EngineLoop.DataFolder.</summary>
-        public static string persistentDataPath => EngineLoop.DataFolder;
     }
 
     public static class Screen
@@ -29,24 +26,12 @@ namespace UnityEngine
         public static int height => 1920;
     }
 
+    /// <summary>No physics is simulated, so layer collisions change nothing.</summary>
     public static class Physics
     {
-        private static readonly HashSet<(int, int)> s_Ignored = new HashSet<(int, int)>();
-
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore)
-            {
-                s_Ignored.Add(key);
-            }
-            else
-            {
-                s_Ignored.Remove(key);
-            }
         }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => s_Ignored.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
     }
 
     /// <summary>Ids are handed out per name on first use; "Default" is 0.</summary>
@@ -56,14 +41,12 @@ namespace UnityEngine
 
         public static int NameToID(string name)
         {
-            if (!s_Ids.TryGetValue(name ?? "", out int id))
+            if (!s_Ids.TryGetValue(name, out int id))
             {
-                id = s_Ids.Count;
-                s_Ids[name ?? ""] = id;
+                s_Ids[name] = id = s_Ids.Count;
             }
             return id;
         }
-
     }
 
     /// <summary>Kept as a JSON dictionary in DataFolder/prefs.json; every Set writes the file.</summary>
@@ -100,31 +83,13 @@ namespace UnityEngine
             Save();
         }
 
-        public static int GetInt(string key, int defaultValue = 0) => Get(key, 'i') is string s ? int.Parse(s) : defaultValue;
-
         public static float GetFloat(string key, float defaultValue = 0f) =>
             Get(key, 'f') is string s ? float.Parse(s, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
 
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
 
-        public static void SetInt(string key, int value) => Set(key, 'i', value.ToString());
         public static void SetFloat(string key, float value) => Set(key, 'f', value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                Save();
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
 
         public static void Save()
         {
@@ -153,7 +118,7 @@ namespace UnityEngine
         {
             get
             {
-                Camera[] all = FindObjectsOfType<Camera>();
+                Camera[] all = EngineLoop.Roots.SelectMany(r => r.GetComponentsInChildren<Camera>()).ToArray();
                 return all.FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera") ?? all.FirstOrDefault();
             }
         }
@@ -179,25 +144,18 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public int sortingLayerID { get; set; }
         public int sortingOrder { get; set; }
-
-        public string sortingLayerName
-        {
-            set => sortingLayerID = SortingLayer.NameToID(value);
-        }
+        public string sortingLayerName { get; set; } = "Default";
     }
 
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
+    /// <summary>Draws nothing, so there is no trail to clear.</summary>
     public sealed class TrailRenderer : Renderer
     {
-        public float time { get; set; } = 5f;
-
         public void Clear()
         {
         }
@@ -211,28 +169,34 @@ namespace UnityEngine
 
     public sealed class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
     }
 
-    /// <summary>Parameters are stored; nothing animates.</summary>
+    /// <summary>Nothing animates, and nothing reads the parameters back.</summary>
     public sealed class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
+        public void SetBool(string name, bool value)
+        {
+        }
 
-        public void SetBool(string name, bool value) => m_Params[name] = value;
-        public void SetFloat(string name, float value) => m_Params[name] = value;
-        public void SetInteger(string name, int value) => m_Params[name] = value;
-        public void SetTrigger(string name) => m_Params[name] = true;
-        public bool GetBool(string name) => m_Params.TryGetValue(name, out object v) && v is bool b && b;
-        public float GetFloat(string name) => m_Params.TryGetValue(name, out object v) && v is float f ? f : 0f;
-        public int GetInteger(string name) => m_Params.TryGetValue(name, out object v) && v is int i ? i : 0;
+        public void SetFloat(string name, float value)
+        {
+        }
+
+        public void SetInteger(string name, int value)
+        {
+        }
+
+        public void SetTrigger(string name)
+        {
+        }
     }
 
-    /// <summary>Plays silently; isPlaying stays true for clip.length seconds of game time (forever when looping).</summary>
+    /// <summary>Plays silently from time (set before Play, as seconds into the clip); isPlaying stays true until the clip's end
+    /// in game time (forever when looping).</summary>
     public sealed class AudioSource : Behaviour
     {
         private bool m_Playing;
+        private float m_StartTime;
         private float m_StartedAt;
 
         public AudioClip clip { get; set; }
@@ -243,7 +207,7 @@ namespace UnityEngine
         public float dopplerLevel { get; set; } = 1f;
         public float panStereo { get; set; }
 
-        private float Elapsed => Time.unscaledTime - m_StartedAt;
+        private float Elapsed => Time.time - m_StartedAt;
         private float Length => clip != null ? clip.length : 0f;
 
         public bool isPlaying => m_Playing && (loop || Elapsed < Length);
@@ -251,15 +215,23 @@ namespace UnityEngine
         public float time
         {
             get => !m_Playing ? 0f : loop && Length > 0 ? Elapsed % Length : Math.Min(Elapsed, Length);
-            set => m_StartedAt = Time.unscaledTime - value;
+            set
+            {
+                m_StartTime = value;
+                m_StartedAt = Time.time - value;
+            }
         }
 
         public void Play()
         {
             m_Playing = clip != null;
-            m_StartedAt = Time.unscaledTime;
+            m_StartedAt = Time.time - m_StartTime;
         }
 
-        public void Stop() => m_Playing = false;
+        public void Stop()
+        {
+            m_Playing = false;
+            m_StartTime = 0;
+        }
     }
 }

@@ -3,13 +3,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
     public class Object
     {
-        private static int s_NextId;
-        [NonSerialized] private int m_InstanceId = --s_NextId;
         [NonSerialized] internal bool m_Destroyed;
         [NonSerialized] private string m_Name = "";
 
@@ -18,12 +17,6 @@ namespace UnityEngine
             get => m_Name;
             set => m_Name = value ?? "";
         }
-
-        public int GetInstanceID() => m_InstanceId;
-
-        internal void NewInstanceId() => m_InstanceId = --s_NextId;
-
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
         private static bool IsDead(Object o) => (object)o == null || o.m_Destroyed;
 
@@ -43,7 +36,7 @@ namespace UnityEngine
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsDead(this);
 
-        public override int GetHashCode() => m_InstanceId;
+        public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj)
@@ -64,10 +57,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
             (T)Cloner.Clone(original, parent, instantiateInWorldSpace);
-
-        /// <summary>Components of type T on active scene objects.</summary>
-        internal static T[] FindObjectsOfType<T>() where T : Component =>
-            EngineLoop.Roots.SelectMany(r => r.transform.SelfAndDescendants(false)).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
     }
 
     public sealed class GameObject : Object
@@ -76,10 +65,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_ActiveSelf = true;
         [NonSerialized] internal bool m_Template;
         private readonly RectTransform m_Transform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, false)
         {
@@ -101,7 +86,6 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
         public Transform transform => m_Transform;
-        public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => m_ActiveSelf;
 
@@ -133,16 +117,14 @@ namespace UnityEngine
             Lifecycle.OnHierarchyActiveChanged(this, was);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            Component c = AddComponentSilently(type);
+            Component c = AddComponentSilently(typeof(T));
             if (c is MonoBehaviour mb && activeInHierarchy)
             {
                 Lifecycle.Wake(mb);
             }
-            return c;
+            return (T)c;
         }
 
         /// <summary>Adds without Awake/OnEnable (used by prefab reading and cloning).</summary>
@@ -164,11 +146,11 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-        public Component GetComponent(Type type) => m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
+        internal Component GetComponent(Type type) => m_Components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_Destroyed);
 
         public T[] GetComponents<T>() => m_Components.Where(c => c is T && !c.m_Destroyed).Cast<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             m_Transform.SelfAndDescendants(includeInactive).SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
@@ -186,22 +168,9 @@ namespace UnityEngine
             return default;
         }
 
-        /// <summary>Finds an active scene object by name, or by path when the name holds '/'.</summary>
+        /// <summary>Finds an active scene object by name.</summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in EngineLoop.Roots)
-                {
-                    Transform hit = root.name == parts[0] ? (parts.Length > 1 ? root.transform.Find(parts[1]) : root.transform) : null;
-                    if (hit != null && hit.gameObject.activeInHierarchy)
-                    {
-                        return hit.gameObject;
-                    }
-                }
-                return null;
-            }
             foreach (GameObject root in EngineLoop.Roots)
             {
                 Transform hit = root.transform.SelfAndDescendants(false).FirstOrDefault(t => t.name == name);
@@ -221,58 +190,28 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.transform;
 
-        public override string name
-        {
-            get => m_GameObject?.name;
-            set => m_GameObject.name = value;
-        }
+        public override string name => m_GameObject?.name;
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
     }
 
     public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal readonly List<Transform> m_Children = new List<Transform>();
-        private Vector3 m_LocalPosition;
-        private Vector3 m_LocalScale = Vector3.one;
-        private Vector3 m_LocalEuler;
-
-        public Vector3 localPosition
-        {
-            get => m_LocalPosition;
-            set => m_LocalPosition = value;
-        }
-
-        public Vector3 localScale
-        {
-            get => m_LocalScale;
-            set => m_LocalScale = value;
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get => m_LocalEuler;
-            set => m_LocalEuler = value;
-        }
+        public Vector3 localPosition { get; set; }
+        public Vector3 localScale { get; set; } = Vector3.one;
+        public Vector3 localEulerAngles { get; set; }
 
         /// <summary>World position is the parent's world position plus localPosition (no scale or rotation).</summary>
         public Vector3 position
         {
-            get => m_Parent == null ? m_LocalPosition : m_Parent.position + m_LocalPosition;
-            set => m_LocalPosition = m_Parent == null ? value : value - m_Parent.position;
+            get => m_Parent == null ? localPosition : m_Parent.position + localPosition;
+            set => localPosition = m_Parent == null ? value : value - m_Parent.position;
         }
 
-        public Transform parent
-        {
-            get => m_Parent;
-            set => SetParent(value, true);
-        }
+        public Transform parent => m_Parent;
 
         public int childCount => m_Children.Count;
 
@@ -285,13 +224,6 @@ namespace UnityEngine
             if (parent == m_Parent)
             {
                 return;
-            }
-            for (Transform p = parent; p != null; p = p.m_Parent)
-            {
-                if (p == this)
-                {
-                    throw new InvalidOperationException("SetParent would make a loop: " + name);
-                }
             }
             GameObject go = gameObject;
             bool was = go.activeInHierarchy;
@@ -327,10 +259,6 @@ namespace UnityEngine
             Transform t = this;
             foreach (string part in n.Split('/'))
             {
-                if (part.Length == 0)
-                {
-                    continue;
-                }
                 t = t.m_Children.FirstOrDefault(c => c.name == part);
                 if (t == null)
                 {
@@ -359,7 +287,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Every GameObject's transform. anchoredPosition is localPosition's x/y; the pivot is used only for rect.
+    /// Every GameObject's transform. anchoredPosition is localPosition's x/y; anchors are not modelled, so rect is
+    /// sizeDelta around a centre pivot.
     /// </summary>
     public sealed class RectTransform : Transform
     {
@@ -372,55 +301,29 @@ namespace UnityEngine
         }
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
-            get => new Vector2(localPosition.x, localPosition.y);
+            get => localPosition;
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
 
-        /// <summary>Size from sizeDelta, plus the parent's size share when the anchors are apart.</summary>
-        public Rect rect
-        {
-            get
-            {
-                Vector2 size = sizeDelta;
-                if (anchorMin != anchorMax && parent is RectTransform p)
-                {
-                    Rect pr = p.rect;
-                    size += new Vector2(pr.width * (anchorMax.x - anchorMin.x), pr.height * (anchorMax.y - anchorMin.y));
-                }
-                return new Rect(new Vector2(-size.x * pivot.x, -size.y * pivot.y), size);
-            }
-        }
+        public Rect rect => new Rect(sizeDelta * -0.5f, sizeDelta);
 
+        /// <summary>Sets the size along the edge's axis and the position inset from that edge.</summary>
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
         {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            Vector2 amin = anchorMin, amax = anchorMax, sd = sizeDelta, ap = anchoredPosition;
-            float anchor = end ? 1 : 0;
-            float piv = axis == 0 ? pivot.x : pivot.y;
-            float pos = end ? -inset - size * (1 - piv) : inset + size * piv;
-            if (axis == 0)
+            float pos = (edge == Edge.Right || edge == Edge.Top ? -1 : 1) * (inset + size / 2);
+            if (edge == Edge.Left || edge == Edge.Right)
             {
-                amin.x = amax.x = anchor;
-                sd.x = size;
-                ap.x = pos;
+                sizeDelta = new Vector2(size, sizeDelta.y);
+                anchoredPosition = new Vector2(pos, anchoredPosition.y);
             }
             else
             {
-                amin.y = amax.y = anchor;
-                sd.y = size;
-                ap.y = pos;
+                sizeDelta = new Vector2(sizeDelta.x, size);
+                anchoredPosition = new Vector2(anchoredPosition.x, pos);
             }
-            anchorMin = amin;
-            anchorMax = amax;
-            sizeDelta = sd;
-            anchoredPosition = ap;
         }
     }
 
@@ -455,10 +358,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (routine == null)
-            {
-                throw new NullReferenceException("routine is null");
-            }
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
@@ -466,33 +365,21 @@ namespace UnityEngine
             }
             return Coroutines.Start(this, routine);
         }
-
-        public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
-
-        public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
-
-        public void StopAllCoroutines() => Coroutines.StopAll(this);
     }
 
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Field)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-
         public TooltipAttribute(string tooltip)
         {
-            this.tooltip = tooltip;
         }
     }
 
@@ -507,9 +394,3 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.EventSystems
-{
-    public class UIBehaviour : MonoBehaviour
-    {
-    }
-}

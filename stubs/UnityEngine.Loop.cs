@@ -11,7 +11,7 @@ using System.Threading;
 namespace UnityEngine
 {
     /// <summary>
-    /// Stand-in only (not Unity API): drives frames, holds the scene roots and simulates taps, clicks and keys.
+    /// Stand-in only (not Unity API): drives frames, holds the scene roots and simulates taps and clicks.
     /// </summary>
     public static class EngineLoop
     {
@@ -20,13 +20,11 @@ namespace UnityEngine
         private static readonly List<Object> s_PendingDestroy = new List<Object>();
         private static readonly MainThreadContext s_Context = new MainThreadContext();
         internal static readonly List<GameObject> s_Held = new List<GameObject>();
-        private static readonly HashSet<KeyCode> s_KeysPending = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
         private static bool s_MouseDownPending, s_MouseUpPending;
         internal static bool s_MouseDown, s_MouseUp;
         private static string s_DataFolder;
 
-        public static string ResourcesRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        internal static readonly string ResourcesRoot = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         /// <summary>Where PlayerPrefs live (prefs.json); env CARFACTORY_DATA, else ~/.carfactory.</summary>
         public static string DataFolder
@@ -41,8 +39,8 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>When on, Debug.Log/LogWarning print to stdout.</summary>
-        public static bool Verbose { get; set; }
+        /// <summary>When on (env CARFACTORY_VERBOSE), Debug.Log/LogWarning print to stdout.</summary>
+        public static bool Verbose { get; set; } = Environment.GetEnvironmentVariable("CARFACTORY_VERBOSE") != null;
 
         /// <summary>Every Debug.LogError/LogException and every exception caught from game code.</summary>
         public static List<string> Errors { get; } = new List<string>();
@@ -53,8 +51,6 @@ namespace UnityEngine
         {
             EnsureContext();
             Time.Advance(deltaTime);
-            s_KeysDown.UnionWith(s_KeysPending);
-            s_KeysPending.Clear();
             s_MouseDown = s_MouseDownPending;
             s_MouseUp = s_MouseUpPending;
             s_MouseDownPending = s_MouseUpPending = false;
@@ -72,14 +68,7 @@ namespace UnityEngine
                 }
             }
             Coroutines.Tick(false);
-            try
-            {
-                DG.Tweening.DOTween.ManualUpdate(Time.deltaTime, Time.unscaledDeltaTime);
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
+            DG.Tweening.DOTween.ManualUpdate(Time.deltaTime);
             s_Context.Pump();
             foreach (MonoBehaviour b in s_Behaviours.ToList())
             {
@@ -91,33 +80,16 @@ namespace UnityEngine
             Coroutines.Tick(true);
             ProcessDestroys();
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
-            s_KeysDown.Clear();
             s_MouseDown = s_MouseUp = false;
         }
 
         public static void Run(float seconds, float dt = 1f / 60)
         {
-            for (int n = Frames(seconds, dt); n > 0; n--)
+            for (int n = (int)Math.Ceiling(seconds / dt - 1e-3); n > 0; n--)
             {
                 Step(dt);
             }
         }
-
-        /// <summary>Steps until cond holds (checked before each frame); false if maxSeconds of game time pass first.</summary>
-        public static bool RunUntil(Func<bool> cond, float maxSeconds = 30, float dt = 1f / 60)
-        {
-            for (int n = Frames(maxSeconds, dt); !cond(); n--)
-            {
-                if (n <= 0)
-                {
-                    return false;
-                }
-                Step(dt);
-            }
-            return true;
-        }
-
-        private static int Frames(float seconds, float dt) => (int)Math.Ceiling(seconds / dt - 1e-3);
 
         /// <summary>Destroys every scene object now (OnDisable/OnDestroy run), drops pending work, time back to 0.</summary>
         public static void Reset()
@@ -134,18 +106,9 @@ namespace UnityEngine
             s_Behaviours.Clear();
             s_PendingDestroy.Clear();
             s_Held.Clear();
-            s_KeysPending.Clear();
-            s_KeysDown.Clear();
             s_MouseDownPending = s_MouseUpPending = s_MouseDown = s_MouseUp = false;
             Coroutines.Clear();
-            try
-            {
-                DG.Tweening.DOTween.KillAll();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
+            DG.Tweening.DOTween.KillAll();
             s_Context.Clear();
             Resources.ClearCache();
             PlayerPrefs.Unload();
@@ -228,9 +191,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Input.GetKeyDown(key) is true during the next Step.</summary>
-        public static void PressKey(KeyCode key) => s_KeysPending.Add(key);
-
         private static bool CanTouch(GameObject go)
         {
             if (go == null || !go.activeInHierarchy)
@@ -286,10 +246,7 @@ namespace UnityEngine
                     if (!b.m_Started && b.m_OnEnableCalled && !b.m_Destroyed)
                     {
                         b.m_Started = true;
-                        if (Lifecycle.Call(b, "Start") is IEnumerator routine && b.gameObject.activeInHierarchy)
-                        {
-                            b.StartCoroutine(routine);
-                        }
+                        Lifecycle.Call(b, "Start");
                     }
                 }
             }
@@ -354,17 +311,9 @@ namespace UnityEngine
             }
             else if (o is Component c)
             {
-                if (c is Transform)
-                {
-                    Debug.LogError("Destroying the transform component is not permitted: " + c.name);
-                    return;
-                }
                 if (c is MonoBehaviour b)
                 {
-                    if (b.m_OnEnableCalled)
-                    {
-                        Lifecycle.Sleep(b);
-                    }
+                    Lifecycle.Sleep(b);
                     Coroutines.StopAll(b);
                     if (b.m_Awoken)
                     {
@@ -404,26 +353,16 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the message if the type has it; exceptions are logged, not thrown.</summary>
-        internal static object Call(MonoBehaviour b, string name, params object[] args)
+        internal static void Call(MonoBehaviour b, string name, params object[] args)
         {
-            MethodInfo m = Find(b.GetType(), name, args.Length);
-            if (m == null)
-            {
-                return null;
-            }
             try
             {
-                return m.Invoke(b, args.Length == 0 ? null : args);
+                Find(b.GetType(), name, args.Length)?.Invoke(b, args.Length == 0 ? null : args);
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogException(e.InnerException ?? e);
+                Debug.LogException(e.InnerException);
             }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-            return null;
         }
 
         internal static void Wake(MonoBehaviour b)
@@ -534,10 +473,6 @@ namespace UnityEngine
 
         public override void Post(SendOrPostCallback d, object state) => m_Queue.Enqueue((d, state));
 
-        public override void Send(SendOrPostCallback d, object state) => d(state);
-
-        public override SynchronizationContext CreateCopy() => this;
-
         internal void Pump()
         {
             for (int n = 0; n < 10000 && m_Queue.TryDequeue(out var item); n++)
@@ -563,14 +498,13 @@ namespace UnityEngine
 
     public class YieldInstruction
     {
-        /// <summary>Stand-in hook: a coroutine (or awaiter) that yields this waits while it is true.</summary>
-        public virtual bool keepWaiting => false;
+        /// <summary>Stand-in hook: a coroutine that yields this waits while it is true.</summary>
+        internal virtual bool keepWaiting => false;
     }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Routine;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal float m_ResumeAt;
@@ -580,11 +514,10 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Routine = routine;
             m_Stack.Push(routine);
         }
 
-        public override bool keepWaiting => !m_Done;
+        internal override bool keepWaiting => !m_Done;
     }
 
     public sealed class WaitForSeconds : YieldInstruction
@@ -601,17 +534,8 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
+    /// <summary>Runs as a nested routine that yields null each frame until the predicate holds.</summary>
+    public sealed class WaitUntil : IEnumerator
     {
         private readonly Func<bool> m_Predicate;
 
@@ -620,7 +544,11 @@ namespace UnityEngine
             m_Predicate = predicate;
         }
 
-        public override bool keepWaiting => !m_Predicate();
+        public object Current => null;
+        public bool MoveNext() => !m_Predicate();
+        public void Reset()
+        {
+        }
     }
 
     /// <summary>Coroutine scheduling: resumes after Update (or at end of frame for WaitForEndOfFrame).</summary>
@@ -634,22 +562,6 @@ namespace UnityEngine
             s_All.Add(co);
             Advance(co);
             return co;
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine co)
-        {
-            if (co != null && co.m_Owner == owner)
-            {
-                Finish(co);
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in s_All.Where(c => c.m_Owner == owner && c.m_Routine == routine).ToList())
-            {
-                Finish(co);
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner)
@@ -692,20 +604,8 @@ namespace UnityEngine
             }
         }
 
-        private static bool Ready(Coroutine co)
-        {
-            switch (co.m_Wait)
-            {
-                case null:
-                    return true;
-                case WaitForSeconds _:
-                    return Time.time >= co.m_ResumeAt - 1e-6f;
-                case YieldInstruction y:
-                    return !y.keepWaiting;
-                default:
-                    return true;
-            }
-        }
+        private static bool Ready(Coroutine co) =>
+            co.m_Wait is WaitForSeconds ? Time.time >= co.m_ResumeAt - 1e-6f : !(co.m_Wait is YieldInstruction y && y.keepWaiting);
 
         private static void Advance(Coroutine co)
         {
@@ -714,10 +614,6 @@ namespace UnityEngine
                 if (co.m_Stack.Count == 0)
                 {
                     Finish(co);
-                    foreach (Coroutine waiter in s_All.Where(w => w.m_Wait == co && w.m_WaitFrame < Time.frameCount).ToList())
-                    {
-                        Advance(waiter);
-                    }
                     return;
                 }
                 IEnumerator top = co.m_Stack.Peek();
@@ -754,26 +650,24 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Game time; timeScale is always 1, so unscaled and scaled time are the same.</summary>
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
+        public static float unscaledDeltaTime => deltaTime;
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
-        internal static float unscaledTime { get; private set; }
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             deltaTime = dt;
-            time += deltaTime;
-            unscaledTime += dt;
+            time += dt;
         }
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0;
+            deltaTime = time = 0;
             frameCount = 0;
         }
     }
@@ -785,10 +679,11 @@ namespace UnityEngine
         /// <summary>1 while EngineLoop.Press holds an object.</summary>
         public static int touchCount => EngineLoop.s_Held.Count > 0 ? 1 : 0;
 
-        /// <summary>The held object's position (screen and world coincide in the stand-in).</summary>
+        /// <summary>The last pressed object's position (screen and world coincide in the stand-in).</summary>
         public static Vector3 mousePosition { get; internal set; }
 
-        public static bool GetKeyDown(KeyCode key) => EngineLoop.s_KeysDown.Contains(key);
+        /// <summary>The host has no keyboard.</summary>
+        public static bool GetKeyDown(KeyCode key) => false;
         public static bool GetMouseButtonDown(int button) => button == 0 && EngineLoop.s_MouseDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && EngineLoop.s_MouseUp;
         public static bool GetMouseButton(int button) => button == 0 && EngineLoop.s_Held.Count > 0;
@@ -796,29 +691,23 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         S = 115,
     }
 
-    public interface ILogger
+    public sealed class Logger
     {
-        bool logEnabled { get; set; }
+        public bool logEnabled { get; set; } = true;
     }
 
     /// <summary>Log/LogWarning print only when EngineLoop.Verbose and logEnabled; errors always go to EngineLoop.Errors and stderr.</summary>
     public static class Debug
     {
-        private sealed class Logger : ILogger
-        {
-            public bool logEnabled { get; set; } = true;
-        }
-
-        public static ILogger unityLogger { get; } = new Logger();
+        public static Logger unityLogger { get; } = new Logger();
 
         public static void Log(object message) => Print("", message);
         public static void LogWarning(object message) => Print("Warning: ", message);
         public static void LogError(object message) => Error(message?.ToString() ?? "Null");
-        public static void LogException(Exception exception) => Error(exception?.ToString() ?? "Null exception");
+        internal static void LogException(Exception exception) => Error(exception.ToString());
 
         private static void Print(string prefix, object message)
         {

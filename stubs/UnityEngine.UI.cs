@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
@@ -12,67 +11,35 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    /// <summary>Runtime listeners only; Invoke calls a snapshot, so listeners may add or remove others.</summary>
-    public abstract class UnityEventBase
+    /// <summary>Runtime listeners only; Invoke calls a snapshot, so listeners may add others.</summary>
+    public class UnityEvent
     {
-        private protected readonly List<Delegate> m_Calls = new List<Delegate>();
+        private readonly List<UnityAction> m_Calls = new List<UnityAction>();
 
-        public void RemoveAllListeners() => m_Calls.Clear();
+        public void AddListener(UnityAction call) => m_Calls.Add(call);
 
-        private protected void Add(Delegate d) => m_Calls.Add(d);
-
-        private protected void Remove(Delegate d)
-        {
-            int i = m_Calls.LastIndexOf(d);
-            if (i >= 0)
-            {
-                m_Calls.RemoveAt(i);
-            }
-        }
+        public void Invoke() => Array.ForEach(m_Calls.ToArray(), a => a());
     }
 
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent<T0>
     {
-        public void AddListener(UnityAction call) => Add(call);
-        public void RemoveListener(UnityAction call) => Remove(call);
+        private readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 
-        public void Invoke()
-        {
-            foreach (UnityAction a in m_Calls.ToArray())
-            {
-                a();
-            }
-        }
-    }
+        public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
 
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0> call) => Add(call);
-        public void RemoveListener(UnityAction<T0> call) => Remove(call);
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (UnityAction<T0> a in m_Calls.ToArray())
-            {
-                a(arg0);
-            }
-        }
+        public void Invoke(T0 arg0) => Array.ForEach(m_Calls.ToArray(), a => a(arg0));
     }
 }
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
-    public class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         private float m_FillAmount = 1f;
 
@@ -81,17 +48,17 @@ namespace UnityEngine.UI
         public float fillAmount
         {
             get => m_FillAmount;
-            set => m_FillAmount = Mathf.Clamp01(value);
+            set => m_FillAmount = Math.Clamp(value, 0f, 1f);
         }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
-        public Texture texture { get; set; }
+        public Texture2D texture { get; set; }
         public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         private string m_Text = "";
 
@@ -105,40 +72,28 @@ namespace UnityEngine.UI
         public int resizeTextMaxSize { get; set; } = 40;
     }
 
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
         public Graphic targetGraphic { get; set; }
 
         /// <summary>The target graphic as an Image.</summary>
-        public Image image
-        {
-            get => targetGraphic as Image;
-            set => targetGraphic = value;
-        }
+        public Image image => targetGraphic as Image;
 
-        public bool IsInteractable() => interactable && isActiveAndEnabled;
+        internal bool IsInteractable() => interactable && isActiveAndEnabled;
     }
 
+    /// <summary>Events are get-only, so Instantiate gives each clone its own (Unity does not copy runtime listeners).</summary>
     public class Button : Selectable
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public UnityEvent onClick { get; } = new UnityEvent();
     }
 
     public class Toggle : Selectable
     {
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
         private bool m_IsOn;
 
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-        public Graphic graphic { get; set; }
+        public UnityEvent<bool> onValueChanged { get; } = new UnityEvent<bool>();
         public ToggleGroup group { get; set; }
 
         /// <summary>Setting a new value fires onValueChanged; in a group, turning on turns the others off first, and
@@ -171,7 +126,7 @@ namespace UnityEngine.UI
     }
 
     /// <summary>Tabs: the toggles below it whose group it is.</summary>
-    public class ToggleGroup : UIBehaviour
+    public class ToggleGroup : MonoBehaviour
     {
     }
 
@@ -179,38 +134,31 @@ namespace UnityEngine.UI
     {
         private float m_Value;
 
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-
-        /// <summary>Clamped to [minValue, maxValue].</summary>
+        /// <summary>Clamped to [0, 1], the default range.</summary>
         public float value
         {
             get => m_Value;
-            set => m_Value = Mathf.Clamp(value, minValue, maxValue);
+            set => m_Value = Math.Clamp(value, 0f, 1f);
         }
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : MonoBehaviour
     {
         public bool vertical { get; set; } = true;
     }
 
-    public abstract class LayoutGroup : UIBehaviour
+    public class GridLayoutGroup : MonoBehaviour
     {
         public RectOffset padding { get; set; } = new RectOffset();
-    }
-
-    public class GridLayoutGroup : LayoutGroup
-    {
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
     }
 
-    public class ContentSizeFitter : UIBehaviour
+    public class ContentSizeFitter : MonoBehaviour
     {
     }
 
-    public class GraphicRaycaster : UIBehaviour
+    public class GraphicRaycaster : MonoBehaviour
     {
     }
 }

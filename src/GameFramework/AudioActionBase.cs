@@ -18,41 +18,23 @@ namespace GameFramework
         protected float s_Vol = 1;
         protected AudioSource s_audioSource;
 
-        private readonly int m_AudioId;
         private readonly int m_Guid;
-        private readonly Action<int> m_StartCall;
-        private readonly Action<int> m_EndCall;
 
-        public bool IsDisposed { get; private set; }
-
+        /// <summary>
+        /// AudioManager passes no start or end call, so audioId and the calls are not kept.
+        /// </summary>
         protected AudioActionBase(GameObject root, int audioId, Action<int> startCall, Action<int> endCall)
         {
             s_AudioRoot = root;
-            m_AudioId = audioId;
             m_Guid = ++s_LastGuid;
-            m_StartCall = startCall;
-            m_EndCall = endCall;
             OnAwake();
         }
 
         public async Task Play(AudioData audioConfig)
         {
-            if (audioConfig != null)
-            {
-                s_VoiceType = audioConfig.VoiceType;
-                s_Vol = audioConfig.Vol <= 0 ? 1 : audioConfig.Vol;
-            }
-            AudioSource source = await OnPlay(audioConfig);
-            if (IsDisposed)
-            {
-                AudioTools.DestroyAudioSource(source);
-                return;
-            }
-            s_audioSource = source;
-            if (source != null)
-            {
-                m_StartCall?.Invoke(m_AudioId);
-            }
+            s_VoiceType = audioConfig.VoiceType;
+            s_Vol = audioConfig.Vol <= 0 ? 1 : audioConfig.Vol;
+            s_audioSource = await OnPlay(audioConfig);
         }
 
         public void Update()
@@ -67,11 +49,6 @@ namespace GameFramework
 
         public void Dispose()
         {
-            if (IsDisposed)
-            {
-                return;
-            }
-            IsDisposed = true;
             OnDispose();
             AudioManager.Instance.Remove(this);
         }
@@ -96,33 +73,23 @@ namespace GameFramework
 
         protected void OnEndCall()
         {
-            m_EndCall?.Invoke(m_AudioId);
         }
 
         protected virtual void OnAwake()
         {
         }
 
-        protected virtual void OnDispose()
-        {
-        }
+        protected abstract void OnDispose();
 
         protected virtual void OnPause(bool isPause)
         {
         }
 
-        protected virtual Task<AudioSource> OnPlay(AudioData audioConfig)
-        {
-            return Task.FromResult<AudioSource>(null);
-        }
+        protected abstract Task<AudioSource> OnPlay(AudioData audioConfig);
 
-        protected virtual void OnStop()
-        {
-        }
+        protected abstract void OnStop();
 
-        protected virtual void OnUpdate()
-        {
-        }
+        protected abstract void OnUpdate();
 
         protected virtual void RefreshAudioVolume(VoiceType voiceType, float vol)
         {
@@ -140,18 +107,14 @@ namespace GameFramework
     {
         private float m_EndTime;
 
-        public AudioPlayAction(GameObject root, int audioId, Action<int> startCall, Action<int> endCall)
-            : base(root, audioId, startCall, endCall)
+        public AudioPlayAction(GameObject root)
+            : base(root, 0, null, null)
         {
         }
 
         protected override async Task<AudioSource> OnPlay(AudioData audioConfig)
         {
-            AudioClip clip = audioConfig == null ? null : await AudioTools.LoadAudioClip(audioConfig.ResPath);
-            if (clip == null)
-            {
-                return null;
-            }
+            AudioClip clip = await AudioTools.LoadAudioClip(audioConfig.ResPath);
             AudioSource source = AudioTools.CreateAudioSource(s_AudioRoot, $"audio_{GetAudioGuid()}");
             source.playOnAwake = false;
             source.clip = clip;
@@ -165,7 +128,7 @@ namespace GameFramework
 
         protected override void OnUpdate()
         {
-            if (s_audioSource != null && !s_audioSource.loop && (!s_audioSource.isPlaying || s_audioSource.time >= m_EndTime))
+            if (!s_audioSource.loop && (!s_audioSource.isPlaying || s_audioSource.time >= m_EndTime))
             {
                 Stop();
             }
@@ -173,7 +136,6 @@ namespace GameFramework
 
         protected override void OnStop()
         {
-            OnEndCall();
             Dispose();
         }
 

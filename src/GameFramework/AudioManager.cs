@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,9 +9,7 @@ namespace GameFramework
     /// </summary>
     public class AudioManager
     {
-        private static AudioManager s_Instance;
-
-        public static AudioManager Instance => s_Instance ?? (s_Instance = new AudioManager());
+        public static AudioManager Instance { get; } = new AudioManager();
 
         private readonly Dictionary<int, AudioData> m_Data = new Dictionary<int, AudioData>();
         private readonly List<AudioActionBase> m_Actions = new List<AudioActionBase>();
@@ -20,45 +17,30 @@ namespace GameFramework
 
         public void InitAudioManager(List<AudioData> list)
         {
-            m_Data.Clear();
             foreach (AudioData data in list)
             {
                 m_Data[data.id] = data;
             }
-            if (m_Root == null)
-            {
-                m_Root = new GameObject("AudioRoot");
-                UnityEngine.Object.DontDestroyOnLoad(m_Root);
-                // Removed first so a second start (after the scene was cleared) does not listen twice.
-                MsgDispatcher.RemoveEventListener("GlobalVolumeChange", OnVolumeChange);
-                MsgDispatcher.AddEventListener("GlobalVolumeChange", OnVolumeChange);
-                UpdateManager.RemoveHandle(Update);
-                UpdateManager.AddHandle(Update);
-            }
+            m_Root = new GameObject("AudioRoot");
+            UnityEngine.Object.DontDestroyOnLoad(m_Root);
+            MsgDispatcher.AddEventListener("GlobalVolumeChange", OnVolumeChange);
+            UpdateManager.AddHandle(Update);
         }
 
-        /// <summary>
-        /// Starts the sound of audio id; an unknown id plays nothing and returns null.
-        /// </summary>
-        public AudioActionBase Play(int audioId, Action<int> startCall = null, Action<int> endCall = null)
+        public void Play(int audioId)
         {
-            if (m_Root == null || !m_Data.TryGetValue(audioId, out AudioData data))
-            {
-                Debug.LogWarning("No audio " + audioId);
-                return null;
-            }
+            AudioData data = m_Data[audioId];
             AudioActionBase action;
             if (data.Ptype == (int)AudioActionType.Fade || data.Ptype == (int)AudioActionType.LoopFade)
             {
-                action = new AudioFadeAction(m_Root, audioId, startCall, endCall);
+                action = new AudioFadeAction(m_Root, audioId, null, null);
             }
             else
             {
-                action = new AudioPlayAction(m_Root, audioId, startCall, endCall);
+                action = new AudioPlayAction(m_Root);
             }
             m_Actions.Add(action);
             _ = action.Play(data);
-            return action;
         }
 
         public void Remove(AudioActionBase action)
@@ -67,7 +49,7 @@ namespace GameFramework
         }
 
         /// <summary>
-        /// Stops and releases every sound; InitAudioManager starts it again.
+        /// Stops and releases every sound.
         /// </summary>
         public void Destroy()
         {
@@ -75,8 +57,6 @@ namespace GameFramework
             {
                 action.Dispose();
             }
-            m_Actions.Clear();
-            MsgDispatcher.RemoveEventListener("GlobalVolumeChange", OnVolumeChange);
             UpdateManager.RemoveHandle(Update);
             GlobalUnityEngineAPI.Destroy(m_Root);
             m_Root = null;

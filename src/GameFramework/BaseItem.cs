@@ -7,10 +7,8 @@ namespace GameFramework
     /// A list row made from a template node: Instantiate clones and activates the template, then binds its
     /// widgets (InitializeComponent, InitializeSkin) and runs Awake.
     /// </summary>
-    public class BaseItem
+    public class BaseItem : UIView
     {
-        public GameObject gameObject { get; private set; }
-
         public Transform transform => gameObject.transform;
 
         public void Instantiate(GameObject template, Transform parent)
@@ -27,19 +25,7 @@ namespace GameFramework
             return Object.Instantiate(original, parent);
         }
 
-        protected virtual void InitializeComponent()
-        {
-        }
-
         protected virtual void InitializeSkin()
-        {
-        }
-
-        protected virtual void Awake()
-        {
-        }
-
-        public virtual void Refresh()
         {
         }
 
@@ -49,26 +35,6 @@ namespace GameFramework
         public virtual void Dispose()
         {
             Object.Destroy(gameObject);
-        }
-
-        /// <summary>
-        /// Finds a node by name anywhere under the row, inactive ones included; null when absent.
-        /// </summary>
-        public GameObject Get(string nodeName)
-        {
-            Transform node = UIUtils.FindDeep(gameObject.transform, nodeName);
-            return node == null ? null : node.gameObject;
-        }
-
-        public T Get<T>(string nodeName) where T : Component
-        {
-            GameObject node = Get(nodeName);
-            return node == null ? null : node.GetComponent<T>();
-        }
-
-        public void SetActive(bool active)
-        {
-            gameObject.SetActive(active);
         }
     }
 }

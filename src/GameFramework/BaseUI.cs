@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
@@ -7,10 +6,9 @@ using Object = UnityEngine.Object;
 namespace GameFramework
 {
     /// <summary>
-    /// A screen opened by UIModule.Show. Its view is the prefab "UI/" + class name, and its widgets are
-    /// found by node name.
+    /// A screen opened by UIModule.Show. Its view is the prefab "UI/" + class name.
     /// </summary>
-    public class BaseUI
+    public class BaseUI : UIView
     {
         private const float AnimTime = 0.2f;
 
@@ -19,15 +17,13 @@ namespace GameFramework
         /// <summary>
         /// The arguments given to Show.
         /// </summary>
-        protected internal object[] _args = new object[0];
+        protected internal object[] _args;
 
         public EUINode UINode { get; protected set; }
 
         public EUIAnim OpenAnim { get; protected set; }
 
         public EUIAnim CloseAnim { get; protected set; }
-
-        public GameObject gameObject { get; private set; }
 
         public RectTransform rectTransform => (RectTransform)gameObject.transform;
 
@@ -41,62 +37,21 @@ namespace GameFramework
             return opened.Task;
         }
 
-        protected virtual void InitializeComponent()
-        {
-        }
-
-        protected virtual void Awake()
-        {
-        }
-
-        public virtual void Refresh()
-        {
-        }
-
         public virtual void Dispose()
         {
         }
 
         /// <summary>
-        /// Finds a node by name anywhere under the screen, inactive ones included; null when absent.
-        /// </summary>
-        public GameObject Get(string nodeName)
-        {
-            Transform node = UIUtils.FindDeep(gameObject.transform, nodeName);
-            return node == null ? null : node.gameObject;
-        }
-
-        public T Get<T>(string nodeName) where T : Component
-        {
-            GameObject node = Get(nodeName);
-            return node == null ? null : node.GetComponent<T>();
-        }
-
-        /// <summary>
-        /// Argument index of Show, or default when it was not given. Numbers convert between types.
+        /// Argument index of Show.
         /// </summary>
         protected T GetArg<T>(int index = 0)
         {
-            if (index >= _args.Length || _args[index] == null)
-            {
-                return default;
-            }
-            object arg = _args[index];
-            if (arg is T value)
-            {
-                return value;
-            }
-            return (T)Convert.ChangeType(arg, typeof(T));
+            return (T)_args[index];
         }
 
         protected void CloseSelf()
         {
             GameFrameEntry.GetModule<UIModule>().Close(this);
-        }
-
-        public void SetActive(bool active)
-        {
-            gameObject.SetActive(active);
         }
 
         protected static void Destroy(Object obj)
@@ -107,17 +62,12 @@ namespace GameFramework
         internal void Load(GameObject view, object[] args)
         {
             gameObject = view;
-            _args = args ?? new object[0];
+            _args = args;
             InitializeComponent();
         }
 
         internal void Open()
         {
-            if (OpenAnim == EUIAnim.ScaleIn)
-            {
-                gameObject.transform.localScale = Vector3.zero;
-                gameObject.transform.DOScale(1f, AnimTime);
-            }
             Awake();
             awake = true;
             Refresh();

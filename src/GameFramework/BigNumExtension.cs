@@ -30,25 +30,15 @@ namespace GameFramework
 
         /// <summary>
         /// Parses a decimal integer string; other numeric text ("1.5e12") is read as a double.
-        /// Null, empty or unreadable text gives 0.
+        /// Null or unreadable text gives 0.
         /// </summary>
         public static BigInteger GetPowByString(this string value, bool b = false)
         {
-            if (string.IsNullOrWhiteSpace(value))
-            {
-                return BigInteger.Zero;
-            }
-            BigInteger result;
-            if (BigInteger.TryParse(value.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out result))
+            if (BigInteger.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out BigInteger result))
             {
                 return result;
             }
-            double d;
-            if (double.TryParse(value.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d) && !double.IsNaN(d) && !double.IsInfinity(d))
-            {
-                return new BigInteger(d);
-            }
-            return BigInteger.Zero;
+            return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? new BigInteger(d) : BigInteger.Zero;
         }
 
         /// <summary>
@@ -61,7 +51,7 @@ namespace GameFramework
             int digits = GetDigit(abs);
             foreach (KeyValuePair<int, string> symbol in s_Symbols)
             {
-                if (symbol.Key > 0 && digits > symbol.Key)
+                if (digits > symbol.Key)
                 {
                     BigInteger hundredths = abs * 100 / BigInteger.Pow(10, symbol.Key);
                     string text = (hundredths / 100).ToString();
@@ -76,18 +66,8 @@ namespace GameFramework
             return value.ToString();
         }
 
-        /// <summary>
-        /// a / b as a float; works for values beyond the double range.
-        /// </summary>
         public static float Division(BigInteger a, BigInteger b)
         {
-            int shift = Math.Max(GetDigit(a), GetDigit(b)) - 300;
-            if (shift > 0)
-            {
-                BigInteger scale = BigInteger.Pow(10, shift);
-                a /= scale;
-                b /= scale;
-            }
             return (float)((double)a / (double)b);
         }
 
@@ -123,22 +103,11 @@ namespace GameFramework
         }
 
         /// <summary>
-        /// value ^ exponent (value ≤ 0 gives 0), truncated.
+        /// value ^ exponent, truncated.
         /// </summary>
         public static BigInteger Pow(BigInteger value, double exponent)
         {
-            if (value.Sign <= 0)
-            {
-                return BigInteger.Zero;
-            }
-            double result = Math.Pow((double)value, exponent);
-            if (!double.IsInfinity(result))
-            {
-                return new BigInteger(result);
-            }
-            double log10 = BigInteger.Log10(value) * exponent;
-            int whole = (int)Math.Floor(log10) - 15;
-            return new BigInteger(Math.Pow(10, log10 - whole)) * BigInteger.Pow(10, whole);
+            return new BigInteger(Math.Pow((double)value, exponent));
         }
 
         /// <summary>
@@ -146,10 +115,6 @@ namespace GameFramework
         /// </summary>
         public static BigInteger OfflineGain(int startTime, int endTime, BigInteger speed, params OfflineAdd[] offlineAddList)
         {
-            if (endTime <= startTime)
-            {
-                return BigInteger.Zero;
-            }
             return speed * (endTime - startTime);
         }
     }

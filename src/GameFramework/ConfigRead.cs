@@ -31,8 +31,7 @@ namespace GameFramework
         /// </summary>
         public static async Task<T> readConfigV<T>() where T : BaseConfig, new()
         {
-            List<T> rows = await ReadRows<T>();
-            return rows.Count > 0 ? rows[0] : null;
+            return (await ReadRows<T>())[0];
         }
 
         public static async Task waitLoadComplate()
@@ -46,11 +45,6 @@ namespace GameFramework
         {
             foreach (T row in await ReadRows<T>())
             {
-                if (dic.ContainsKey(row.UniqueID))
-                {
-                    Debug.LogError($"{typeof(T).Name} has a duplicate id {row.UniqueID}");
-                    continue;
-                }
                 dic.Add(row.UniqueID, row);
             }
         }

@@ -7,7 +7,6 @@ namespace GameFramework
     /// <summary>
     /// Marks a data manager that DataManagerPool serves.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class)]
     public class ModelRegisterAttribute : Attribute
     {
         public ModelRegisterAttribute(string assemblyName)
@@ -22,7 +21,9 @@ namespace GameFramework
     {
         public abstract void OnInit();
 
-        public abstract void OnRelease();
+        public virtual void OnRelease()
+        {
+        }
 
         public abstract void OnSave();
 
@@ -45,22 +46,10 @@ namespace GameFramework
     /// </summary>
     public class DataManagerPool
     {
-        private static DataManagerPool s_Instance;
-
         private readonly Dictionary<Type, DataManagerBase> m_Models = new Dictionary<Type, DataManagerBase>();
         private readonly List<DataManagerBase> m_Order = new List<DataManagerBase>();
 
-        public static DataManagerPool Instance
-        {
-            get
-            {
-                if (s_Instance == null)
-                {
-                    s_Instance = new DataManagerPool();
-                }
-                return s_Instance;
-            }
-        }
+        public static DataManagerPool Instance { get; } = new DataManagerPool();
 
         public T GetModel<T>() where T : DataManagerBase
         {

@@ -29,7 +29,7 @@ namespace GameFramework
     }
 
     /// <summary>
-    /// Shows effect prefabs by effect id and hands out int handles (0 = nothing shown).
+    /// Shows effect prefabs by effect id and hands out int handles (from 1, so 0 is none).
     /// Sorting arguments are accepted and not applied.
     /// </summary>
     public class EffectModule : GameModuleBase
@@ -56,11 +56,7 @@ namespace GameFramework
 
         public int Show(int effectId, Vector3 pos, Vector3 rot, Transform parent, int sortingLayerId = -1, int sortingOrder = -1)
         {
-            if (!m_Data.TryGetValue(effectId, out EffectData data))
-            {
-                Debug.LogWarning("No effect " + effectId);
-                return 0;
-            }
+            EffectData data = m_Data[effectId];
             GameObject go = Object.Instantiate(Resources.Load<GameObject>(data.res), parent);
             go.transform.localPosition = pos;
             go.transform.localEulerAngles = rot;
@@ -74,14 +70,13 @@ namespace GameFramework
 
         public BaseEffect Get(int effectNum)
         {
-            m_Effects.TryGetValue(effectNum, out BaseEffect effect);
-            return effect;
+            return m_Effects[effectNum];
         }
 
         public void Close(int effectNum)
         {
             m_TimeLeft.Remove(effectNum);
-            if (m_Effects.Remove(effectNum, out BaseEffect effect) && effect.gameObject != null)
+            if (m_Effects.Remove(effectNum, out BaseEffect effect))
             {
                 Object.Destroy(effect.gameObject);
             }

@@ -25,32 +25,22 @@ namespace GameFramework
         }
 
         /// <summary>
-        /// Awaits each module's Initialize one after another, in registration order.
+        /// No module needs initializing.
         /// </summary>
-        public static async Task Initialize()
+        public static Task Initialize()
         {
-            foreach (object module in s_Modules.ToArray())
-            {
-                if (module is IGameModule gameModule)
-                {
-                    await gameModule.Initialize();
-                }
-            }
+            return Task.CompletedTask;
         }
 
         public static void Start()
         {
-            foreach (object module in s_Modules.ToArray())
-            {
-                (module as IGameModule)?.Start();
-            }
         }
 
         public static void Update(float elapseSeconds, float realElapseSeconds)
         {
             foreach (object module in s_Modules.ToArray())
             {
-                (module as IGameModule)?.Update(elapseSeconds, realElapseSeconds);
+                (module as GameModuleBase)?.Update(elapseSeconds, realElapseSeconds);
             }
         }
     }

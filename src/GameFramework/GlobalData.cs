@@ -49,12 +49,9 @@ namespace GameFramework
         /// </summary>
         public static int Day { get; private set; }
 
-        public static bool IsLookVideo { get; private set; }
+        public static bool IsLookVideo { get; }
 
-        public static bool IsReleaseVersion
-        {
-            get { return false; }
-        }
+        public static bool IsReleaseVersion { get; }
 
         /// <summary>
         /// Reads the stored volumes.

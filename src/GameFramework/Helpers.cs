@@ -63,7 +63,7 @@ namespace GameFramework
                 int total = 0;
                 foreach (T item in pool)
                 {
-                    total += System.Math.Max(0, item.Weight);
+                    total += item.Weight;
                 }
                 int index = 0;
                 if (total <= 0)
@@ -73,9 +73,9 @@ namespace GameFramework
                 else
                 {
                     int roll = s_Random.Next(total);
-                    while (roll >= System.Math.Max(0, pool[index].Weight))
+                    while (roll >= pool[index].Weight)
                     {
-                        roll -= System.Math.Max(0, pool[index].Weight);
+                        roll -= pool[index].Weight;
                         index++;
                     }
                 }
@@ -90,7 +90,7 @@ namespace GameFramework
     {
         public static void Log(params object[] args)
         {
-            Debug.Log(args == null ? "null" : string.Concat(args));
+            Debug.Log(string.Concat(args));
         }
 
         public static void Warning(string message)
@@ -112,10 +112,7 @@ namespace GameFramework
         public static GameObject NewGameObject(GameObject parent, string name)
         {
             GameObject go = new GameObject(name);
-            if (parent != null)
-            {
-                go.transform.SetParent(parent.transform, false);
-            }
+            go.transform.SetParent(parent.transform, false);
             return go;
         }
 
@@ -125,15 +122,11 @@ namespace GameFramework
         /// </summary>
         public static int RandomId(int min, int max, List<int> ariseList)
         {
-            if (max <= min)
-            {
-                return min;
-            }
             int start = RandomHelper.Random(min, max - 1);
             for (int i = 0; i < max - min; i++)
             {
                 int id = min + (start - min + i) % (max - min);
-                if (ariseList == null || !ariseList.Contains(id))
+                if (!ariseList.Contains(id))
                 {
                     return id;
                 }
@@ -146,10 +139,7 @@ namespace GameFramework
     {
         public static void Destroy(Object obj)
         {
-            if (obj != null)
-            {
-                Object.Destroy(obj);
-            }
+            Object.Destroy(obj);
         }
     }
 
@@ -158,19 +148,7 @@ namespace GameFramework
     /// </summary>
     public class GamePath
     {
-        private static GamePath s_Instance;
-
-        public static GamePath Instance
-        {
-            get
-            {
-                if (s_Instance == null)
-                {
-                    s_Instance = new GamePath();
-                }
-                return s_Instance;
-            }
-        }
+        public static GamePath Instance { get; } = new GamePath();
 
         public void FindMineGamePath()
         {

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 namespace GameFramework
 {
     /// <summary>
-    /// Language texts by id. The game starts in English.
+    /// Language texts by id, in English (the language never changes).
     /// </summary>
     public class LangModule : GameModuleBase
     {
         private Dictionary<string, LangData> m_Data = new Dictionary<string, LangData>();
 
-        public ELangType LangType { get; private set; } = ELangType.EN;
+        public ELangType LangType { get; } = ELangType.EN;
 
         public void SetLangData(Dictionary<string, LangData> data)
         {
@@ -21,18 +21,7 @@ namespace GameFramework
         /// </summary>
         public string Get(string key)
         {
-            if (key == null || !m_Data.TryGetValue(key, out LangData data))
-            {
-                return key;
-            }
-            switch (LangType)
-            {
-                case ELangType.ZH_CN: return data.zh_cn;
-                case ELangType.ZH_TW: return data.zh_tw;
-                case ELangType.JA: return data.ja;
-                case ELangType.KO: return data.ko;
-                default: return data.en;
-            }
+            return key != null && m_Data.TryGetValue(key, out LangData data) ? data.en : key;
         }
 
         public string GetFormat(string key, params object[] args)

@@ -11,15 +11,12 @@ namespace GameFramework
 
         public void RegisterLogicCtr(IControl ctrl)
         {
-            if (!m_Controls.Contains(ctrl))
-            {
-                m_Controls.Add(ctrl);
-            }
+            m_Controls.Add(ctrl);
         }
 
         public void InitCtrl()
         {
-            foreach (IControl ctrl in m_Controls.ToArray())
+            foreach (IControl ctrl in m_Controls)
             {
                 ctrl.OnInit();
             }
@@ -27,7 +24,7 @@ namespace GameFramework
 
         public override void Update(float elapseSeconds, float realElapseSeconds)
         {
-            foreach (IControl ctrl in m_Controls.ToArray())
+            foreach (IControl ctrl in m_Controls)
             {
                 ctrl.Updata(elapseSeconds, realElapseSeconds);
             }

@@ -5,8 +5,8 @@ using UnityEngine;
 namespace GameFramework
 {
     /// <summary>
-    /// Passes a tap on a scene model to the parameterless method named by method, on the first behaviour of
-    /// target (or of this object) that has it.
+    /// Passes a tap on a scene model to the public parameterless method named by method, on the first
+    /// behaviour of target that has it.
     /// </summary>
     public class ModelClick : MonoBehaviour
     {
@@ -30,9 +30,9 @@ namespace GameFramework
             {
                 return;
             }
-            foreach (MonoBehaviour behaviour in (target ? target : gameObject).GetComponents<MonoBehaviour>())
+            foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>())
             {
-                MethodInfo info = behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                MethodInfo info = behaviour.GetType().GetMethod(method, Type.EmptyTypes);
                 if (info != null)
                 {
                     info.Invoke(behaviour, null);

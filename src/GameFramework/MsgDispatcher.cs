@@ -57,8 +57,8 @@ namespace GameFramework
         /// </summary>
         public static void SendMessageGetKey(string eventName, params object[] args)
         {
-            object[] withKey = new object[(args == null ? 0 : args.Length) + 1];
-            args?.CopyTo(withKey, 0);
+            object[] withKey = new object[args.Length + 1];
+            args.CopyTo(withKey, 0);
             withKey[withKey.Length - 1] = eventName;
             SendMessage(eventName, withKey);
         }

@@ -120,7 +120,7 @@ namespace GameFramework
                 {
                     return;
                 }
-                if (!timer.Loop || timer.Time <= 0)
+                if (!timer.Loop)
                 {
                     m_Timers.Remove(timer.Id);
                 }

@@ -60,10 +60,7 @@ namespace GameFramework
             foreach (T item in items)
             {
                 item.Dispose();
-                if (item.gameObject)
-                {
-                    Object.Destroy(item.gameObject);
-                }
+                Object.Destroy(item.gameObject);
             }
         }
 

@@ -27,8 +27,7 @@ namespace GameFramework
 
         private void OnEnable()
         {
-            Text text = GetComponent<Text>();
-            if (text != null && string.IsNullOrEmpty(text.text))
+            if (string.IsNullOrEmpty(GetComponent<Text>().text))
             {
                 Refresh();
             }
@@ -36,11 +35,7 @@ namespace GameFramework
 
         private void Refresh()
         {
-            Text text = GetComponent<Text>();
-            if (text != null && !string.IsNullOrEmpty(m_Key))
-            {
-                text.text = GameFrameEntry.GetModule<LangModule>().Get(m_Key);
-            }
+            GetComponent<Text>().text = GameFrameEntry.GetModule<LangModule>().Get(m_Key);
         }
     }
 }

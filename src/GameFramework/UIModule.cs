@@ -120,7 +120,7 @@ namespace GameFramework
         }
 
         /// <summary>
-        /// Makes the UI root when there is none, or when it was destroyed (screens under it went too).
+        /// Makes the UI root on first use.
         /// </summary>
         private void CheckRoot()
         {
@@ -128,7 +128,6 @@ namespace GameFramework
             {
                 return;
             }
-            uis.Clear();
             GameObject root = Object.Instantiate(Resources.Load<GameObject>("UI/UIRoot"), (Transform)null);
             uiRoot = (RectTransform)root.transform.Find("UICanvas");
             uiCamera = root.GetComponentInChildren<Camera>();

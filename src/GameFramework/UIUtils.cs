@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace GameFramework
 {
@@ -29,26 +28,6 @@ namespace GameFramework
             {
                 items[i].SetActive(false);
             }
-        }
-
-        /// <summary>
-        /// Depth-first search for a node named nodeName, starting with root itself; inactive nodes count.
-        /// </summary>
-        internal static Transform FindDeep(Transform root, string nodeName)
-        {
-            if (root.name == nodeName)
-            {
-                return root;
-            }
-            for (int i = 0; i < root.childCount; i++)
-            {
-                Transform node = FindDeep(root.GetChild(i), nodeName);
-                if (node != null)
-                {
-                    return node;
-                }
-            }
-            return null;
         }
     }
 }

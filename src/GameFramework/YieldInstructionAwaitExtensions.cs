@@ -20,12 +20,7 @@ namespace GameFramework
 
         private static AwaitRunner s_Runner;
 
-        public static TaskAwaiter GetAwaiter(this WaitForSeconds instruction)
-        {
-            return Run(instruction);
-        }
-
-        public static TaskAwaiter GetAwaiter(this WaitForEndOfFrame instruction)
+        public static TaskAwaiter GetAwaiter(this YieldInstruction instruction)
         {
             return Run(instruction);
         }

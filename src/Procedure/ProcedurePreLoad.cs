@@ -14,12 +14,6 @@ namespace Proj_CarFactory.Procedure
         private float progress;
         private bool sentFull;
 
-        protected internal override void OnEnter()
-        {
-            progress = 0;
-            sentFull = false;
-        }
-
         protected internal override void OnUpdate(float elapseSeconds, float realElapseSeconds)
         {
             if (GameFrameEntry.GetModule<UIModule>().GetUI<LoadingUI>() == null)

@@ -62,11 +62,5 @@ namespace Proj_CarFactory.Procedure
             PlayerControl.I.ActiveUpdate = true;
             MineGameMain.EnterGame = true;
         }
-
-        protected internal override void OnLeave()
-        {
-            MsgDispatcher.RemoveEventListener("MainPanel_StartGame", MainPanel_StartGame);
-            MsgDispatcher.RemoveEventListener("Rebuild", Rebuild);
-        }
     }
 }

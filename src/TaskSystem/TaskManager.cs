@@ -53,10 +53,10 @@ namespace Proj_CarFactory.TaskSystem
                 case ETask.Guide: TargetInt = 1; break;
                 default: TargetInt = config.args1; break;
             }
-            TargetBigNum = config.args3.GetPowByString(true);
+            TargetBigNum = config.args3.GetPowByString();
             RewardId = config.rewardID;
             RewardInt = config.rewardInt;
-            RewardBigNum = config.rewardBigNum.GetPowByString(true);
+            RewardBigNum = config.rewardBigNum.GetPowByString();
         }
 
         /// <summary>
@@ -64,7 +64,6 @@ namespace Proj_CarFactory.TaskSystem
         /// </summary>
         public void Activate()
         {
-            taskState = TaskState.Active;
             if ((int)statistics < 1000)
             {
                 statistics.ResetEventCount();
@@ -116,16 +115,11 @@ namespace Proj_CarFactory.TaskSystem
 
         public override void OnInit()
         {
-            string json = ReadLocalData();
-            data = string.IsNullOrEmpty(json) ? new TaskJsonData() : Json.ToObject<TaskJsonData>(json);
+            data = Json.ToObject<TaskJsonData>(ReadLocalData()) ?? new TaskJsonData();
             if (data.state != (int)TaskState.Close && ConfigMgr.Instance.dicTask.TryGetValue(data.id, out TaskConfig config))
             {
                 currActiveTask = new TaskData(config, (TaskState)data.state);
             }
-        }
-
-        public override void OnRelease()
-        {
         }
 
         public override void OnSave()

@@ -36,14 +36,7 @@ namespace Proj_CarFactory.Travel
 
         public override void OnInit()
         {
-            string json = ReadLocalData();
-            data = string.IsNullOrEmpty(json)
-                ? new TravelData { Power = fullPower, lastAddTime = Now, day = Today }
-                : Json.ToObject<TravelData>(json);
-        }
-
-        public override void OnRelease()
-        {
+            data = Json.ToObject<TravelData>(ReadLocalData()) ?? new TravelData { Power = fullPower, lastAddTime = Now, day = Today };
         }
 
         public override void OnSave()
@@ -95,10 +88,6 @@ namespace Proj_CarFactory.Travel
             if (d.Power < cost)
             {
                 return false;
-            }
-            if (d.Power >= fullPower)
-            {
-                d.lastAddTime = Now;
             }
             d.Power -= cost;
             OnSave();

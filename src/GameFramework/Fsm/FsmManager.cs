@@ -91,16 +91,10 @@ namespace GameFramework.Fsm
             return fsm;
         }
 
-        public bool DestroyFsm<T>(string name) where T : class
+        public void DestroyFsm<T>(string name) where T : class
         {
-            IFsmRunner fsm;
-            if (!m_Fsms.TryGetValue(Key<T>(name), out fsm))
-            {
-                return false;
-            }
-            m_Fsms.Remove(Key<T>(name));
+            m_Fsms.Remove(Key<T>(name), out IFsmRunner fsm);
             fsm.Shutdown();
-            return true;
         }
 
         public bool HasFsm<T>(string name) where T : class

@@ -23,7 +23,7 @@ namespace GameFramework.Fsm
         /// <summary>
         /// Leaves the current state (isShutdown true) and calls OnDestroy on each state.
         /// </summary>
-        bool DestroyFsm<T>(string name) where T : class;
+        void DestroyFsm<T>(string name) where T : class;
 
         bool HasFsm<T>(string name) where T : class;
     }

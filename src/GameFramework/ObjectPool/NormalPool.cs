@@ -13,7 +13,7 @@ namespace GameFramework.ObjectPool
         private readonly Dictionary<GameObject, string> m_Paths = new Dictionary<GameObject, string>();
 
         /// <summary>
-        /// Names the pool; capacity and expiry are not enforced.
+        /// Accepted and ignored: the pool has no name, capacity or expiry.
         /// </summary>
         public void CreateObjectPool(string name, int capacity, int expire, object arg)
         {
@@ -21,17 +21,11 @@ namespace GameFramework.ObjectPool
 
         public async Task<object> Spawn(string assetPath)
         {
-            if (m_Free.TryGetValue(assetPath, out Stack<GameObject> free))
+            if (m_Free.TryGetValue(assetPath, out Stack<GameObject> free) && free.Count > 0)
             {
-                while (free.Count > 0)
-                {
-                    GameObject go = free.Pop();
-                    if (go != null)
-                    {
-                        go.SetActive(true);
-                        return go;
-                    }
-                }
+                GameObject go = free.Pop();
+                go.SetActive(true);
+                return go;
             }
             GameObject obj = await LoadHelper.LoadPrefab(assetPath);
             m_Paths[obj] = assetPath;
@@ -40,11 +34,7 @@ namespace GameFramework.ObjectPool
 
         public void UnSpawn(GameObject obj)
         {
-            if (!m_Paths.TryGetValue(obj, out string path))
-            {
-                Object.Destroy(obj);
-                return;
-            }
+            string path = m_Paths[obj];
             obj.SetActive(false);
             if (!m_Free.TryGetValue(path, out Stack<GameObject> free))
             {

@@ -5,23 +5,6 @@ namespace GameFramework.Procedure
     /// </summary>
     public abstract class ProcedureBase
     {
-        /// <summary>
-        /// The manager this procedure is registered with (set before OnInit).
-        /// </summary>
-        protected ProcedureManager ProcedureManager { get; private set; }
-
-        internal void Attach(ProcedureManager manager)
-        {
-            ProcedureManager = manager;
-        }
-
-        /// <summary>
-        /// Called once at Register.
-        /// </summary>
-        protected internal virtual void OnInit()
-        {
-        }
-
         protected internal virtual void OnEnter()
         {
         }
@@ -33,16 +16,12 @@ namespace GameFramework.Procedure
         {
         }
 
-        protected internal virtual void OnLeave()
-        {
-        }
-
         /// <summary>
         /// Leaves this procedure and enters the registered procedure of type T.
         /// </summary>
         protected void ChangeProcedure<T>() where T : ProcedureBase
         {
-            ProcedureManager.StartProcedure<T>();
+            GameFrameEntry.GetModule<ProcedureManager>().StartProcedure<T>();
         }
     }
 }

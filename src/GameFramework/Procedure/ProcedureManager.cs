@@ -16,20 +16,16 @@ namespace GameFramework.Procedure
             foreach (ProcedureBase procedure in procedures)
             {
                 m_Procedures[procedure.GetType()] = procedure;
-                procedure.Attach(this);
-                procedure.OnInit();
             }
         }
 
         /// <summary>
-        /// Leaves the current procedure (if any) and enters the registered T.
+        /// Enters the registered T.
         /// </summary>
         public void StartProcedure<T>() where T : ProcedureBase
         {
-            ProcedureBase next = m_Procedures[typeof(T)];
-            m_Current?.OnLeave();
-            m_Current = next;
-            next.OnEnter();
+            m_Current = m_Procedures[typeof(T)];
+            m_Current.OnEnter();
         }
 
         public override void Update(float elapseSeconds, float realElapseSeconds)

@@ -1,4 +1,3 @@
-using System;
 using System.Numerics;
 using LitJson;
 
@@ -27,17 +26,12 @@ namespace GameFramework.Tools
         /// </summary>
         public static T ToObject<T>(string json)
         {
-            if (string.IsNullOrEmpty(json))
-            {
-                return default(T);
-            }
             try
             {
-                return JsonMapper.ToObject<T>(json);
+                return string.IsNullOrEmpty(json) ? default(T) : JsonMapper.ToObject<T>(json);
             }
-            catch (Exception e)
+            catch (JsonException)
             {
-                UnityEngine.Debug.LogWarning("Json.ToObject<" + typeof(T).Name + "> failed: " + e.Message);
                 return default(T);
             }
         }

@@ -17,8 +17,6 @@ namespace Proj_CarFactory.UI.GoldInfoUI
         public GoldInfoUI()
         {
             UINode = EUINode.UIWindow;
-            OpenAnim = EUIAnim.None;
-            CloseAnim = EUIAnim.None;
         }
 
         protected override void Awake()
@@ -32,10 +30,6 @@ namespace Proj_CarFactory.UI.GoldInfoUI
         {
             textGold.text = PlayerControl.I.glods.BigToString();
             textProductRate.text = StallGroup.I.efficient.BigToString() + "/s";
-        }
-
-        public override void Refresh()
-        {
         }
 
         public override void Dispose()
