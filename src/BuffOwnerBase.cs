@@ -31,12 +31,8 @@ namespace Proj_CarFactory
         /// </summary>
         public void StartUseBuff()
         {
-            if (data.buffState == BuffState.UnUse)
-            {
-                // When the buff is flagged UnUse, the old timer is removed before a new one is
-                // registered.
-                GameFrameEntry.GetModule<TimeModule>().RemoveUnityTimer(this.serId);
-            }
+            // The timer already running is removed before a new one is registered.
+            GameFrameEntry.GetModule<TimeModule>().RemoveUnityTimer(this.serId);
             this.serId = GameFrameEntry.GetModule<TimeModule>().AddUnityTimer(data.time, false, Complete, UpdateTime, EveryTime);
             StartUseEvent();
         }

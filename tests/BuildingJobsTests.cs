@@ -43,6 +43,12 @@ namespace CarFactory.Tests
             Assert.Matches("Sell time 00:00:[0-5]\\d", s[0]);
             Assert.True(Has(s[1], "textSellRateValue: x1") && Has(s[1], "textSellWorkTime: Sell time 00:00:00"));
             Assert.Equal(1, Count(s[1], "btnStaffManagerAfterAd"));
+            // Time added while a minute is left: the staff stay until the new end.
+            Save(game, "SellManager", ("time", 60), ("saveTime", Now));
+            s = Shows(game.Play(Script(Start, "tap SellObj", "tap btnAddSellTime",
+                "tap objSellAddStaff/StaffManagerItem(Clone)/btnStaffManager1", "wait 61", "show", "quit")));
+            Assert.True(Has(s[0], "textSellRateValue: x1.2"));
+            Assert.Equal(2, Count(s[0], "btnStaffManagerAfterAd"));
         }
 
         [Fact]
@@ -123,6 +129,12 @@ namespace CarFactory.Tests
             string[] s = Shows(game.Play(Script(Start, "tap CarShowObj", "show", "quit")));
             Assert.True(Has(s[0], "textBeforeMarketValue: 500") && Has(s[0], "textAfterMarketValue: 1.5K"));
             Assert.Matches("Next show in 22:59:[0-5]\\d", s[0]);
+            // The show resets the bought "All profit x2": the stall pays 10 again.
+            using var researched = new Game();
+            Save(researched, "ResearchManager", "{\"id\":[1],\"count\":[1]}");
+            s = Shows(researched.Play(Script(FirstCar, "tap CarShowObj", "tap btnTimeCountDown", "tap Stall1", "tap CarTypeItem(Clone)",
+                "wait 1", "tap Stall1", "show", "quit")));
+            Assert.True(Has(s[0], "textGold: 10"));
         }
 
         [Fact]

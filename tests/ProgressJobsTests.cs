@@ -51,11 +51,18 @@ namespace CarFactory.Tests
             Assert.True(Has(s[6], "textAirborneSupplyTip: Goldx19.62B") && Has(s[6], "textDiamond: 9990"));
             Assert.True(Has(s[6], "textGold: 1.01T"));
             s = Shows(game.Play(Script(Start, "wait 2", "tap btnInvest", "show", "tap toggleMarketInvest", "tap toggleUpdate",
-                "show", "quit")));
+                "show", "tap toggleGain", "show", "quit")));
             Assert.DoesNotContain("InvestProjectItem", s[0]);
             Assert.DoesNotContain("InvestProjectItem", s[1]);
-            // A looping research is not kept, so the stock bonus is gone after the new start.
-            Assert.True(Has(s[0], "textProductRate: 175.85K") && Has(s[0], "textGold: 1.01T"));
+            // The looping stock bonus is kept with its count and can still be bought.
+            Assert.True(Has(s[0], "textProductRate: 5.45M") && Has(s[0], "textGold: 1.01T"));
+            Assert.True(Has(s[2], "textInvestInfo: Stock bonus +5%") && Has(s[2], "textInvestValue: 100"));
+            // The stock-tab levels cost their stock only.
+            using var levels = new Game();
+            Save(levels, Player, "{\"Glod\":\"4000\",\"Stock\":\"1000\"}");
+            s = Shows(levels.Play(Script(FirstCar, "tap btnInvest", "tap toggleMarketInvest", "tap toggleUpdate",
+                "tap btnInvestProject", "wait 2", "show", "quit")));
+            Assert.True(Has(s[0], "textGold: 4K") && Has(s[0], "textMarket: 900"));
         }
 
         [Fact]

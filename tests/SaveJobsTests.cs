@@ -53,7 +53,11 @@ namespace CarFactory.Tests
         {
             using var game = new Game();
             string output = game.Play(Script(StartAndWaitOneSecond, new[] { "show" }, Earn210, new[] { "wait 1", "show", "tap btnInvest", "show" },
-                new[] { "tap btnInvestProject", "tap btnInvestBack", "wait 1", "show" }));
+                new[] { "tap btnInvestProject", "tap btnInvestBack", "wait 1", "show", "quit" }));
+            // A save with a research affordable and a silver box held: both dots show at start.
+            Save(game, "PlayerManager", ("Glod", "600"));
+            Save(game, "BoxManager", ("silverNum", 1));
+            output += game.Play(Script(StartAndWaitOneSecond, "show", "quit"));
             string[] shows = Shows(output);
             Assert.DoesNotContain("Exception", output);
             Assert.False(Dotted(shows[0], "btnInvest"));
@@ -61,6 +65,7 @@ namespace CarFactory.Tests
             Assert.Matches("toggleMoneyInvest \\[on\\]\\r?\\n  HintPoint\\(Clone\\)", shows[2]);
             Assert.False(Dotted(shows[3], "btnInvest"));
             Assert.Contains("textGold: 10", shows[3]);
+            Assert.True(Dotted(shows[4], "btnInvest") && Dotted(shows[4], "btnTreasureBox"));
         }
 
         [Fact]

@@ -90,7 +90,7 @@ namespace CarFactory.Tests
             Assert.True(Has(s[0], "textGold: 0"));
             Assert.True(Has(s[1], "textGold: 10"));
             Assert.True(Has(s[2], "textGold: 20"));
-            Assert.True(Has(s[3], "textGold: 0") && Has(s[3], "textProductRate: 10"));
+            Assert.True(Has(s[3], "textGold: 0") && s[3].Contains("textProductRate: 10/s"));
             Assert.InRange(Gold(s[4]), 100, 120);
             string again = Shows(game.Play(Script(Start, "wait 5", "tap Stall1", "show", "quit")))[0];
             Assert.True(Has(again, "textProductRate: 10"));
@@ -152,6 +152,12 @@ namespace CarFactory.Tests
             Assert.True(Has(s[1], "textGold: 0") && Has(s[1], "textStallUpValue: +10"));
             Assert.True(Has(s[2], "textGold: 20") && Has(s[2], "textStallUpValue: +25"));
             Assert.True(Has(s[3], "textGold: 330") && Has(s[3], "textStallUpValue: +Max"));
+            // Stall 2 (cost 1000) at Lv11 with 79.2K gold: Max buys the 19 levels the gold allows (73.5K).
+            using var rich = new Game();
+            Save(rich, "PlayerManager", ("Glod", "93500"));
+            s = Shows(rich.Play(Script(FirstCar, "tap Stall2", "tap CarTypeItem(Clone)", "tap btnLevelUp", "tap btnStallUp",
+                "tap toggleUp2", "tap Stall2", "show", "tap toggleUpMax", "tap Stall2", "show", "quit")));
+            Assert.True(Has(s[0], "textGold: 79.2K") && Has(s[1], "textGold: 5.7K"));
         }
 
         /// <summary>

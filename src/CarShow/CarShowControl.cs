@@ -102,7 +102,7 @@ namespace Proj_CarFactory.CarShow
             }
             carShowMgr.SetLastStocks(nextStok);
             MsgDispatcher.SendMessageGetKey("HoldCarShowResponse");
-            GlobaDataManager.ReshWorkTimeMultiple();
+            GlobaDataManager.InitGlobaDataManager();
             // The stock is granted after the last value is recorded, and the data is saved right
             // away so the payout persists.
             ControlBase<ItemsControl>.I.AddVirtualCurrency(VirtualCurrency.Stock, nextStok);

@@ -32,10 +32,17 @@ namespace Proj_CarFactory.Procedure
             HitPointControl.I.PreRegisterCondition();
             UIModule uiModule = GameFrameEntry.GetModule<UIModule>();
             uiModule.Show<MainSceneTopUI>();
-            uiModule.Show<MainSceneFunUI>();
+            MainSceneFunUI funUI = uiModule.Show<MainSceneFunUI>();
             MsgDispatcher.AddEventListener("MainPanel_StartGame", MainPanel_StartGame);
             MsgDispatcher.AddEventListener("Rebuild", Rebuild);
             uiModule.Show<MainPanelUI>(true);
+            // The HUD's box and research dots are fed by the conditions registered above: once it has
+            // attached them, those conditions report the state at start again.
+            await funUI.Await();
+            foreach (string refresh in new[] { "RefreshCu", "RefreshSilver", "RefreshGold", "RefreshMoney", "RefreshMarkeyValue" })
+            {
+                MsgDispatcher.SendMessageGetKey(refresh);
+            }
         }
 
         /// <summary>

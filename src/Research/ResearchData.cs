@@ -49,8 +49,8 @@ namespace Proj_CarFactory.Research
             // Config value is in units of 1/10000, for example 2500 becomes 0.25.
             value = config.value / 10000f;
             IsLoopResearch = config.isloop == 0 ? false : true;
-            // Entries restored from a save are Over, so only entries already active load their
-            // price and icon here.
+            // Only entries already active, such as looping research restored from a save, load
+            // their price and icon here.
             if (researchState == ResearchState.Active)
             {
                 GetPrice();

@@ -66,10 +66,11 @@ namespace Proj_CarFactory.Research
                 {
                     for (int i = 0; i < jsonConfig.id.Count; i++)
                     {
-                        // Only finished research is saved, so everything restored starts as Over
-                        // with its count.
+                        // Every bought research is saved with its count; looping research comes back
+                        // Active so it can still be bought, the rest come back Over.
+                        var state = ConfigMgr.Instance.dicResearch[jsonConfig.id[i]].isloop == 0 ? ResearchState.Over : ResearchState.Active;
                         dicResearchs.Add(jsonConfig.id[i],
-                            new ResearchData() { id = jsonConfig.id[i], researchState = ResearchState.Over, ResearchCount = jsonConfig.count[i] });
+                            new ResearchData() { id = jsonConfig.id[i], researchState = state, ResearchCount = jsonConfig.count[i] });
                     }
                 }
             }
@@ -460,9 +461,7 @@ namespace Proj_CarFactory.Research
             for (int i = 0; i < keys.Count; i++)
             {
                 var data = dicResearchs[keys[i]];
-                // Only Over entries are saved; Active looping research and its count are lost on
-                // reload.
-                if (data.researchState == ResearchState.Over)
+                if (data.ResearchCount >= 1)
                 {
                     id.Add(data.id);
                     count.Add(data.ResearchCount);

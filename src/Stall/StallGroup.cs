@@ -180,9 +180,8 @@ namespace Proj_CarFactory.Stall
         {
             int stallId = Convert.ToInt32(arg[0]); // 车场id
             int addlevel = Convert.ToInt32(arg[1]);
-            // Levels without refreshing the stall view; LevelUp still charges gold for the added
-            // levels.
-            DataManagerPool.Instance.GetModel<StallManager>().LevelUp(stallId, addlevel,false);
+            // Levels without refreshing the stall view; the research already paid for them.
+            DataManagerPool.Instance.GetModel<StallManager>().LevelUp(stallId, addlevel,false,false);
         }
 
         private void Research_AutoProduce(object[] arg)

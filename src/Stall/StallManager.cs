@@ -375,11 +375,11 @@ namespace Proj_CarFactory.Stall
             var cosfeplus=GlobaDataManager.GetLvCostMultiple(stallid);
             tmp1 = BigNumExtension.MulityWithFloat(tmp1, cosfeplus);
             float n;
-            // Ratios of at least 1 use integer division; smaller ones need fractional division and
-            // float Log.
+            // Ratios of at least 1 take the logarithm of the whole ratio, which holds past the range
+            // of a double; smaller ones need fractional division and float Log.
             if (Abs(tmp1) >= Abs(tmp2))
             {
-                n = (float)BigInteger.Log(1- BigInteger.Divide(tmp1,tmp2),config.rate);
+                n = (float)((BigInteger.Log(tmp2 - tmp1) - BigInteger.Log(tmp2)) / Math.Log(config.rate));
             }
             else
             {
@@ -402,11 +402,11 @@ namespace Proj_CarFactory.Stall
         /// </summary>
         /// <param name="stallId"></param>
         /// <param name="bat"></param>
-        public void LevelUp(int stallId, int bat, bool refreshView=true)
+        public void LevelUp(int stallId, int bat, bool refreshView=true, bool charge=true)
         {
             int newType = 1;
-            // Gold is charged before the level changes, using the price for the current level.
-            Proj_CarFactory.Player.PlayerControl.I.ConsumeVirtualCurrency(VirtualCurrency.Gold, GetLevelUpPrice(stallId, bat), 0);
+            // Unless paid otherwise, gold is charged before the level changes, at the current level's price.
+            if (charge) Proj_CarFactory.Player.PlayerControl.I.ConsumeVirtualCurrency(VirtualCurrency.Gold, GetLevelUpPrice(stallId, bat), 0);
             StallItemData data;
             stallDic.TryGetValue(stallId, out data);
 

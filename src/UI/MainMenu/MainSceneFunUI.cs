@@ -257,8 +257,7 @@ namespace Proj_CarFactory.UI.MainMenu
 
         /// <summary>
         /// Polls production about once per second instead of every frame. The text is rebuilt only
-        /// when the BigInteger value changed, so an idle rate costs no string allocation. The first
-        /// assignment omits the "/s" suffix that Awake writes.
+        /// when the BigInteger value changed, so an idle rate costs no string allocation.
         /// </summary>
         private void Update()
         {
@@ -269,7 +268,7 @@ namespace Proj_CarFactory.UI.MainMenu
                 {
                     effcoemtBig = StallGroup.I.efficient;
                     effcientTxt = BigNumExtension.BigToString(effcoemtBig);
-                    textProductRate.text = effcientTxt;
+                    textProductRate.text = effcientTxt + "/s";
 
                 }
             }
