@@ -158,6 +158,11 @@ namespace CarFactory.Tests
             s = Shows(rich.Play(Script(FirstCar, "tap Stall2", "tap CarTypeItem(Clone)", "tap btnLevelUp", "tap btnStallUp",
                 "tap toggleUp2", "tap Stall2", "show", "tap toggleUpMax", "tap Stall2", "show", "quit")));
             Assert.True(Has(s[0], "textGold: 79.2K") && Has(s[1], "textGold: 5.7K"));
+            // Lv1 with 1390 gold: 10 levels cost 1381.6, rounded 1400, so Max buys the 9 the gold allows (1200).
+            using var near = new Game();
+            Save(near, "PlayerManager", ("Glod", "1390"));
+            s = Shows(near.Play(Script(FirstCar, "tap btnLevelUp", "tap btnStallUp", "tap toggleUpMax", "tap Stall1", "show", "quit")));
+            Assert.True(Has(s[0], "textGold: 190"));
         }
 
         /// <summary>

@@ -279,15 +279,6 @@ namespace Proj_CarFactory.Stall
             {
                 view.LevelUp();
             }
-            else
-            {
-                if (data.stallState == StallState.UnSelected)
-                {
-                    OpenCarTypeUI();
-                    ControlBase<GuideSystem>.I.SendClickTarget(gameObject);
-                }
-                
-            }
         }
 
         //鼠标指针离开控制框时触发
@@ -322,6 +313,11 @@ namespace Proj_CarFactory.Stall
             if (data != null)
             {
                 MsgDispatcher.RemoveEventListener("StallLevelUp"+data.id,StallLevelUp);
+                // Its state machine goes with it, so it no longer runs on the destroyed stall.
+                if (m_FsmManager != null && m_FsmManager.HasFsm<IStallCollect>("stall"+data.id))
+                {
+                    m_FsmManager.DestroyFsm<IStallCollect>("stall"+data.id);
+                }
             }
             MsgDispatcher.RemoveEventListener("RefreshMoney",RefreshMoney);
             MsgDispatcher.RemoveEventListener("StallLevelUpUIOpen",StallLevelUpUIOpen);

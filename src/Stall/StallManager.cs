@@ -373,7 +373,7 @@ namespace Proj_CarFactory.Stall
             BigInteger tmp1 = BigNumExtension.MulityWithFloat(Proj_CarFactory.Player.PlayerControl.I.glods, (1 - config.rate));            
             BigInteger tmp2 = BigNumExtension.MulityWithFloat(BigNumExtension.GetPowByString(config.cost, true), Math.Pow(config.rate,data.level - 1));
             var cosfeplus=GlobaDataManager.GetLvCostMultiple(stallid);
-            tmp1 = BigNumExtension.MulityWithFloat(tmp1, cosfeplus);
+            tmp1 = BigNumExtension.MulityWithFloat(tmp1, 1 / cosfeplus);
             float n;
             // Ratios of at least 1 take the logarithm of the whole ratio, which holds past the range
             // of a double; smaller ones need fractional division and float Log.
@@ -389,6 +389,8 @@ namespace Proj_CarFactory.Stall
             // Result is clamped to [1, 10000], so at least one level is always offered.
             res = res <= 0 ?  1: res;
             res = res > 10000 ? 10000 : res;     
+            // The price is rounded, so a count whose rounded price passes the gold is lowered.
+            while (res > 1 && GetLevelUpPrice(stallid, res) > Proj_CarFactory.Player.PlayerControl.I.glods) res--;
             return res;
 
             static BigInteger Abs(BigInteger num)
@@ -508,8 +510,8 @@ namespace Proj_CarFactory.Stall
             }                        
             // Progress between the last threshold at or below the level and the next one above,
             // e.g. thresholds 10 and 25 at level 16 gives 0.4. If no threshold is above the level,
-            // end stays 1.
-            return (float)(level - begin) /(float) (end - begin);
+            // end stays 1 and the progress is full.
+            return end > level ? (float)(level - begin) /(float) (end - begin) : 1f;
         }
 
         public void ClearStall()

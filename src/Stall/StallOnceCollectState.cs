@@ -61,6 +61,7 @@ namespace Proj_CarFactory.Stall
                 // The bar is shown full before the switch to Idle hides it.
                 owner.Owner.view.UpDateProgress(1, 1, false);
                 ChangeState<StallIdleState>(owner);
+                return;
             }
             time += realElapseSeconds;
             owner.Owner.view.UpDateProgress(time, timer, false);

@@ -58,6 +58,7 @@ namespace Proj_CarFactory.Stall
         private BigInteger unlockMoney;
         private StallManager stallManager;
         private bool levelOpen;
+        private bool disposed;
         public StallitemView(GameObject _obj)
         {
             gameObject = _obj;
@@ -169,7 +170,7 @@ namespace Proj_CarFactory.Stall
         }
         /// <summary>
         /// Runs fire-and-forget; carTypeObj stays null until the load finishes, so a second Refresh
-        /// before then can start a second load.
+        /// before then can start a second load, whose car is dropped like one loaded after disposal.
         /// </summary>
         private async void CreateCarTypeModel(StallItemData _data)
         {
@@ -177,7 +178,13 @@ namespace Proj_CarFactory.Stall
             {
                 CarTypeConfig config;
                 ConfigMgr.Instance.dicCarType.TryGetValue(_data.carTypeId, out config);
-                carTypeObj = await LoadHelper.LoadModelPrefab("car/res1");
+                GameObject car = await LoadHelper.LoadModelPrefab("car/res1");
+                if (carTypeObj != null || disposed)
+                {
+                    UnityEngine.Object.Destroy(car);
+                    return;
+                }
+                carTypeObj = car;
                 carTypeObj.transform.SetParent(gameObject.transform.parent);
                 carTypeObj.transform.localPosition = new Vector3(0.1f, 0.18f, 0.01f);
                 carTypeObj.transform.localEulerAngles = Vector3.zero;
@@ -354,6 +361,7 @@ namespace Proj_CarFactory.Stall
         }
         public void OnDispose()
         {
+            disposed = true;
             UnityEngine.Object.Destroy(carTypeObj);
             GameFrameEntry.GetModule<EffectModule>().Close(qualityEffectObj);
             MsgDispatcher.RemoveEventListener("Stall_BatSwitch", BatSwitch);
