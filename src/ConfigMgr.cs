@@ -432,9 +432,9 @@ namespace Proj_CarFactory
                 if (uiNodeMapping.ContainsKey(item.node))
                 {
                     UnityEngine.Debug.LogError($"uinodeconfig包含相同的节点:" + item.node);
-                    // A duplicate name stops the build here and leaves every later row unmapped,
-                    // unlike the monitor table, which skips only the duplicate.
-                    return;
+                    // A duplicate name is skipped, as the monitor table does, and later rows are
+                    // still mapped.
+                    continue;
                 }
                 uiNodeMapping.Add(item.node, item.nodeId);
             }

@@ -102,7 +102,8 @@ namespace Proj_CarFactory
                 }
                 else
                 {
-                    tweener?.ChangeValues(moneyL.transform.position, moneyTarget, 0.4f).SetEase(Ease.OutCirc)
+                    // The flight to the bar left the tween speed based; the spawn takes 0.4 s again.
+                    tweener?.ChangeValues(moneyL.transform.position, moneyTarget, 0.4f).SetSpeedBased(false).SetEase(Ease.OutCirc)
                         .OnComplete(() => { arriveFirstMoney.Enqueue(moneyNow); }).Restart();
                 }
                 i++;
@@ -135,6 +136,8 @@ namespace Proj_CarFactory
             angel0 = firstAngel;
             angel1 = lastAngel;
             maxnum = maxNum;
+            // Arrivals are counted again for this run, as a pooled effect comes back with the last count.
+            i = 0;
             callback = _callback;
             // Amount per coin, using integer division, so the remainder is dropped. For example,
             // 1000 over 3 coins gives 333.

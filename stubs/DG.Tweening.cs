@@ -626,10 +626,10 @@ namespace DG.Tweening
             return Set(t, x => x.ease = ease);
         }
 
-        /// <summary>The duration becomes a speed (units per second).</summary>
-        public static T SetSpeedBased<T>(this T t) where T : Tween
+        /// <summary>The duration becomes a speed (units per second), or a duration again with false.</summary>
+        public static T SetSpeedBased<T>(this T t, bool isSpeedBased = true) where T : Tween
         {
-            return Set(t, x => x.speedBased = true);
+            return Set(t, x => x.speedBased = isSpeedBased);
         }
 
         /// <summary>Time is never scaled here, so independent update changes nothing.</summary>

@@ -70,9 +70,11 @@ namespace CarFactory.Tests
         public void HarborBoostDoublesCountsDownPaysItsShareAndCoolsDownUntilTheAd()
         {
             using var game = new Game();
-            string[] s = Shows(game.Play(Script(FirstCar, "tap PortObj", "show", "tap btnHarborOpen", "wait 5", "tap Stall1",
-                "show", "wait 300", "show", "tap btnHarborEarn", "tap PortObj", "wait 2", "show", "quit")));
-            Assert.True(Has(s[0], "textHarborOpenValue: 2") && Has(s[0], "textNextFreeTip: Free open ready"));
+            string[] s = Shows(game.Play(Script(FirstCar, "tap PortObj", "show", "tap btnHarborOpenAd", "tap btnHarborOpen", "wait 5",
+                "tap Stall1", "show", "wait 300", "show", "tap btnHarborEarn", "tap PortObj", "wait 2", "show", "quit")));
+            // A new game starts with the full cooldown, which the ad clears.
+            Assert.True(Has(s[0], "textHarborOpenValue: 2") && Has(s[0], "textNextFreeTip: Next free open in"));
+            Assert.Matches("textNextFreeTime_M: 29", s[0]);
             Assert.Contains("[UtilityUI]", s[1]);
             Assert.Matches("textHarborTime: 000:04:5\\d", s[1]);
             Assert.True(Has(s[1], "textGold: 20"));

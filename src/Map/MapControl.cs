@@ -60,7 +60,7 @@ namespace Proj_CarFactory.Map
 			if (mapManager.Rebuild())
 			{
 				GameFrameEntry.GetModule<EffectModule>().Show(7001,Vector3.zero,null,SortingLayer.NameToID("UIMessage"),100);
-				new WaitForSeconds(0.8f);
+				await new WaitForSeconds(0.8f);
 				GameFrameEntry.GetModule<UIModule>().Close<RebuildUI>();
 				GameStatisticsExpansion.AddEventCount(StatisticsEvent.ReBuildCount);
 				// MapId has already been incremented, so MapId minus 1 is the number of completed

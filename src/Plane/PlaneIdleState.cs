@@ -34,9 +34,9 @@ namespace Proj_CarFactory.Plane
             MsgDispatcher.AddEventListener("Plane_Click",Plane_Click);
             timer = 0;
             owner.Owner.collider.enabled = true;
-            // This flips isTrigger on each entry instead of setting it, so its value alternates
-            // between visits.
-            owner.Owner.collider.isTrigger = !owner.Owner.collider.isTrigger;
+            // This sets isTrigger on each entry instead of flipping it, so every visit hovers
+            // with a trigger collider.
+            owner.Owner.collider.isTrigger = true;
         }
 
         private void PlayAudioFlyIdle()

@@ -11,8 +11,8 @@ namespace Proj_CarFactory.Plane
     public class PlaneModelClick : ModelClick
     {
         /// <summary>
-        /// Check is on when StallUpdateUI is closed or MainPanelUI is not open, so it is off only
-        /// when both are open.
+        /// Check is on when StallUpdateUI is closed or MainPanelUI is open, so it is off only while
+        /// the level-up window is open over the game, where the plane is raised to be tapped.
         /// </summary>
         protected override bool NeedCheck()
         {

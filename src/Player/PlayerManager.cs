@@ -151,7 +151,7 @@ namespace Proj_CarFactory.Player
                     {
                         break;
                     }
-                    IndexParam = i;
+                    IndexParam = i + 1;
                 }
             }
             else if (param <= 10000)

@@ -61,8 +61,8 @@ namespace Proj_CarFactory.Port
             Debug.Log(doffTime);
 
 
-            // Time offline after the buff would have ended. For example, 300 s offline with 60 s
-            // of buff left gives 240 s counted against the cooldown.
+            // The buff time was zeroed above, so all the time offline counts against the cooldown,
+            // which also runs during the buff. For example, 300 s offline leaves 1500 s of 1800 s.
             float doff = doffTime-data.time;
 
             if(doff>= portMgr.GetCDTime())

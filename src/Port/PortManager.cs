@@ -68,6 +68,8 @@ namespace Proj_CarFactory.Port
                 // A new save starts with the full cooldown, so the harbor cannot be used straight
                 // away.
                 data.CDTime = T2;
+                // Stamped now, so the load does not count the time since 1970 against that cooldown.
+                data.saveTime = GameFrameEntry.GetModule<TimeModule>().GetNowTimeInt();
             }
         }
 

@@ -64,10 +64,10 @@ namespace Proj_CarFactory.Research
         public void CheckActive()
         {
             // Only root research with no prerequisite unlocks here, and only once its parking
-            // stall is unlocked.
+            // stall is unlocked; Active loads its price and icon.
             if (researchState == ResearchState.Lock && PreID == 0 && ResearchHelp.GetStallStateById(parkingID))
             {
-                researchState = ResearchState.Active;
+                Active();
             }
         }
 

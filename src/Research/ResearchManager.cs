@@ -168,11 +168,11 @@ namespace Proj_CarFactory.Research
         {
             foreach (var item in dicResearchs.Values)
             {
-                if (item.ResearchCount >= 1)
+                for (int i = 0; i < item.ResearchCount; i++)
                 {
-                    // Applies the whole accumulated bonus, for example count 3 at value 0.1 gives
-                    // 0.3.
-                    ReshResearchValue(item.parkingID, item.researchType, item.ResearchCount * item.value);
+                    // Applies the bonus once per completion, as buying it does: count 3 at value 0.1
+                    // adds 0.3, and a multiplier compounds.
+                    ReshResearchValue(item.parkingID, item.researchType, item.value);
                 }
             }
         }
