@@ -72,6 +72,8 @@ namespace CarFactory.Tests
         public void GuideStepsAdvanceOnClickMoneyAndEventAndAreSaved()
         {
             using var game = new Game();
+            // A save holding a step that the config no longer has: the guide still loads.
+            Save(game, "GuideManager", "{\"datas\":[{\"SID\":99,\"state\":1}]}");
             string output = game.Play(Script(StartAndWaitOneSecond,
                 new[] { "show", "tap Stall1", "show", "tap CarTypeItem(Clone)", "wait 1", "show" }));
             output += game.Play(Script(StartAndWaitOneSecond, new[] { "show" }, Earn210.Skip(2), new[] { "wait 1", "show", "tap btnInvest", "show" },

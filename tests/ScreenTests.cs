@@ -118,5 +118,33 @@ namespace CarFactory.Tests
             Assert.Null(ui.GetUI<PubRewardPopUI>());
             Assert.Empty(EngineLoop.Errors);
         }
+
+        /// <summary>
+        /// A one-click box shows on each request, text tips show beside it, and its OK runs once however often it is tapped.
+        /// </summary>
+        [Fact]
+        public void TipBoxesShowEachTimeBesideTextTipsAndTheirOkRunsOnce()
+        {
+            UIModule ui = GameFrameEntry.GetModule<UIModule>();
+            int ok = 0;
+            TipControl.I.ShowTip("first", () => ok++);
+            EngineLoop.Run(0.5f);
+            TipControl.I.ShowTip("text");
+            EngineLoop.Run(0.5f);
+            Assert.Empty(EngineLoop.Errors);
+            Assert.NotNull(ui.GetUI<TipTextUI>());
+            Program.Execute("tap btnOKClick");
+            Program.Execute("tap btnOKClick");
+            EngineLoop.Run(0.5f);
+            Assert.Equal(1, ok);
+            Assert.Null(ui.GetUI<TipOneClickUI>());
+            TipControl.I.ShowTip("second", () => ok++);
+            EngineLoop.Run(0.5f);
+            Assert.NotNull(ui.GetUI<TipOneClickUI>());
+            Program.Execute("tap btnOKClick");
+            EngineLoop.Run(0.5f);
+            Assert.Equal(2, ok);
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }

@@ -121,6 +121,11 @@ namespace CarFactory.Tests
             Assert.Contains("[RebuildUI]", s[1]);
             string again = Shows(game.Play(Script(Start, "tap Removal", "show", "quit")))[0];
             Assert.Contains("[RebuildUI]", again);
+            // A save from before the other modules were configured: they start locked.
+            using var older = new Game();
+            Save(older, "ModuleOpenManager", "{\"moduleOpenItemDatas\":[{\"id\":1,\"state\":2}]}");
+            s = Shows(older.Play(Script(FirstCar, "tap Removal", "show", "quit")));
+            Assert.True(Has(s[0], "textTip: Unlocks with 2 stalls"));
         }
 
         [Fact]

@@ -118,7 +118,8 @@ namespace GameFramework
                 m_IsFadeEnding = true;
                 if (s_audioSource != null)
                 {
-                    m_MaxVolume = s_audioSource.volume * GetSettingVolume();
+                    // The source's volume already carries the setting volume.
+                    m_MaxVolume = s_audioSource.volume;
                 }
                 this.OnFade(s_audioSource, false, tempEnd);
             }
@@ -219,7 +220,7 @@ namespace GameFramework
                 {
                     float curTime = s_audioSource.time;
                     // EndTime is in seconds, so EndTime 5 starts the fade out at 4 s.
-                    if (curTime >= m_EndTime - (m_FadeTime / 1000.0f))
+                    if (curTime >= m_EndTime - (m_FadeTime / 1000.0f) && !m_IsFadeEnding)
                     {
                         this.Stop();
                     }

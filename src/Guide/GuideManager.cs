@@ -24,8 +24,12 @@ namespace Proj_CarFactory.Guide
 				{
 					foreach (var guidedata in datas.datas)
 					{
-						// Add throws on duplicate SIDs in the saved data.
-						this.dicGuides.Add(guidedata.SID, guidedata);
+						// Add throws on duplicate SIDs in the saved data. Steps no longer in config
+						// are dropped, as they have no config to be set from.
+						if (ConfigMgr.Instance.dicGuide.ContainsKey(guidedata.SID))
+						{
+							this.dicGuides.Add(guidedata.SID, guidedata);
+						}
 					}
 				}
 
@@ -35,7 +39,7 @@ namespace Proj_CarFactory.Guide
 
 		/// <summary>
 		/// Adds config steps that are new and reapplies config to saved ones. Steps saved but
-		/// absent from config stay in the dictionary without config.
+		/// absent from config were dropped on loading.
 		/// </summary>
 		void InitData()
 		{

@@ -41,14 +41,20 @@ namespace Proj_CarFactory.Guide
                         dicGuideAction.Add(item.SID, new DiglogArrowAction(item));
                         break;
                     case EGuide.Diglog:
+                        dicGuideAction.Add(item.SID, new DiglogGuideAction(item));
                         break;
                     case EGuide.Arrow:
+                        // The arrow step waits for its targets like the dialog one; GuideUI hides the dialog box.
+                        dicGuideAction.Add(item.SID, new DiglogArrowAction(item));
                         break;
                     case EGuide.MoveCamera:
+                        dicGuideAction.Add(item.SID, new GuideMoveCameraAction(item));
                         break;
                     case EGuide.SendEvent:
+                        dicGuideAction.Add(item.SID, new GuideSennEventAction(item));
                         break;
                     case EGuide.NullFram:
+                        dicGuideAction.Add(item.SID, new GuideNullFramAction(item));
                         break;
                     default:
                         break;

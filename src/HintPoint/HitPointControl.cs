@@ -102,9 +102,9 @@ namespace Proj_CarFactory.HintPoint
             {
                 Dictionary<int, HintPointCondition> dic = new Dictionary<int, HintPointCondition>();
                 int n = -1;
-                // TryGetValue sets n to 0 on a miss, not -1. A missing node therefore goes on as
-                // node 0 instead of reaching this check.
-                ConfigMgr.Instance.uiNodeMapping.TryGetValue(thisButton.name, out n);
+                // TryGetValue sets its out value to 0 on a miss, so a miss is kept as -1 for this
+                // check.
+                n = ConfigMgr.Instance.uiNodeMapping.TryGetValue(thisButton.name, out int node) ? node : -1;
                 if (n == -1)
                 {
                     Debug.LogError("uinodeconfig表没找到节点" + thisButton.name);
@@ -146,7 +146,7 @@ namespace Proj_CarFactory.HintPoint
                 if (!hintPointEventMapping[thisButton].ContainsKey(guid))
                 {
                     int n = -1;
-                    ConfigMgr.Instance.uiNodeMapping.TryGetValue(thisButton.name, out n);
+                    n = ConfigMgr.Instance.uiNodeMapping.TryGetValue(thisButton.name, out int node) ? node : -1;
                     if (n == -1)
                     {
                         Debug.LogError("uinodeconfig表没找到节点" + thisButton.name);
@@ -208,7 +208,7 @@ namespace Proj_CarFactory.HintPoint
             }
 
             int n = -1;
-            ConfigMgr.Instance.uiNodeMapping.TryGetValue(thisButton.name, out n);
+            n = ConfigMgr.Instance.uiNodeMapping.TryGetValue(thisButton.name, out int node) ? node : -1;
             if (n == -1)
             {
                 Debug.LogError("uinodeconfig表没找到节点" + thisButton.name);
@@ -218,17 +218,17 @@ namespace Proj_CarFactory.HintPoint
             nodeGuidStr = n + concat + guid;
             buttonDic.Remove(nodeGuidStr);
 
-            // The whole button's cache is dropped, including other guids, so their next refresh
-            // will create dots again.
+            // Only this guid's cache is dropped; the button's other guids keep theirs, so their
+            // next refresh does not create a second dot.
             if (hintCacheDic.ContainsKey(thisButton))
             {
-                hintCacheDic.Remove(thisButton);
+                hintCacheDic[thisButton].Remove(guid);
             }
         }
 
         /// <summary>
         /// Guid 0 sums every condition on the button and stops at the first positive total. A
-        /// closed module resets the running count to 0.
+        /// closed module adds nothing and keeps the running count at 0 or above.
         /// </summary>
         private async void CheckHintCount(GameObject thisButton, int guid)
         {
@@ -257,7 +257,7 @@ namespace Proj_CarFactory.HintPoint
                         }
                         else
                         {
-                            count = 0;
+                            count = System.Math.Max(count, 0);
                         }
                     }
                     else
@@ -342,7 +342,7 @@ namespace Proj_CarFactory.HintPoint
                         }
                         else
                         {
-                            count = 0;
+                            count = System.Math.Max(count, 0);
                         }
                     }
                     else
@@ -397,7 +397,7 @@ namespace Proj_CarFactory.HintPoint
 
         /// <summary>
         /// The cache is marked true before the await. A second call during the asset load returns
-        /// early and does not make a duplicate dot.
+        /// early and does not make a duplicate dot, and a dot hidden during the load is not made.
         /// </summary>
         private async Task CreateHintPoint(GameObject button, int guid, UIMonitorConfigConfig config)
         {
@@ -428,8 +428,14 @@ namespace Proj_CarFactory.HintPoint
                 hintCacheDic.Add(button, temp);
             }
 
+            GameObject hintPointAsset = await LoadHelper.LoadAsset<GameObject>(config.hintStyle);
+            // A RemoveHintPoint during the load has marked the dot hidden again: none is made.
+            if (!hintCacheDic.TryGetValue(button, out Dictionary<int, bool> shown) || !shown.TryGetValue(guid, out bool show) || !show)
+            {
+                return;
+            }
             GameObject GO_hintPoint = Object.Instantiate(
-                await LoadHelper.LoadAsset<GameObject>(config.hintStyle), button.transform);
+                hintPointAsset, button.transform);
             GO_hintPoint.transform.SetParent(button.transform);
             RectTransform rect_hintPoint = GO_hintPoint.GetComponent<RectTransform>();
             // hintType is cast directly to RectTransform.Edge, so config values must be 0 to 3,

@@ -60,7 +60,7 @@ namespace Proj_CarFactory.Module
         public void CheckModuleNodeOpen(object[] arg)
         {
             var param = arg[0] as BaseUI;
-            var uiName = param.GetType().Name;
+            var uiName = param?.GetType().Name ?? string.Empty;
             var moduleWidgets= moduleOpenMgr.CheckModuleOpen(uiName);
             // CheckModuleOpen returns null when no module is configured for this UI name, so the
             // null check skips those screens.

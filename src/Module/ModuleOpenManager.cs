@@ -41,6 +41,14 @@ namespace Proj_CarFactory.Module
 				{
           moduleDic.Add(data.moduleOpenItemDatas[i].id, data.moduleOpenItemDatas[i]);
 				}
+        // A module configured after the save starts as Lock, as on first run.
+        foreach(var module in ConfigMgr.Instance.dicModuleOpen.Values)
+        {
+          if (!moduleDic.ContainsKey(module.moduleId))
+          {
+            moduleDic.Add(module.moduleId, new ModuleOpenItemData() { id = module.moduleId, state = ModuleState.Lock });
+          }
+        }
       }
     }
     

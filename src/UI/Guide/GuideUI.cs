@@ -36,8 +36,10 @@ namespace Proj_CarFactory.UI.Guide
                     DialogBox.gameObject.SetActive(false);
                     break;
                 case EGuide.DiglogAndArrow:
+                    DialogBox.gameObject.SetActive(true);
                     break;
                 case EGuide.Diglog:
+                    DialogBox.gameObject.SetActive(true);
                     break;
                 default:
                     break;

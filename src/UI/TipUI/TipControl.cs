@@ -14,6 +14,7 @@ namespace Proj_CarFactory.UI.TipUI
         public bool ActiveUpdate { get; set; }
 
         private bool isShowTip = false;
+        private bool isShowTextTip = false;
 
         public float animaInTime => (float)ConfigMgr.Instance.settingConfig.TipUIAnimaInTime;
         public float animaOutTime => (float)ConfigMgr.Instance.settingConfig.TipUIAnimaOutTime;
@@ -28,6 +29,8 @@ namespace Proj_CarFactory.UI.TipUI
         public void OnInit()
         {
             this.isShowTip = false;
+            this.isShowTextTip = false;
+            MsgDispatcher.AddEventListener("TipUI_Close", TipUI_Close);
         }
 
         /// <summary>
@@ -36,9 +39,9 @@ namespace Proj_CarFactory.UI.TipUI
         /// </summary>
         public async void ShowTip(string tips, TipAnima tipAnimaIn = DefaultTipAnima, TipAnima tipAnimaOut = DefaultTipAnima)
         {
-            if(this.isShowTip == false)
+            if(this.isShowTextTip == false)
             {
-                this.isShowTip = true;
+                this.isShowTextTip = true;
                 // The panel is always opened with the alpha animation; tipAnimaIn and tipAnimaOut
                 // are not forwarded.
                 GameFrameEntry.GetModule<UIModule>().Show<TipTextUI>(TipAnima.TipAnima_Alpha, TipAnima.TipAnima_Alpha);
@@ -72,6 +75,8 @@ namespace Proj_CarFactory.UI.TipUI
 
         void TipUI_Close(params object[] obj)
         {
+            // A closed one-click or two-click box lets the next one show.
+            this.isShowTip = false;
         }
 
 
@@ -178,6 +183,7 @@ namespace Proj_CarFactory.UI.TipUI
         public void OnDispose()
         {
             this.leave = true;
+            MsgDispatcher.RemoveEventListener("TipUI_Close", TipUI_Close);
         }
 
         bool leave;

@@ -73,14 +73,15 @@ namespace Proj_CarFactory.UI.TipUI
         /// </summary>
         private void btnOKClick_Click()
         {
+            // A second tap during the close animation does nothing.
+            btnOKClick.interactable = false;
             OKClick?.Invoke();
             TipUI_PlayCloseAnima(TipControl.I.animaOutTime);
         }
         private async void TipUI_PlayCloseAnima(float playTime)
         {
-            // The tween length uses animaInTime, while the wait before closing uses the out time;
-            // if the two differ, the box closes early or sits still.
-            TipControl.I.PlayTipAnima(objTip.gameObject.transform, tipAnimaOut, ShowUIType.ShowOut, TipControl.I.animaInTime);
+            // The tween runs for the same out time that is waited before closing.
+            TipControl.I.PlayTipAnima(objTip.gameObject.transform, tipAnimaOut, ShowUIType.ShowOut, playTime);
             await new WaitForSeconds(playTime);
 
             // The message is sent before CloseSelf, so listeners run while the UI still exists.

@@ -55,8 +55,7 @@ namespace Proj_CarFactory.UI.TipUI
             tipAnimaOut = GetArg<TipAnima>(1);
 
             animaInTime = TipControl.I.animaInTime;
-            // Fixed at 0.1s: PopTip waits this long before destroying, while the fade itself runs
-            // for animaInTime.
+            // Fixed at 0.1s: PopTip fades out over this time and waits as long before destroying.
             animaOutTime = 0.1f;
             animaStayTime = TipControl.I.stayTime;
 
@@ -121,12 +120,13 @@ namespace Proj_CarFactory.UI.TipUI
         }
         private async void PopTip(GameObject obj)
         {
-            TipControl.I.PlayTipAnima(obj.gameObject.transform, tipAnimaOut, ShowUIType.ShowOut, TipControl.I.animaInTime);
+            TipControl.I.PlayTipAnima(obj.gameObject.transform, tipAnimaOut, ShowUIType.ShowOut, animaOutTime);
             await new WaitForSeconds(animaOutTime);
 
-            // Dequeue removes the front element, not necessarily obj. A tip popped by the limit
-            // and again by its own timer can remove two entries.
-            if (tipObjs.Count != 0)
+            // Dequeue removes the front element, so it runs only while obj is still that front: a
+            // tip popped by the limit and again by its own timer is removed once. A disposed UI
+            // has no queue left.
+            if (tipObjs != null && tipObjs.Count != 0 && tipObjs.Peek() == obj)
             {
                 tipObjs.Dequeue();
             }

@@ -79,7 +79,8 @@ namespace Proj_CarFactory.UI.TipUI
         private void btnBackClick_Click()
         {
             // The Back callback runs before the exit animation starts, so it sees the popup still
-            // on screen.
+            // on screen. A second tap during the exit animation does nothing.
+            btnBackClick.interactable = false;
             BackClick?.Invoke();
             TipUI_PlayCloseAnima(TipControl.I.animaOutTime);
         }
