@@ -118,5 +118,22 @@ namespace CarFactory.Tests
             Assert.Null(ui.GetUI<PubRewardPopUI>());
             Assert.Empty(EngineLoop.Errors);
         }
+
+        [Fact]
+        public void TheStallLevelListOpensAndClosesOnEachPress()
+        {
+            UIModule ui = GameFrameEntry.GetModule<UIModule>();
+            Transform list = ui.Show<StallUpdateUI>().Get("objUpdateListGroup").transform;
+            EngineLoop.Run(0.5f);
+            foreach (UnityEngine.Vector3 scale in new[] { UnityEngine.Vector3.one, UnityEngine.Vector3.zero, UnityEngine.Vector3.one })
+            {
+                Program.Execute("tap btnStallUp");
+                EngineLoop.Run(0.5f);
+                Assert.True(list.localScale == scale);
+            }
+            ui.Close<StallUpdateUI>();
+            EngineLoop.Run(0.5f);
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }

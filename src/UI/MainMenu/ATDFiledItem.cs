@@ -64,8 +64,8 @@ namespace Proj_CarFactory.UI.MainMenu
                 // row gives 100 pixel cells.
                 width = (int)imgATDFiledBg.GetComponent<RectTransform>().sizeDelta.x / rawCount;
                 objATDFiledClock.cellSize = new Vector2(width, width);
-                // Cells are added without removing earlier ones, so each Refresh call appends
-                // another set.
+                // Cells from an earlier Refresh are destroyed first, so each call shows one set.
+                ClearGrid(objATDFiledClock.transform, imgATDFiledClockPart.transform);
                 for (int i = 0; i < ConfigMgr.Instance.dicQuality[this.qualityId].chip; i++)
                 {
                     Image item = Instantiate(imgATDFiledClockPart, objATDFiledClock.transform);
@@ -93,6 +93,7 @@ namespace Proj_CarFactory.UI.MainMenu
                 objATDFiledInfo.cellSize = new Vector2(width, width);
                 // The await lets Refresh resume later, after the caller has returned.
                 imgATDFiledPart.texture = await LoadHelper.LoadTexture2DForAtlas("PublickBK",qualityIconPath + (this.qualityId+1));
+                ClearGrid(objATDFiledInfo.transform, imgATDFiledPart.transform);
                 for (int i = 0; i < ConfigMgr.Instance.dicQuality[this.qualityId + 1].chip; i++)
                 {
                     RawImage item = Instantiate(imgATDFiledPart, objATDFiledInfo.transform);
@@ -127,6 +128,7 @@ namespace Proj_CarFactory.UI.MainMenu
                 // rawCount - 1 lines split the grid into rawCount rows.
                 objRow.padding = new RectOffset(0, 0, width - (int)imgRowLine.GetComponent<RectTransform>().sizeDelta.y, 0);
                 objRow.spacing = new Vector2(0, width - (int)imgRowLine.GetComponent<RectTransform>().sizeDelta.y);
+                ClearGrid(objRow.transform, imgRowLine.transform);
                 for (int i = 0; i < rawCount - 1; i++)
                 {
                     Image item = Instantiate(imgRowLine, objRow.transform);
@@ -134,6 +136,7 @@ namespace Proj_CarFactory.UI.MainMenu
                 }
                 objCol.padding = new RectOffset(width - (int)imgColLine.GetComponent<RectTransform>().sizeDelta.x, 0, 0, 0);
                 objCol.spacing = new Vector2(width - (int)imgColLine.GetComponent<RectTransform>().sizeDelta.x, 0);
+                ClearGrid(objCol.transform, imgColLine.transform);
                 for (int i = 0; i < rawCount - 1; i++)
                 {
                     Image item = Instantiate(imgColLine, objCol.transform);
@@ -144,6 +147,20 @@ namespace Proj_CarFactory.UI.MainMenu
             {
                 objRow.gameObject.SetActive(false);
                 objCol.gameObject.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// Destroys the copies an earlier Refresh added under grid, keeping its hidden template.
+        /// </summary>
+        private void ClearGrid(Transform grid, Transform template)
+        {
+            for (int i = grid.childCount - 1; i >= 0; i--)
+            {
+                if (grid.GetChild(i) != template)
+                {
+                    GameObject.Destroy(grid.GetChild(i).gameObject);
+                }
             }
         }
 

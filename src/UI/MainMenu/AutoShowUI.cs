@@ -165,7 +165,7 @@ namespace Proj_CarFactory.UI.MainMenu
             // Countdown done: the show button is shown in normal colours. Otherwise, with ads
             // enabled the show button is hidden and the ad button is used, greyed when no video is
             // ready. With ads disabled the show button stays visible but grey.
-            if (DataManagerPool.Instance.GetModel<CarShowManager>().GetData().countDown <0.1f )
+            if (DataManagerPool.Instance.GetModel<CarShowManager>().GetData().countDown <= 0 )
             {
                 btnTimeCountDown.gameObject.SetActive(true);
                 btnTimeCountDown.image.SetGrayByUIMark(false);

@@ -81,16 +81,16 @@ namespace Proj_CarFactory.UI.MainMenu
                             // paramMin and paramMax give a random amount in thousandths of the
                             // player's stock, shown as at least 1000; e.g. 50 with a stock of
                             // 200000 gives 10000.
-                            if (System.Numerics.BigInteger.Multiply(RandomHelper.Random(rewardData.paramMin, rewardData.paramMax), PlayerControl.I.stock) / 1000 < 1 * 1000)
+                            System.Numerics.BigInteger stockReward = System.Numerics.BigInteger.Multiply(RandomHelper.Random(rewardData.paramMin, rewardData.paramMax), PlayerControl.I.stock) / 1000;
+                            if (stockReward < 1 * 1000)
                             {
 
                                 textCountryAward.text = itemData.name.Value + "x" + (System.Numerics.BigInteger.One * 1000).BigToString();
                             }
                             else
                             {
-                                // A second random roll is made here, so the number shown can
-                                // differ from the one compared above.
-                                textCountryAward.text = itemData.name.Value + "x" + (System.Numerics.BigInteger.Multiply(RandomHelper.Random(rewardData.paramMin, rewardData.paramMax), PlayerControl.I.stock) / 1000).BigToString();
+                                // The number shown is the one compared above, so it is never below 1000.
+                                textCountryAward.text = itemData.name.Value + "x" + stockReward.BigToString();
 
                             }
                             break;

@@ -74,6 +74,7 @@ namespace Proj_CarFactory.UI.MainMenu
             {
                 case RedPacketState.CanGet:              //可领取能源礼包
                     imgRedPacketIcon.color = Color.white;
+                    btnGetERP.gameObject.SetActive(true);
                     btnGetERP.SetGray(false);
                     textGetERP.GetComponent<UIColorArtText>().SetDefaultColor();
                     // The ad button is bound before the readiness check so its look follows the
@@ -81,20 +82,26 @@ namespace Proj_CarFactory.UI.MainMenu
                     SDKExtension.BindFunctionBtn(SDKOpenFunction.AdsVideo, this.btnGetERP);
                     DBTSDKManager.Instance.CheckVideoIsReady();
                     // With video ads closed, the fallback button is shown and the ad label greyed;
-                    // clicks still reach btnGetERP_Click, which then shows the not-ready tip.
+                    // clicks still reach btnGetERP_Click, which then shows the not-ready tip. With
+                    // them open, both are reset from an earlier state.
                     if (!SDKExtension.IsOpen(SDKOpenFunction.AdsVideo))
                     {
                         btnGetERPForNotAD.gameObject.SetActive(true);
                         textGetERPAD.color = Color.gray;
                     }
+                    else
+                    {
+                        btnGetERPForNotAD.gameObject.SetActive(false);
+                        textGetERPAD.color = Color.white;
+                    }
                     break;
                 case RedPacketState.HadGet:              //已领取能源礼包
-                    // btnGetERP may already be destroyed by an earlier HadGet refresh, so the null
-                    // check keeps a second refresh from failing.
+                    // btnGetERP is hidden, not destroyed, so a later CanGet or DisGet refresh can show
+                    // it again.
                     if (btnGetERP != null)
                     {
-                        //这里之前写成直接摧毁父物体，导致没有考虑到至少还有一个红包在，显示不出来状态，所以要摧毁自身
-                        GameObject.Destroy(btnGetERP.gameObject);
+                        //这里之前写成直接摧毁父物体，导致没有考虑到至少还有一个红包在，显示不出来状态，所以要隐藏自身
+                        btnGetERP.gameObject.SetActive(false);
                     }
                     btnGetERPForNotAD.gameObject.SetActive(false);
                     break;
@@ -102,6 +109,7 @@ namespace Proj_CarFactory.UI.MainMenu
                     // DisGet greys the icon, button and both labels but leaves the button
                     // clickable so the player gets the "not available" tip.
                     imgRedPacketIcon.color = Color.gray;
+                    btnGetERP.gameObject.SetActive(true);
                     btnGetERP.SetGray(true);
                     textGetERP.color = Color.gray;
                     textGetERPAD.color = Color.gray;
@@ -109,6 +117,10 @@ namespace Proj_CarFactory.UI.MainMenu
                     {
                         btnGetERPForNotAD.gameObject.SetActive(true);
                         textGetERPAD.color = Color.gray;
+                    }
+                    else
+                    {
+                        btnGetERPForNotAD.gameObject.SetActive(false);
                     }
                     break;
                 default:
@@ -132,11 +144,14 @@ namespace Proj_CarFactory.UI.MainMenu
                 case RedPacketState.CanGet:              //可领取能源礼包
                     if (SDKExtension.IsOpen(SDKOpenFunction.AdsVideo) )
                     {
-                        // When the video function is open but not ready, the click does nothing
-                        // and shows no tip.
+                        // When the video function is open but not ready, the not-ready tip shows.
                         if (SDKExtension.IsOpen(SDKOpenFunction.VideoIsReady))
                         {
                             AdsManager.Instance.ShowVide(VideFlag.Flag1, VideoCallBack);
+                        }
+                        else
+                        {
+                            ControlBase<TipControl>.I.ShowTip(GameFrameEntry.GetModule<LangModule>().Get(langADNotReady), TipAnima.TipAnima_Alpha, TipAnima.TipAnima_Alpha);
                         }
                     }
                     else
@@ -175,8 +190,8 @@ namespace Proj_CarFactory.UI.MainMenu
         }
         public void EnergyRedPacketItem_Get(params object[] obj)
         {
-            // Resets the item to claimable and redraws it; a button destroyed by an earlier HadGet
-            // is not recreated.
+            // Resets the item to claimable and redraws it; a button hidden by an earlier HadGet
+            // is shown again.
             this.state = RedPacketState.CanGet;
             Refresh();
         }

@@ -495,10 +495,12 @@ namespace Proj_CarFactory.UI.MainMenu
                 UIAudioManager.Instance.Play(AudioCompositeType.Parallel, (int)ENUM_SoundEffect.StepClick);
 
                 await new WaitForSeconds(step <= sc ? st - 0.04f * step : ft);
-                // The window may have closed during the wait; stop before touching disposed items.
+                // The window may have closed during the wait; stop turning before touching disposed
+                // items. The energy is spent, so the reward below is still granted; Dispose cleared
+                // the list, so the later laps run no step.
                 if (isDispose)
                 {
-                    return;
+                    break;
                 }
             }
             // Two full laps at the fastest rate, starting and ending on the target.
@@ -519,7 +521,7 @@ namespace Proj_CarFactory.UI.MainMenu
                 await new WaitForSeconds(ft);
                 if (isDispose)
                 {
-                    return;
+                    break;
                 }
             }
             // Final lap ending on the target cell. The last 8 steps, where fewer than ec steps
@@ -549,7 +551,7 @@ namespace Proj_CarFactory.UI.MainMenu
                 await new WaitForSeconds(spinSpeed);
                 if (isDispose)
                 {
-                    return;
+                    break;
                 }
             }
             // Records the lit cell as the start for the next spin and as the cell that gets the
@@ -661,9 +663,12 @@ namespace Proj_CarFactory.UI.MainMenu
             #endregion
             GameStatisticsExpansion.AddEventCount(StatisticsEvent.GlobalTravel);
             await new WaitForSeconds(0.2f);
-            // The choice effect is shown and clicks are unlocked only after every grant above has
-            // run.
-            maskList[lastStartNum].AddChoiseEffect();
+            // The choice effect is shown, unless the window has closed, and clicks are unlocked
+            // only after every grant above has run.
+            if (!isDispose)
+            {
+                maskList[lastStartNum].AddChoiseEffect();
+            }
             isStartGlobalTravel = false;
 
 

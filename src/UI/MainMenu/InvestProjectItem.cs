@@ -185,6 +185,9 @@ namespace Proj_CarFactory.UI.MainMenu
             // Once the tutorial is finished, the guide target id keeps whatever it was given
             // before.
             if (ControlBase<GuideSystem>.I.IsAllOver) return;
+            // A guide handler from an earlier SetData is dropped first, so it neither stacks nor
+            // stays on an item reused for another project.
+            onClick -= SendGuideItem;
             if (researchItemData.researchType == ResearchType.AutoProduce)
             {
                 // Only the auto-produce project for parking slot 1 is the tutorial target (guide
@@ -192,8 +195,8 @@ namespace Proj_CarFactory.UI.MainMenu
                 if(researchItemData.parkingID==1)
                 {
                     guideNumberTemp = 12;
-                    // The handler is added with +=, so calling SetData or IsGuideModel again
-                    // stacks duplicate guide events until Dispose clears onClick.
+                    // The handler is added with += once the earlier one is dropped above, so calling
+                    // SetData or IsGuideModel again keeps a single guide event.
                     onClick += SendGuideItem;
                     // Scrolling stays locked until the guide item is clicked, when SendGuideItem
                     // turns it back on.

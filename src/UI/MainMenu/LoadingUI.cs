@@ -67,6 +67,7 @@ namespace Proj_CarFactory.UI.MainMenu
         public override void Dispose()
         {
             MsgDispatcher.RemoveEventListener("Logic_LoadingProgress",LoadingProgress);
+            tweener.Kill();
         }
 
         protected override void InitializeComponent()

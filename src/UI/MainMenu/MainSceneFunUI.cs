@@ -450,6 +450,7 @@ namespace Proj_CarFactory.UI.MainMenu
             btnInvest.gameObject.RemoveHintEvent(HintPointType.InvestButton);
             btnGlobalTravel.gameObject.RemoveHintEvent(HintPointType.InvestButton);
             tempReward = null;
+            tweener.Kill();
         }
 
         

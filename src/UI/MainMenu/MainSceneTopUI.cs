@@ -59,47 +59,50 @@ namespace Proj_CarFactory.UI.MainMenu
 
         }
         /// <summary>
-        /// Only the refresh listeners are removed here; FlyMoney and FlyDiamond stay registered
-        /// after Dispose.
+        /// Removes every listener added in AddListener, so no gain pulses a disposed bar.
         /// </summary>
         void RemoveListener()
         {
             MsgDispatcher.RemoveEventListener("RefreshMarkeyValue", this.RefreshMarkeyValue);
             MsgDispatcher.RemoveEventListener("RefreshMoney", this.RefreshMoney);
             MsgDispatcher.RemoveEventListener("RefreshStone", this.RefreshStone);
+            MsgDispatcher.RemoveEventListener("FlyMoney", this.FlyMoney);
+            MsgDispatcher.RemoveEventListener("FlyDiamond", this.FlyDiamond);
         }
 
         /// <summary>
-        /// The tween first scales up to endMoneyDoScale; its OnComplete retargets the same tween to
-        /// Vector3.one and restarts it. A later pulse retargets it to endMoneyDoScale again, so
-        /// each call gives one grow-then-shrink.
+        /// The tween first scales up to endMoneyDoScale; its OnComplete, once grown, retargets the
+        /// same kept tween from there to Vector3.one and restarts it. A later pulse retargets it from
+        /// Vector3.one to endMoneyDoScale again, so each call gives one grow-then-shrink.
         /// </summary>
         void FlyMoney(params object[] arg)
         {
             if (moneyBgDo == null)
             {
-                moneyBgDo = imgGoldIcon.transform.DOScale(endMoneyDoScale, gainMoneyEffectTime).OnComplete(() =>
+                moneyBgDo = imgGoldIcon.transform.DOScale(endMoneyDoScale, gainMoneyEffectTime).SetAutoKill(false).OnComplete(() =>
                 {
-                    moneyBgDo.ChangeEndValue(Vector3.one, gainMoneyEffectTime).Restart();
+                    if (imgGoldIcon.transform.localScale != Vector3.one)
+                        moneyBgDo.ChangeValues(endMoneyDoScale, Vector3.one, gainMoneyEffectTime).Restart();
                 });
             }
             else
             {
-                moneyBgDo.ChangeEndValue(endMoneyDoScale, gainMoneyEffectTime).Restart();
+                moneyBgDo.ChangeValues(Vector3.one, endMoneyDoScale, gainMoneyEffectTime).Restart();
             }
         }
         void FlyDiamond(params object[] arg)
         {
             if (diamongBgDo == null)
             {
-                diamongBgDo = imgDiamondIcon.transform.DOScale(endMoneyDoScale, gainMoneyEffectTime).OnComplete(() =>
+                diamongBgDo = imgDiamondIcon.transform.DOScale(endMoneyDoScale, gainMoneyEffectTime).SetAutoKill(false).OnComplete(() =>
                 {
-                    diamongBgDo.ChangeEndValue(Vector3.one, gainMoneyEffectTime).Restart();
+                    if (imgDiamondIcon.transform.localScale != Vector3.one)
+                        diamongBgDo.ChangeValues(endMoneyDoScale, Vector3.one, gainMoneyEffectTime).Restart();
                 });
             }
             else
             {
-                diamongBgDo.ChangeEndValue(endMoneyDoScale, gainMoneyEffectTime).Restart();
+                diamongBgDo.ChangeValues(Vector3.one, endMoneyDoScale, gainMoneyEffectTime).Restart();
             }
         }
 
@@ -155,6 +158,8 @@ namespace Proj_CarFactory.UI.MainMenu
         {
             RemoveListener();
             GameFrameEntry.GetModule<EffectModule>().Close(effectId);
+            moneyBgDo.Kill();
+            diamongBgDo.Kill();
         }
 
         void RefreshMarkeyValue(params object[] arg)

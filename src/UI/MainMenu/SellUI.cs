@@ -548,7 +548,7 @@ namespace Proj_CarFactory.UI.MainMenu
             // flipped for the next click. The list starts at scale zero, so the first click grows
             // it to one.
             this.tweener.ChangeValues(this.objUpdateListGroup.transform.localScale, this.toscale, this.time).Restart(true, -1f);
-            this.toscale = ((!this.big) ? Vector3.one : Vector3.zero);
+            this.toscale = ((this.big) ? Vector3.one : Vector3.zero);
             this.big = !this.big;
         }
         private void btnAutoUpdateBack_Click()
@@ -563,6 +563,7 @@ namespace Proj_CarFactory.UI.MainMenu
         public override void Dispose()
         {
             MsgDispatcher.RemoveEventListener("Stall_LevelUpOver", new MsgDispatcher.EventHandler(this.Stall_LevelUpOver));
+            this.tweener.Kill();
         }
         protected override void InitializeComponent()
         {

@@ -260,7 +260,8 @@ namespace Proj_CarFactory.UI.MainMenu
                             }
                             break;
                         case SellPeopleType.SellManager:
-                            // With ads on but no video ready, managers get no tip at all.
+                            // With ads on but no video ready, managers get the not-ready tip, as with ads off.
+                            ControlBase<TipControl>.I.ShowTip(GameFrameEntry.GetModule<LangModule>().Get(langADNotReady));
                             break;
                         default:
                             ControlBase<TipControl>.I.ShowTip(GameFrameEntry.GetModule<LangModule>().Get(langADNotReady));
