@@ -146,5 +146,25 @@ namespace CarFactory.Tests
             Assert.Equal(2, ok);
             Assert.Empty(EngineLoop.Errors);
         }
+
+        /// <summary>
+        /// Each press of the stall level button opens or closes its list.
+        /// </summary>
+        [Fact]
+        public void TheStallLevelListOpensAndClosesOnEachPress()
+        {
+            UIModule ui = GameFrameEntry.GetModule<UIModule>();
+            Transform list = ui.Show<StallUpdateUI>().Get("objUpdateListGroup").transform;
+            EngineLoop.Run(0.5f);
+            foreach (UnityEngine.Vector3 scale in new[] { UnityEngine.Vector3.one, UnityEngine.Vector3.zero, UnityEngine.Vector3.one })
+            {
+                Program.Execute("tap btnStallUp");
+                EngineLoop.Run(0.5f);
+                Assert.True(list.localScale == scale);
+            }
+            ui.Close<StallUpdateUI>();
+            EngineLoop.Run(0.5f);
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }

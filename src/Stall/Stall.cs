@@ -279,6 +279,15 @@ namespace Proj_CarFactory.Stall
             {
                 view.LevelUp();
             }
+            else
+            {
+                if (data.stallState == StallState.UnSelected)
+                {
+                    OpenCarTypeUI();
+                    ControlBase<GuideSystem>.I.SendClickTarget(gameObject);
+                }
+                
+            }
         }
 
         //鼠标指针离开控制框时触发
