@@ -106,7 +106,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Builds a template hierarchy from the JSON view format (see contract).</summary>
+    /// <summary>Builds a template hierarchy from the JSON view format.</summary>
     internal sealed class PrefabReader
     {
         private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
