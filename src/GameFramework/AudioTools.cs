@@ -20,8 +20,7 @@ namespace GameFramework
         {
             if (root != null)
             {
-                var source = Utils.NewGameObject(root, name).AddComponent<AudioSource>();
-                return source;
+                return Utils.NewGameObject(root, name).AddComponent<AudioSource>();
             }
             return null;
         }
