@@ -104,7 +104,7 @@ namespace GameFramework
             // Only the first Stop fades. A Stop during the fade out disposes immediately.
             if (!m_IsFadeEnding)
             {
-                Action tempEnd = () =>
+                Action onFadeOutEnd = () =>
                 {
                     if (s_audioSource != null)
                     {
@@ -121,7 +121,7 @@ namespace GameFramework
                     // The source's volume already carries the setting volume.
                     m_MaxVolume = s_audioSource.volume;
                 }
-                this.OnFade(s_audioSource, false, tempEnd);
+                this.OnFade(s_audioSource, false, onFadeOutEnd);
             }
             else
             {
