@@ -47,13 +47,12 @@ namespace Proj_CarFactory
 
             MsgDispatcher.AddEventListener("Plane_Fog", Plane_Fog);
 
-            // The numbers are module ids: 4 plane, 5 sell, 7 car show, 8 removal, 9 port. Each
-            // unlock message triggers a visibility refresh.
-            MsgDispatcher.AddEventListener("Module_OpenResponse" + 4, OpenResponsePlane);
-            MsgDispatcher.AddEventListener("Module_OpenResponse" + 5, OpenResponseSell);
-            MsgDispatcher.AddEventListener("Module_OpenResponse" + 7, OpenResponseCarShow);
-            MsgDispatcher.AddEventListener("Module_OpenResponse" + 8, OpenResponseRemoval);
-            MsgDispatcher.AddEventListener("Module_OpenResponse" + 9, OpenResponsePort);
+            // Each module's unlock message triggers a visibility refresh.
+            MsgDispatcher.AddEventListener("Module_OpenResponse" + ModuleOpenConst.plane, OpenResponsePlane);
+            MsgDispatcher.AddEventListener("Module_OpenResponse" + ModuleOpenConst.Sell, OpenResponseSell);
+            MsgDispatcher.AddEventListener("Module_OpenResponse" + ModuleOpenConst.CarShow, OpenResponseCarShow);
+            MsgDispatcher.AddEventListener("Module_OpenResponse" + ModuleOpenConst.Removal, OpenResponseRemoval);
+            MsgDispatcher.AddEventListener("Module_OpenResponse" + ModuleOpenConst.Port, OpenResponsePort);
             planeAnimator = planeObj?.GetComponentInChildren<Animator>();
             Camera camera = Camera.main;
             // The result is discarded, so this call has no effect.
@@ -105,30 +104,30 @@ namespace Proj_CarFactory
 
         private void OpenResponsePlane(object[] arg)
         {
-            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(4);
-            // A module state of 0 means locked, and the building stays hidden.
-            airportObj.SetActive((int)moduleData.state != 0);
-            planeObj.SetActive((int)moduleData.state != 0);
+            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(ModuleOpenConst.plane);
+            // A locked module keeps the building hidden.
+            airportObj.SetActive(moduleData.state != ModuleState.Lock);
+            planeObj.SetActive(moduleData.state != ModuleState.Lock);
         }
         private void OpenResponseSell(object[] arg)
         {
-            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(5);
-            SellObj.SetActive((int)moduleData.state != 0);
+            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(ModuleOpenConst.Sell);
+            SellObj.SetActive(moduleData.state != ModuleState.Lock);
         }
         private void OpenResponseCarShow(object[] arg)
         {
-            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(7);
-            CarShowObj.SetActive((int)moduleData.state != 0);
+            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(ModuleOpenConst.CarShow);
+            CarShowObj.SetActive(moduleData.state != ModuleState.Lock);
         }
         private void OpenResponseRemoval(object[] arg)
         {
-            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(8);
-            Removal.SetActive((int)moduleData.state != 0);
+            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(ModuleOpenConst.Removal);
+            Removal.SetActive(moduleData.state != ModuleState.Lock);
         }
         private void OpenResponsePort(object[] arg)
         {
-            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(9);
-            PortObj.SetActive((int)moduleData.state != 0);
+            ModuleOpenItemData moduleData = ControlBase<ModuleOpenControl>.I.GetModuleData(ModuleOpenConst.Port);
+            PortObj.SetActive(moduleData.state != ModuleState.Lock);
         }
         private void PortState(object[] Args)
         {
@@ -193,8 +192,8 @@ namespace Proj_CarFactory
         {
             if (FreezeEntry)
                 return;
-            // Stops when GetShowTips(4) is true, so the plane-click message is not sent.
-            if (ModuleOpenControl.GetShowTips(4))
+            // Stops when GetShowTips is true for the plane module, so the plane-click message is not sent.
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.plane))
             {
                 return;
             }
@@ -207,7 +206,7 @@ namespace Proj_CarFactory
         {
             if (FreezeEntry)
                 return;
-            if (ModuleOpenControl.GetShowTips(5))
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.Sell))
             {
                 return;
             }
@@ -222,7 +221,7 @@ namespace Proj_CarFactory
         {
             if (FreezeEntry)
                 return;
-            if (ModuleOpenControl.GetShowTips(7))
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.CarShow))
             {
                 return;
             }
@@ -237,7 +236,7 @@ namespace Proj_CarFactory
         {
             if (FreezeEntry)
                 return;
-            if (ModuleOpenControl.GetShowTips(8))
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.Removal))
             {
                 return;
             }
@@ -250,7 +249,7 @@ namespace Proj_CarFactory
         {
             if (FreezeEntry)
                 return;
-            if (ModuleOpenControl.GetShowTips(9))
+            if (ModuleOpenControl.GetShowTips(ModuleOpenConst.Port))
             {
                 return;
             }
@@ -304,11 +303,11 @@ namespace Proj_CarFactory
 
             MsgDispatcher.RemoveEventListener("Plane_Fog", Plane_Fog);
 
-            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + 4, OpenResponsePlane);
-            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + 5, OpenResponseSell);
-            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + 7, OpenResponseCarShow);
-            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + 8, OpenResponseRemoval);
-            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + 9, OpenResponsePort);
+            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + ModuleOpenConst.plane, OpenResponsePlane);
+            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + ModuleOpenConst.Sell, OpenResponseSell);
+            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + ModuleOpenConst.CarShow, OpenResponseCarShow);
+            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + ModuleOpenConst.Removal, OpenResponseRemoval);
+            MsgDispatcher.RemoveEventListener("Module_OpenResponse" + ModuleOpenConst.Port, OpenResponsePort);
         }
     }
 }
