@@ -116,58 +116,57 @@ namespace Proj_CarFactory
         /// <param name="OfflineTimes">离线时长,单位秒</param>
         void ReportOfflineTimes(float OfflineTimes)
         {
-            // Despite its name, this variable holds hours: 5400 seconds gives 1.5, which falls in
-            // band 3.
-            float days = OfflineTimes / 3600;
+            // 5400 seconds gives 1.5 hours, which falls in band 3.
+            float hours = OfflineTimes / 3600;
 
             // Defaults to band 1, so a value of zero or less still reports band 1.
             ReportValue = 1;
-            if (days > 0 && days <= 0.5f)//半小时
+            if (hours > 0 && hours <= 0.5f)//半小时
             {
                 ReportValue = 1; return;
             }
 
-            if (days > 0.5f && days <= 1f)//1小时
+            if (hours > 0.5f && hours <= 1f)//1小时
             {
                 ReportValue = 2; return;
             }
 
-            if (days > 1f && days <= 2f)//2小时
+            if (hours > 1f && hours <= 2f)//2小时
             {
                 ReportValue = 3; return;
             }
 
-            if (days > 2f && days <= 3f)//3小时
+            if (hours > 2f && hours <= 3f)//3小时
             {
                 ReportValue = 4; return;
             }
 
-            if (days > 3 && days <= 6f)//6小时
+            if (hours > 3 && hours <= 6f)//6小时
             {
                 ReportValue = 5; return;
             }
 
-            if (days > 6 && days <= 12f)//12小时
+            if (hours > 6 && hours <= 12f)//12小时
             {
                 ReportValue = 6; return;
             }
 
-            if (days > 12 && days <= 24f)//24小时
+            if (hours > 12 && hours <= 24f)//24小时
             {
                 ReportValue = 7; return;
             }
 
-            if (days > 24 && days <= 48f)//48小时
+            if (hours > 24 && hours <= 48f)//48小时
             {
                 ReportValue = 8; return;
             }
 
-            if (days > 48 && days <= 72f)//72小时
+            if (hours > 48 && hours <= 72f)//72小时
             {
                 ReportValue = 9; return;
             }
 
-            if (days > 72)
+            if (hours > 72)
             {
                 ReportValue = 10; return;
             }
