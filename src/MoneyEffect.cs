@@ -34,7 +34,7 @@ namespace Proj_CarFactory
         //到达右侧先到达的金币列表
         private Queue<GameObject> arriveFirstMoney;
         //生成到现在的金币数量
-        private int i;
+        private int arrivedCount;
         //金币飞起的起始角度
         private int angel0;
         //金币飞起的最终角度
@@ -70,7 +70,6 @@ namespace Proj_CarFactory
         //金币的飞起效果
         private IEnumerator SwapnMoney()
         {
-            // This local shadows the field i, which counts coins that have reached the bar.
             int i = 0;
             while (i < maxnum)
             {
@@ -137,7 +136,7 @@ namespace Proj_CarFactory
             angel1 = lastAngel;
             maxnum = maxNum;
             // Arrivals are counted again for this run, as a pooled effect comes back with the last count.
-            i = 0;
+            arrivedCount = 0;
             callback = _callback;
             // Amount per coin, using integer division, so the remainder is dropped. For example,
             // 1000 over 3 coins gives 333.
@@ -216,9 +215,9 @@ namespace Proj_CarFactory
                         }
                         // Counts arrivals. When the count reaches maxnum, the effect returns
                         // itself to the pool 0.4 s later.
-                        i++;
+                        arrivedCount++;
                         StartCoroutine(MoneyActive(moneyQue));
-                        if (i >= maxnum)
+                        if (arrivedCount >= maxnum)
                         {
                             StartCoroutine(PoolSwapn());
                         }
