@@ -408,7 +408,7 @@ namespace Proj_CarFactory
             IsDestory = true;
             //移除游戏挂接节点
             Destroy(this.gameObject);
-            Destroy(((UpdateManager)UpdateManager.Instance).gameObject);
+            Destroy(UpdateManager.Instance.gameObject);
 
             //保存本地数据
             UserDataPrefs.OnSave();

@@ -27,7 +27,7 @@ namespace Proj_CarFactory
                             {
                                 // Picks a random stall id between the configured minimum and
                                 // maximum.
-                                int stallId = RandomHelper.Random((int)config.paramMin, (int)config.paramMax);
+                                int stallId = RandomHelper.Random(config.paramMin, config.paramMax);
                                 BigInteger profitMulti = DataManagerPool.Instance.GetModel<StallManager>().GetProductSpeedWhole(stallId);
                                 // The floor of 100 counts as one full site's earnings, which
                                 // suggests the value is in hundredths.
@@ -39,7 +39,7 @@ namespace Proj_CarFactory
                             {
                                 // The parameters are in thousandths: 50 gives 5% of the current
                                 // stock.
-                                float modulus = (float)RandomHelper.Random((int)config.paramMin, (int)config.paramMax) * 0.001f;
+                                float modulus = RandomHelper.Random(config.paramMin, config.paramMax) * 0.001f;
                                 BigInteger stockNum = ControlBase<PlayerControl>.I.stock.MulityWithFloat(modulus);
                                 // A minimum reward of 1000 stock.
                                 stockNum =stockNum<1*1000? 1 * 1000 : stockNum;//保底1千股份
