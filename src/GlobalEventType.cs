@@ -184,8 +184,7 @@ namespace Proj_CarFactory
         /// </summary>
         public const string Research_ReshActiverResearch = "Research_ReshActiverResearch";
         /// <summary>
-        /// The value keeps the spelling "Reshu"-free name "Research_ParkingLv" as written; match it
-        /// exactly.
+        /// Research raised a stall's level; carries the stall id and the levels added.
         /// </summary>
         public const string Research_ParkingLv = "Research_ParkingLv";
         /// <summary>
