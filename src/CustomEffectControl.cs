@@ -54,9 +54,9 @@ namespace Proj_CarFactory
                 pool.CreateObjectPool("moneyPool", 300, 10, null);
             }
             // Async void: callers return before the effect is spawned and cannot see a failure.
-            GameObject temp = (GameObject)await pool.Spawn(moneyEffect);
+            GameObject effectObject = (GameObject)await pool.Spawn(moneyEffect);
 
-            MoneyEffect effect = temp.GetComponent<MoneyEffect>();
+            MoneyEffect effect = effectObject.GetComponent<MoneyEffect>();
             // Handing the effect its pool lets it return itself when done; if MoneyEffect is
             // missing, both calls are skipped and the spawned object is left as is.
             effect?.SetPool(pool);

@@ -117,8 +117,7 @@ namespace Proj_CarFactory
             // Updates the day counter before it is read, so the prefix does not fall behind after
             // midnight.
             GlobalData.CheckNewDay();
-            string key = string.Format("Day{0}", GlobalData.Day);
-            return key;
+            return string.Format("Day{0}", GlobalData.Day);
         }
         #endregion
         
