@@ -16,9 +16,9 @@ namespace Proj_CarFactory.Guide
         /// </summary>
         protected override bool IsRuning()
         {
-            foreach (var VARIABLE in data.ArrowId)
+            foreach (var arrowId in data.ArrowId)
             {
-                if (ControlBase<GuideSystem>.I.GetArrowMono(VARIABLE) == null)
+                if (ControlBase<GuideSystem>.I.GetArrowMono(arrowId) == null)
                 {
                     return false;
                 }

@@ -33,16 +33,16 @@ namespace Proj_CarFactory.Guide
         void Start()
         {
             this.initialPos = target.localPosition;
-            // move3DObjectPos is computed but not read in the shown code.
+            // move3DObjectPos is computed but never read.
             move3DObjectPos = new Vector3(initialPos.x, initialPos.y, 35);
             ControlBase<GuideSystem>.I.AddArrowMono(this);
         }
         /// <summary>
         /// Requires a Stall component on the same GameObject.
         /// </summary>
-        public void Active(bool i)
+        public void Active(bool active)
         {
-            GetComponent<Stall.Stall>().view.ShowGuide(i);
+            GetComponent<Stall.Stall>().view.ShowGuide(active);
         }
         void OnDestroy()
         {

@@ -83,9 +83,9 @@ namespace Proj_CarFactory.Guide
         /// <summary>
         /// Highlighting works by switching the canvas sorting override.
         /// </summary>
-        public void Active(bool i)
+        public void Active(bool active)
         {
-            this.addCanvas.overrideSorting = i;
+            this.addCanvas.overrideSorting = active;
 
         }
 

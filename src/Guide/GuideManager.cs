@@ -83,18 +83,18 @@ namespace Proj_CarFactory.Guide
 			foreach (var list in dicQueryGuide.Values)
 			{
 				// 查找额外任务
-				GuideData temp = null;
+				GuideData focusGuide = null;
 				for (int i = 0; i < list.Count; i++)
 				{
 					if (list[i].IsFoucs)
 					{
-						temp = list[i];
+						focusGuide = list[i];
 						break;
 					}
 				}
-				if (temp != null)
+				if (focusGuide != null)
 				{
-					if (temp.state == EGuideState.Over)
+					if (focusGuide.state == EGuideState.Over)
 					{
 						for (int i = 0; i < list.Count; i++)
 						{

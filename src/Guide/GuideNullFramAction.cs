@@ -16,7 +16,7 @@ namespace Proj_CarFactory.Guide
 
 		protected override bool IsRuning()
 		{
-			SentOver1();
+			SendOverAfterDelay();
 			return true;
 		}
 
@@ -24,7 +24,7 @@ namespace Proj_CarFactory.Guide
 		/// The short wait lets Play set the state to Runing first; SendOver ignores steps that are
 		/// not running.
 		/// </summary>
-		private async void SentOver1()
+		private async void SendOverAfterDelay()
 		{
             await new WaitForSeconds(0.1f);
             SendOver(EGuideOver.Event, "GuideNullFramAction");

@@ -214,8 +214,7 @@ namespace Proj_CarFactory.Guide
         /// </summary>
         public void SendClickTarget(GameObject obj)
         {
-            string str = obj.name;
-            GuideOverEvent(EGuideOver.ClickTarget, str);
+            GuideOverEvent(EGuideOver.ClickTarget, obj.name);
         }
 
         void GuideOverEvent(EGuideOver eGuideOver, string EventStr)

@@ -9,6 +9,6 @@ namespace Proj_CarFactory.Guide {
         Vector2 ScreenPos { get ;}
         bool UserUIPos { get; }
         GameObject Target { get; }
-        void Active(bool i);
+        void Active(bool active);
     }
 }
