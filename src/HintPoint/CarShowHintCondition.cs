@@ -16,18 +16,15 @@ namespace Proj_CarFactory.HintPoint
         {
             // The whole tipsEvent array is passed, so the last element, a string, becomes the key
             // in ChangeConditionDic.
-            var a = _config.tipsEvent;
-            TipsEvent(a);
+            TipsEvent(_config.tipsEvent);
         }
 
         protected override void RegisteredEvents()
         {
-            System.Action<object[]> refreshStock = RefreshStock;
-            System.Action<object[]> click = Click;
             // The order must match config.tipsEvent: the first event refreshes and the second
             // clears.
-            actions.Add(refreshStock);
-            actions.Add(click);
+            actions.Add(RefreshStock);
+            actions.Add(Click);
         }
 
         private async void RefreshStock(params object[] arg)

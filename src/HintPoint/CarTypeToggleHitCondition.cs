@@ -18,18 +18,18 @@ namespace Proj_CarFactory.HintPoint
 
             var dic = DataManagerPool.Instance.GetModel<CarTypeManager>().GetCarTypeDicByStallId(stallId);
             // First throws if the stall has no car types.
-            CarTypeItemData a = dic.First().Value;
-            foreach (var VARIABLE in dic.Values)
+            CarTypeItemData carType = dic.First().Value;
+            foreach (var item in dic.Values)
             {
-                if (VARIABLE.newPaper)
+                if (item.newPaper)
                 {
-                    a = VARIABLE;
+                    carType = item;
                     break;
                     //有找到就停止，把第一个最新的作为参数，让他帮忙执行下面条件变化的函数
                 }
             }
 
-            TipsEvent(a, _config.tipsEvent[0]);
+            TipsEvent(carType, _config.tipsEvent[0]);
         }
 
 
@@ -38,10 +38,10 @@ namespace Proj_CarFactory.HintPoint
         {
             // The argument must be a CarTypeItemData. Calls for other stalls leave condition
             // unchanged.
-            CarTypeItemData a = arg[0] as CarTypeItemData;
-            if (config.nodeId == ConfigMgr.Instance.dicCarType[a.carId].stallId + 10)
+            CarTypeItemData carType = arg[0] as CarTypeItemData;
+            if (config.nodeId == ConfigMgr.Instance.dicCarType[carType.carId].stallId + 10)
             {
-                condition = a.newPaper ? 1 : 0;
+                condition = carType.newPaper ? 1 : 0;
             }
         }
     }

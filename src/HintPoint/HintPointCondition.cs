@@ -68,8 +68,7 @@ namespace Proj_CarFactory.HintPoint
         {
             for (int i = 0; i < config.tipsEvent.Length; i++)
             {
-                Action<object[]> tips = TipsEvent;
-                actions.Add(tips);
+                actions.Add(TipsEvent);
             }
         }
 
@@ -80,8 +79,8 @@ namespace Proj_CarFactory.HintPoint
         {
             ConditionChange(arg);
             // The last argument must be the event key string, or the cast throws.
-            string temp = (string)arg[arg.Length - 1]; //取最后一个为当前执行函数的标识，多个监听会触发多个方法，触发时次方法会被调用
-            ChangeConditionDic(condition, temp);
+            string eventKey = (string)arg[arg.Length - 1]; //取最后一个为当前执行函数的标识，多个监听会触发多个方法，触发时次方法会被调用
+            ChangeConditionDic(condition, eventKey);
             // The dot is published only once every configured event has reported at least once.
             if (conditionDic.Count >= config.tipsEvent.Length)
             {

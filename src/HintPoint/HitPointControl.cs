@@ -61,7 +61,7 @@ namespace Proj_CarFactory.HintPoint
             conditionDic.Add(UIMonitorId.ScienceStock,
                 new ScienceStockHintCondition(ConfigMgr.Instance.UIMonitorDic[UIMonitorId.ScienceStock]));
             // Covers CarTypeToggle1 through CarTypeToggle9, ids 11 to 19.
-            for (int i = 11; i < 20; i++)
+            for (int i = UIMonitorId.CarTypeToggle1; i <= UIMonitorId.CarTypeToggle9; i++)
             {
                 conditionDic.Add(i,
                     new CarTypeToggleHitCondition(ConfigMgr.Instance.UIMonitorDic[i]));

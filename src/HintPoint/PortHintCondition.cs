@@ -14,19 +14,15 @@ namespace Proj_CarFactory.HintPoint
         public PortHintCondition(UIMonitorConfigConfig _config, int _guid = 0, object _param = null)
             : base(_config, _guid, _param)
         {
-            var a = _config.tipsEvent;
-            TipsEvent(a);
+            TipsEvent(_config.tipsEvent);
         }
 
         protected override void RegisteredEvents()
         {
-            System.Action<object[]> ready = Ready;
-            System.Action<object[]> remove = Remove;
-            System.Action<object[]> clickAddBuff = ClickAddBuff;
             // This order must match the port's tipsEvent config order.
-            actions.Add(ready);
-            actions.Add(remove);
-            actions.Add(clickAddBuff);
+            actions.Add(Ready);
+            actions.Add(Remove);
+            actions.Add(ClickAddBuff);
         }
 
         private async void Ready(params object[] arg)

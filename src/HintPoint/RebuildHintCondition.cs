@@ -13,8 +13,7 @@ namespace Proj_CarFactory.HintPoint
             base(_config, _guid, _param)
         {
             //执行监听
-            var a = _config.tipsEvent;
-            TipsEvent(a);    
+            TipsEvent(_config.tipsEvent);
         }
 
         protected override void ConditionChange(params object[] arg)

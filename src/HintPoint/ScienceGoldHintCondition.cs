@@ -19,10 +19,10 @@ namespace Proj_CarFactory.HintPoint
         protected override void ConditionChange(params object[] arg)
         {
             condition = 0;
-            foreach (var VARIABLE in ControlBase<ResearchControl>.I.ResearchByGlod.Values)
+            foreach (var research in ControlBase<ResearchControl>.I.ResearchByGlod.Values)
             {
-                if (ControlBase<PlayerControl>.I.CheckVirtualCurrency(VARIABLE.virtualCurrency,VARIABLE.PriceBigNum,
-                    VARIABLE.PriceInt,false))
+                if (ControlBase<PlayerControl>.I.CheckVirtualCurrency(research.virtualCurrency,research.PriceBigNum,
+                    research.PriceInt,false))
                 {
                     condition++;
                     break;

@@ -19,11 +19,11 @@ namespace Proj_CarFactory.HintPoint
         protected override void ConditionChange(params object[] arg)
         {
             condition = 0;
-            foreach (var VARIABLE in ControlBase<ResearchControl>.I.ResearchByStock.Values)
+            foreach (var research in ControlBase<ResearchControl>.I.ResearchByStock.Values)
             {
-                if (ControlBase<PlayerControl>.I.CheckVirtualCurrency(VARIABLE.virtualCurrency,
-                    VARIABLE.PriceBigNum*10,
-                    VARIABLE.PriceInt*10,false))
+                if (ControlBase<PlayerControl>.I.CheckVirtualCurrency(research.virtualCurrency,
+                    research.PriceBigNum*10,
+                    research.PriceInt*10,false))
                 {
                     condition++;
                     break;

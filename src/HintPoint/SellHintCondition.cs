@@ -18,8 +18,7 @@ namespace Proj_CarFactory.HintPoint
 
         protected override void RegisteredEvents()
         {
-            System.Action<object[]> click = Click;
-            actions.Add(click);
+            actions.Add(Click);
         }
 
         private async void Click(params object[] arg)
