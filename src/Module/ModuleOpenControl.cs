@@ -96,9 +96,8 @@ namespace Proj_CarFactory.Module
         /// Works out a module's state from the unlocked stall count and its config. It persists and
         /// broadcasts only when the state changes.
         /// </summary>
-        private void ModuleOpen(int _moduleId)
+        private void ModuleOpen(int moduleId)
         {
-            int moduleId = _moduleId;
             ModuleOpenItemData moduleOpenItemData = moduleOpenMgr.GetData(moduleId);
             ModuleOpenConfig config = GetConig(moduleOpenItemData.id);
             ModuleState state = moduleOpenItemData.state;
@@ -113,7 +112,7 @@ namespace Proj_CarFactory.Module
                 }
                 else
                 {
-                    if (config.LockType == 2)
+                    if (config.LockType == (int)ModuleLockType.Cycle)
                     {
                         state = ModuleState.Lock;
                     }
@@ -134,7 +133,7 @@ namespace Proj_CarFactory.Module
                 }
                 else
                 {
-                    if (config.LockType == 2)
+                    if (config.LockType == (int)ModuleLockType.Cycle)
                     {
                         state = ModuleState.Lock;
                     }
