@@ -40,12 +40,12 @@ namespace Proj_CarFactory.UI.Rebuild
             string  strValue = "";
             if (id == 0)
             {
-                int currWord = System.Convert.ToInt32(StatisticsEvent.CurrWorldCarShowCount.GameValue());
-                int wordCount = ControlBase<MapControl>.I.mapData.RebuildCount;
+                int carShowCount = System.Convert.ToInt32(StatisticsEvent.CurrWorldCarShowCount.GameValue());
+                int needCarShowCount = ControlBase<MapControl>.I.mapData.RebuildCount;
                 // Multiplying by 1f forces float division; for example 3 of 5 shows gives 0.6
                 // rather than integer 0.
-                value = currWord / (wordCount * 1f);
-                strValue = string.Format("{0}/{1}",currWord, ControlBase<MapControl>.I.mapData.RebuildCount);
+                value = carShowCount / (needCarShowCount * 1f);
+                strValue = string.Format("{0}/{1}",carShowCount, ControlBase<MapControl>.I.mapData.RebuildCount);
             }
             else
             {

@@ -59,7 +59,7 @@ namespace Proj_CarFactory.UI.Rebuild
                 txtRotaText.text = GameFrameEntry.GetModule<LangModule>().GetFormat("Rebuild.mapRateTips",data.NextRate * 100);
                 // The rebuild button is enabled only when MapControl reports that every rebuild
                 // condition is met.
-                SetButtonUnEnable(ControlBase<MapControl>.I.CheckReBuild());
+                SetButtonEnable(ControlBase<MapControl>.I.CheckReBuild());
                 for (int i = 0; i < 3; i++)
                 {
                     RebuildFactorItem item = new RebuildFactorItem();
@@ -91,11 +91,11 @@ namespace Proj_CarFactory.UI.Rebuild
             }
         }
 
-        private void SetButtonUnEnable(bool i)
+        private void SetButtonEnable(bool enable)
         {
-            btnReBuild.interactable = i;
+            btnReBuild.interactable = enable;
             // Grey when disabled; the parameter is the enabled flag.
-            btnReBuild.gameObject.SetGray(!i) ;
+            btnReBuild.gameObject.SetGray(!enable) ;
         }
 
         private void btnLookMineMap_Click()
