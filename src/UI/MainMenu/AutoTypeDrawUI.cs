@@ -268,23 +268,23 @@ namespace Proj_CarFactory.UI.MainMenu
 				this.widgetDic.Remove (id);
 				this.widgetDic.Add (id, new Dictionary<ATDFiledItem, CarTypeItemData> ());
 
-				foreach (var a in DataManagerPool.Instance.GetModel<CarTypeManager> ().GetCarTypeDicByStallId (id).Values) {
+				foreach (var carType in DataManagerPool.Instance.GetModel<CarTypeManager> ().GetCarTypeDicByStallId (id).Values) {
 					ATDFiledItem atdFiledItem = new ATDFiledItem ();
 					atdFiledItem.Instantiate (this.ATDFiledItem, contentATDFiled.transform);
-					atdFiledItem.SetData (a);
+					atdFiledItem.SetData (carType);
 					atdFiledItem.Refresh ();
-					this.widgetDic [id].Add (atdFiledItem, a);
+					this.widgetDic [id].Add (atdFiledItem, carType);
 					// show is always true in this branch, so every car type listed has newPaper
 					// cleared.
 					if (show) {
-						a.newPaper = false;
+						carType.newPaper = false;
 					}
 				}
 
 				// First() throws if the stall has no car types. This also depends on the same
 				// dictionary order as the loop above.
-				var firstId = DataManagerPool.Instance.GetModel<CarTypeManager> ().GetCarTypeDicByStallId(id).First().Value;
-				MsgDispatcher.SendMessageGetKey("NewCarTypePaper", firstId);
+				var firstCarType = DataManagerPool.Instance.GetModel<CarTypeManager> ().GetCarTypeDicByStallId(id).First().Value;
+				MsgDispatcher.SendMessageGetKey("NewCarTypePaper", firstCarType);
 				this.lastToggleIndex = id;
 				this.ShowCollectProgress ();
 
@@ -296,11 +296,11 @@ namespace Proj_CarFactory.UI.MainMenu
 			int total = 0;
 			int current = 0;
 
-			foreach (var a in DataManagerPool.Instance.GetModel<CarTypeManager> ().GetCarTypeDic().Values) {
-				foreach (var b in a.Values) {
+			foreach (var stallCarTypes in DataManagerPool.Instance.GetModel<CarTypeManager> ().GetCarTypeDic().Values) {
+				foreach (var carType in stallCarTypes.Values) {
 					// A car type counts as collected when qualityId is 0 or higher. For example, 3
 					// collected out of 40 shows as "3/40".
-					if (b.qualityId > -1) {
+					if (carType.qualityId > -1) {
 						current++;
 					}
 					total++;
@@ -324,8 +324,8 @@ namespace Proj_CarFactory.UI.MainMenu
 			// Assumes widgetDic holds exactly one entry, the stall shown on the collection page.
 			// First() throws on an empty dictionary, so this path expects a stall list to have
 			// been built before page 1 is re-entered.
-			foreach (var a in this.widgetDic.First().Value) {
-				Destroy (a.Key.gameObject);
+			foreach (var item in this.widgetDic.First().Value) {
+				Destroy (item.Key.gameObject);
 			}
 			this.widgetDic.Remove (this.widgetDic.First().Key);
 
