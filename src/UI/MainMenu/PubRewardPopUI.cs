@@ -110,10 +110,10 @@ namespace Proj_CarFactory.UI.MainMenu
 
                 for (int i = 0; i < rewardItemsRow; i++)
                 {
-                    var RewardItems = GameObject.Instantiate(this.objAirborneSupplyRow.gameObject,this.objAirborneSupply.transform);
-                    RewardItems.transform.SetParent(this.objAirborneSupply.transform);
-                    RewardItems.GetComponent<GridLayoutGroup>().cellSize = this.RewardItem.GetComponent<RectTransform>().sizeDelta;
-                    RewardItems.GetComponent<GridLayoutGroup>().spacing = new Vector2(RewardStyleConfig.rowSize,RewardStyleConfig.colSize);
+                    var row = GameObject.Instantiate(this.objAirborneSupplyRow.gameObject,this.objAirborneSupply.transform);
+                    row.transform.SetParent(this.objAirborneSupply.transform);
+                    row.GetComponent<GridLayoutGroup>().cellSize = this.RewardItem.GetComponent<RectTransform>().sizeDelta;
+                    row.GetComponent<GridLayoutGroup>().spacing = new Vector2(RewardStyleConfig.rowSize,RewardStyleConfig.colSize);
 
                     for (int j = 0; j < contentRow; j++)
                     {
@@ -132,7 +132,7 @@ namespace Proj_CarFactory.UI.MainMenu
                             return;
                         
                         var item = new RewardItem();
-                        item.Instantiate(this.RewardItem, RewardItems.transform);
+                        item.Instantiate(this.RewardItem, row.transform);
                         item.SetPlayFuncType(this.playFuncType);
                         item.SetData(rewardItems[j + i*contentRow]);
                         item.SetRewardStyle(RewardStyleConfig);
