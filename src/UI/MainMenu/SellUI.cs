@@ -155,10 +155,10 @@ namespace Proj_CarFactory.UI.MainMenu
             }
             for (int j = 0; j < this.itemManagerCount; j++)
             {
-                StaffManagerItem staffManagerItem2 = new StaffManagerItem();
-                staffManagerItem2.Instantiate(this.StaffManagerItem, this.objSellAddManager.transform);
-                staffManagerItem2.SetData(j, SellPeopleType.SellManager);
-                this.itemManagerDic.Add(j, staffManagerItem2);
+                StaffManagerItem managerItem = new StaffManagerItem();
+                managerItem.Instantiate(this.StaffManagerItem, this.objSellAddManager.transform);
+                managerItem.SetData(j, SellPeopleType.SellManager);
+                this.itemManagerDic.Add(j, managerItem);
             }
         }
         /// <summary>
