@@ -131,13 +131,13 @@ namespace Proj_CarFactory.UI.MainMenu
 
             // The cold count from CarShowManager; reports fire only when it is non-zero, and the
             // show report also needs a ready video.
-            int colony = DataManagerPool.Instance.GetModel<CarShowManager>().GetColdN();
-            if (SDKOpenFunction.VideoIsReady.IsOpen() && colony !=0)
+            int coldCount = DataManagerPool.Instance.GetModel<CarShowManager>().GetColdN();
+            if (SDKOpenFunction.VideoIsReady.IsOpen() && coldCount !=0)
             {
                 ReportManager.ReportEvent($"Day0_Autoshow_Show_Cold{DataManagerPool.Instance.GetModel<CarShowManager>().GetColdN()}", 0, false);
             }
 
-            if (colony != 0)
+            if (coldCount != 0)
             {
                 ReportManager.ReportEvent($"Day0_Autoshow_Click_Cold{DataManagerPool.Instance.GetModel<CarShowManager>().GetColdN()}", 0, false);
             }
