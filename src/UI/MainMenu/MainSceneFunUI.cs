@@ -128,7 +128,7 @@ namespace Proj_CarFactory.UI.MainMenu
         private void SetPosByScreen()
         {
             //处理TaskUI位置
-            int n = 177;
+            int referenceRatio = 177;
             GameObject uiRoot = GameObject.Find("UIRoot(Clone)");
 
             if (uiRoot != null)
@@ -139,7 +139,7 @@ namespace Proj_CarFactory.UI.MainMenu
                 int ratio = (int)((height) / (width) * 100);
 
                 Vector2 pos = btnTaskInfo.gameObject.GetComponent<RectTransform>().anchoredPosition;
-                pos.y += (ratio - n) * 4.35f;
+                pos.y += (ratio - referenceRatio) * 4.35f;
                 btnTaskInfo.gameObject.GetComponent<RectTransform>().anchoredPosition = pos;
             }
         }
@@ -316,9 +316,9 @@ namespace Proj_CarFactory.UI.MainMenu
                 new RewardItemData(6001, 999)
             };
 
-            foreach (var VARIABLE in tempReward)
+            foreach (var reward in tempReward)
             {
-                ItemsControl.I.AddItem(VARIABLE.itemId, VARIABLE.itemCount);
+                ItemsControl.I.AddItem(reward.itemId, reward.itemCount);
             }
 
             List<CarTypeConfig> cfgs = new List<CarTypeConfig>();
