@@ -566,7 +566,7 @@ namespace Proj_CarFactory.UI.MainMenu
             }
             await new WaitForSeconds(st);
             #region 修改资源数目的参考实例
-            List<RewardItemData> counter = new List<RewardItemData>();
+            List<RewardItemData> rewardItems = new List<RewardItemData>();
             switch (ItemsControl.I.GetItem(reward.itemId).type)
             {
                 case 0:
@@ -574,55 +574,55 @@ namespace Proj_CarFactory.UI.MainMenu
                     {
                         case 1:
 
-                            RewardItemData rd;
+                            RewardItemData goldItem;
                             // Coin reward is based on production speed with a floor of 100.
                             if (stallManager.GetProductSpeedWhole(reward.paramMin) < BigInteger.One * 100)
                             {
-                                rd = new RewardItemData(reward.itemId, BigInteger.One * 100);
+                                goldItem = new RewardItemData(reward.itemId, BigInteger.One * 100);
                             }
                             else
                             {
-                                rd = new RewardItemData(reward.itemId, stallManager.GetProductSpeedWhole(reward.paramMin));
+                                goldItem = new RewardItemData(reward.itemId, stallManager.GetProductSpeedWhole(reward.paramMin));
                             }
                             // Adds the same entry once, or twice when doubled, so the popup shows
                             // one line per multiplier.
                             for (int i = 0; i < (tempDouble ? useMultiple : useEnergy); i++)
                             {
-                                counter.Add(rd);
-                                ItemsControl.I.AddVirtualCurrency(VirtualCurrency.Gold, BigInteger.Parse(rd.itemCount.ToString()));
+                                rewardItems.Add(goldItem);
+                                ItemsControl.I.AddVirtualCurrency(VirtualCurrency.Gold, BigInteger.Parse(goldItem.itemCount.ToString()));
                             }
-                            GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(counter, PlayFunc.Travel);
+                            GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(rewardItems, PlayFunc.Travel);
                             break;
                         case 2:
-                            RewardItemData rds;
+                            RewardItemData stockItem;
                             // paramMin to paramMax are read as per-mille of the current stock,
                             // with a floor of 1000. For example, 50 with a stock of 200000 gives
                             // 10000.
                             BigInteger stockReward = RandomHelper.Random(reward.paramMin, reward.paramMax) * PlayerControl.I.stock / 1000;
                             if (stockReward < BigInteger.One * 1000)
                             {
-                                rds = new RewardItemData(reward.itemId, BigInteger.One * 1000);
+                                stockItem = new RewardItemData(reward.itemId, BigInteger.One * 1000);
                             }
                             else
                             {
-                                rds = new RewardItemData(reward.itemId, stockReward);
+                                stockItem = new RewardItemData(reward.itemId, stockReward);
                             }
                             for (int i = 0; i < (tempDouble ? useMultiple : useEnergy); i++)
                             {
-                                counter.Add(rds);
-                                ItemsControl.I.AddVirtualCurrency(VirtualCurrency.Stock, BigInteger.Parse(rds.itemCount.ToString()));
+                                rewardItems.Add(stockItem);
+                                ItemsControl.I.AddVirtualCurrency(VirtualCurrency.Stock, BigInteger.Parse(stockItem.itemCount.ToString()));
                             }
-                            GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(counter, PlayFunc.Travel);
+                            GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(rewardItems, PlayFunc.Travel);
                             break;
                         case 3:
-                            RewardItemData rdss = new RewardItemData(reward.itemId, reward.paramMin);
+                            RewardItemData diamondItem = new RewardItemData(reward.itemId, reward.paramMin);
                             for (int i = 0; i < (tempDouble ? useMultiple : useEnergy); i++)
                             {
-                                counter.Add(rdss);
+                                rewardItems.Add(diamondItem);
                                 // Diamonds pass through an int cast of the reward count.
-                                ItemsControl.I.AddVirtualCurrency(VirtualCurrency.Diamond, 0, (int)rdss.itemCount);
+                                ItemsControl.I.AddVirtualCurrency(VirtualCurrency.Diamond, 0, (int)diamondItem.itemCount);
                             }
-                            GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(counter, PlayFunc.Travel);
+                            GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(rewardItems, PlayFunc.Travel);
                             break;
                     }
                     break;
@@ -636,13 +636,13 @@ namespace Proj_CarFactory.UI.MainMenu
                         case 4:
                         case 5:
                         case 6:
-                            RewardItemData rdss = new RewardItemData(reward.itemId, reward.paramMin);
+                            RewardItemData boxItem = new RewardItemData(reward.itemId, reward.paramMin);
                             for (int i = 0; i < (tempDouble ? useMultiple : useEnergy); i++)
                             {
-                                counter.Add(rdss);
-                                ItemsControl.I.AddItem(rdss.itemId, rdss.itemCount);
+                                rewardItems.Add(boxItem);
+                                ItemsControl.I.AddItem(boxItem.itemId, boxItem.itemCount);
                             }
-                            GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(counter, PlayFunc.Travel);
+                            GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(rewardItems, PlayFunc.Travel);
                             break;
                         // Car rewards are handed off as one config per multiplier through
                         // "GainCarTypeData" and do not open the reward popup here.
