@@ -70,16 +70,14 @@ namespace Proj_CarFactory.UI.MainMenu
                 objATDItem.SetSprite(qualityIconPath + qualityId.ToString(), "PublickBK", false);
                 // Quality id is below 1 (unset ids read -1), so the target is level 1 and the fill
                 // is owned parts over level 1's part count, e.g. 3 parts of 10 gives 0.3.
-                float process = (float)data.chipList.Count / ConfigMgr.Instance.dicQuality[qualityId].chip;
-                sliderobjATDItem.value = process;
+                sliderobjATDItem.value = (float)data.chipList.Count / ConfigMgr.Instance.dicQuality[qualityId].chip;
             }
             else if (data.qualityId < ConfigMgr.Instance.dicQuality.Last().Value.id)
             {
                 objATDItem.SetSprite(qualityIconPath + qualityId.ToString(), "PublickBK", false);
                 // Below the last configured level, the bar measures progress toward the next
                 // level, so the divisor is level qualityId + 1's part count.
-                float process = (float)data.chipList.Count / ConfigMgr.Instance.dicQuality[qualityId + 1].chip;
-                sliderobjATDItem.value = process;
+                sliderobjATDItem.value = (float)data.chipList.Count / ConfigMgr.Instance.dicQuality[qualityId + 1].chip;
             }
             else
             {
