@@ -179,7 +179,7 @@ namespace Proj_CarFactory.CarType
                         {
                             CarTypeItemData rdata = Copy(cardData);
                             
-                            RewardItemData rewardData =  new RewardItemData(8001,rdata);
+                            RewardItemData rewardData =  new RewardItemData(ItemConst.RepeatChipId,rdata);
                             ReportRepeatChip(itemconst);
                             
                             return rewardData;
@@ -202,14 +202,14 @@ namespace Proj_CarFactory.CarType
                                 MsgDispatcher.SendMessage("CarTypeQualityLevelUp",cardData);
                                 CarTypeItemData tdata = Copy(cardData);
                                         
-                                RewardItemData rewardData =  new RewardItemData(7001,tdata);
+                                RewardItemData rewardData =  new RewardItemData(ItemConst.ChipId,tdata);
                                 return rewardData;
                             }
                             else
                             {
                                 CarTypeItemData tdata = Copy(cardData);
                                         
-                                RewardItemData rewardData =  new RewardItemData(7001,tdata);
+                                RewardItemData rewardData =  new RewardItemData(ItemConst.ChipId,tdata);
                                 return rewardData;
                             }
                         }
@@ -225,7 +225,7 @@ namespace Proj_CarFactory.CarType
                             cardData.tag = 1;
                             CarTypeItemData rdata = Copy(cardData);
                                         
-                            RewardItemData rewardData =  new RewardItemData(8001,rdata);
+                            RewardItemData rewardData =  new RewardItemData(ItemConst.RepeatChipId,rdata);
                             ReportRepeatChip(itemconst);
                             
                             return rewardData;
@@ -254,7 +254,7 @@ namespace Proj_CarFactory.CarType
                                     cardData.tag = cardData.chipList.Last();
                                     CarTypeItemData rdata = Copy(cardData);
                                         
-                                    RewardItemData rewardData =  new RewardItemData(7001,rdata);
+                                    RewardItemData rewardData =  new RewardItemData(ItemConst.ChipId,rdata);
                                     MsgDispatcher.SendMessageGetKey("NewCarTypePaper",cardData);
                                     MsgDispatcher.SendMessage("CarTypeQualityLevelUp",cardData);
                                     ReportProgress(cardData,data);
@@ -267,7 +267,7 @@ namespace Proj_CarFactory.CarType
                                     cardData.tag = cardData.chipList.Last();
                                     CarTypeItemData rdata = Copy(cardData);
                                         
-                                    RewardItemData rewardData =  new RewardItemData(8001,rdata);
+                                    RewardItemData rewardData =  new RewardItemData(ItemConst.RepeatChipId,rdata);
                                     ReportRepeatChip(itemconst);
                                     
                                     return rewardData;
@@ -280,7 +280,7 @@ namespace Proj_CarFactory.CarType
                                 cardData.tag = cardData.chipList.Last();
                                 CarTypeItemData rdata = Copy(cardData);
                                         
-                                RewardItemData rewardData =  new RewardItemData(8001,rdata);
+                                RewardItemData rewardData =  new RewardItemData(ItemConst.RepeatChipId,rdata);
                                 ReportRepeatChip(itemconst);
                                 
                                 return rewardData;
@@ -308,7 +308,7 @@ namespace Proj_CarFactory.CarType
                             }
                             CarTypeItemData rdata = Copy(cardData);
                                 
-                            RewardItemData rewardData =  new RewardItemData(7001,rdata);
+                            RewardItemData rewardData =  new RewardItemData(ItemConst.ChipId,rdata);
                             MsgDispatcher.SendMessageGetKey("NewCarTypePaper",cardData);
                             return rewardData;
                         }
@@ -383,10 +383,10 @@ namespace Proj_CarFactory.CarType
             switch (itemconst)
             {
                 case PlayFunc.CuBox:
-                    ReportManager.ReportEvent(repeatChip + 4001,0,false);
+                    ReportManager.ReportEvent(repeatChip + ItemConst.CuItemId,0,false);
                     break;
                 case PlayFunc.SliverBox:
-                    ReportManager.ReportEvent(repeatChip + 5001,0,false);
+                    ReportManager.ReportEvent(repeatChip + ItemConst.SliverItemId,0,false);
                     break;
                 case PlayFunc.TaskSystem:
                 case PlayFunc.Plane:

@@ -21,7 +21,7 @@ namespace Proj_CarFactory.Items
 		public override void Add()
 		{
 
-			ControlBase<ItemsControl>.I.AddItem(3, ControlBase<ItemsControl>.I.GetItem(8001).price);
+			ControlBase<ItemsControl>.I.AddItem(ItemConst.diamond, ControlBase<ItemsControl>.I.GetItem(ItemConst.RepeatChipId).price);
 		}
 	}
 }

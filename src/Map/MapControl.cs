@@ -59,7 +59,7 @@ namespace Proj_CarFactory.Map
 		{
 			if (mapManager.Rebuild())
 			{
-				GameFrameEntry.GetModule<EffectModule>().Show(7001,Vector3.zero,null,SortingLayer.NameToID("UIMessage"),100);
+				GameFrameEntry.GetModule<EffectModule>().Show(EffectDefine.Removal,Vector3.zero,null,SortingLayer.NameToID("UIMessage"),100);
 				await new WaitForSeconds(0.8f);
 				GameFrameEntry.GetModule<UIModule>().Close<RebuildUI>();
 				GameStatisticsExpansion.AddEventCount(StatisticsEvent.ReBuildCount);

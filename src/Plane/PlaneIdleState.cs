@@ -115,19 +115,19 @@ namespace Proj_CarFactory.Plane
         {
             // Item type 0 is currency: subType 1 is Gold, 2 is Stock and 3 is Diamond, and any
             // other subType grants nothing.
-            if (ControlBase<ItemsControl>.I.GetItem(rewardItemData.itemId).type == 0)//如果是货币类型
+            if (ControlBase<ItemsControl>.I.GetItem(rewardItemData.itemId).type == (int)ItemType.Virtual)//如果是货币类型
             {
                 var num = ControlBase<ItemsControl>.I.GetItem(rewardItemData.itemId).subType;
                 switch (num)
                 {
-                    case 1:
+                    case (int)VirtualSubType.Golds:
                         // itemCount is read as text so amounts above the int range survive.
                         ControlBase<ItemsControl>.I.AddVirtualCurrency(VirtualCurrency.Gold,System.Numerics.BigInteger.Parse(rewardItemData.itemCount.ToString()),0,false);
                         break;
-                    case 2:
+                    case (int)VirtualSubType.stocks:
                         ControlBase<ItemsControl>.I.AddVirtualCurrency(VirtualCurrency.Stock,System.Numerics.BigInteger.Parse(rewardItemData.itemCount.ToString()),0,false);
                         break;
-                    case 3:
+                    case (int)VirtualSubType.Diamonds:
                         ControlBase<ItemsControl>.I.AddVirtualCurrency(VirtualCurrency.Diamond,0,(int)rewardItemData.itemCount,false);
                         break;
                 }

@@ -245,7 +245,7 @@ namespace Proj_CarFactory.Research
                         ItemsControl.I.AddVirtualCurrency(VirtualCurrency.Gold, RewardValue, 0, false);
 
                         var items = new List<RewardItemData>();
-                        items.Add(new RewardItemData(1, RewardValue));
+                        items.Add(new RewardItemData(ItemConst.golds, RewardValue));
                         GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(items, PlayFunc.Research_DiamondToGold);
                         break;
                     case ResearchType.AutoProduce:

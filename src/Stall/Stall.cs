@@ -340,7 +340,7 @@ namespace Proj_CarFactory.Stall
             if (data.stallState != StallState.UnSelected)
             {
                 // Plays effect 6001 only for stalls that have a car type.
-                GameFrameEntry.GetModule<EffectModule>().Show(6001,Vector3.zero,transform,SortingLayer.NameToID("UIWindow"),4);
+                GameFrameEntry.GetModule<EffectModule>().Show(EffectDefine.Sweep,Vector3.zero,transform,SortingLayer.NameToID("UIWindow"),4);
             }
         }
     }

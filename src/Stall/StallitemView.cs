@@ -343,7 +343,7 @@ namespace Proj_CarFactory.Stall
             if (isSuc)
             {
                 if (carTypeObj != null)
-                    GameFrameEntry.GetModule<EffectModule>().Show(3, Vector3.zero, rot, carTypeObj.transform, SortingLayer.NameToID("UIWindow"), 151);
+                    GameFrameEntry.GetModule<EffectModule>().Show(EffectDefine.CarLevelUp, Vector3.zero, rot, carTypeObj.transform, SortingLayer.NameToID("UIWindow"), 151);
                 stallManager.LevelUp(data.id, bat);
             }
         }
@@ -468,7 +468,7 @@ namespace Proj_CarFactory.Stall
             {
                 // Effect ids are offset by 1000 from the quality id, e.g. quality 3 shows effect
                 // 1003.
-                qualityEffectObj = GameFrameEntry.GetModule<EffectModule>().Show(1000 + carTypeData.qualityId, effectPos, gameObject.transform.parent, SortingLayer.NameToID("UIWindow"));
+                qualityEffectObj = GameFrameEntry.GetModule<EffectModule>().Show(EffectDefine.StallCarQualityBaseId + carTypeData.qualityId, effectPos, gameObject.transform.parent, SortingLayer.NameToID("UIWindow"));
                 effect = GameFrameEntry.GetModule<EffectModule>().Get(qualityEffectObj);
                 await Await();
                 // Only quality 6 and above have the "lizi2" child, so it is looked up only for

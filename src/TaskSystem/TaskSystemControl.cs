@@ -55,7 +55,7 @@ namespace Proj_CarFactory.TaskSystem
             // Reward ids 1 and 2 carry a big-number amount; every other id uses the integer
             // amount.
             dataList.Add(new RewardItemData(ActiveTask.RewardId,
-                ActiveTask.RewardId == 1 || ActiveTask.RewardId == 2 ? ActiveTask.RewardBigNum : ActiveTask.RewardInt));
+                ActiveTask.RewardId == ItemConst.golds || ActiveTask.RewardId == ItemConst.stocks ? ActiveTask.RewardBigNum : ActiveTask.RewardInt));
 
             ItemsControl.I.AddVirtualCurrency((VirtualCurrency)ActiveTask.RewardId, ActiveTask.RewardBigNum, ActiveTask.RewardInt, false);//增加虚拟货币
 
