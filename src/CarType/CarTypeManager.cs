@@ -187,7 +187,6 @@ namespace Proj_CarFactory.CarType
                         else
                         {
                             cardData.chipList.Add(random);
-                            int curNum = cardData.chipList.Count;
                             // Example: with 5 chips needed, the fifth distinct chip clears the
                             // list and sets qualityId to 1.
                             if (cardData.chipList.Count == ConfigMgr.Instance.dicQuality.First().Value.chip)
@@ -468,7 +467,6 @@ namespace Proj_CarFactory.CarType
             // Takes the first car in the stall's dictionary; dic is null for an unknown stall, and
             // then this throws.
             var stall = dic.First();
-            int q = stall.Value.qualityId;
             
             MsgDispatcher.SendMessage("CarTypeQualityLevelUp",stall.Value);
         }

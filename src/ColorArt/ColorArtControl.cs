@@ -73,7 +73,7 @@ namespace Proj_CarFactory.ColorArt
                     if (!string.IsNullOrEmpty(dicColorArt[key].cValue))
                         ColorUtility.TryParseHtmlString("#" + dicColorArt[key].cValue, out color);
                     else
-                        color = new Color((float)dicColorArt[key].cR / 255f, (float)dicColorArt[key].cG / 255f, (float)dicColorArt[key].cB / 255f, (float)dicColorArt[key].cA / 255f);
+                        color = new Color(dicColorArt[key].cR / 255f, dicColorArt[key].cG / 255f, dicColorArt[key].cB / 255f, dicColorArt[key].cA / 255f);
 
                 }
                 return color;
@@ -87,7 +87,7 @@ namespace Proj_CarFactory.ColorArt
                 if (!string.IsNullOrEmpty(dicColorArt[key].cValue))
                     ColorUtility.TryParseHtmlString("#" + dicColorArt[key].cValue, out color);
                 else
-                    color = new Color((float)dicColorArt[key].cR / 255f, (float)dicColorArt[key].cG / 255f, (float)dicColorArt[key].cB / 255f, (float)dicColorArt[key].cA / 255f);
+                    color = new Color(dicColorArt[key].cR / 255f, dicColorArt[key].cG / 255f, dicColorArt[key].cB / 255f, dicColorArt[key].cA / 255f);
                     
             }
 

@@ -131,7 +131,7 @@ namespace Proj_CarFactory.Plane
             {
                 new PlaneReadyState(), new PlaneMoveInState(), new PlaneIdleState(), new PlaneMoveOutState()
             };
-            m_Fsm = m_FsmManager.CreateFsm("plane", (IPlane) this, states);
+            m_Fsm = m_FsmManager.CreateFsm("plane", this, states);
             m_Fsm.Start<PlaneReadyState>();
         }
 

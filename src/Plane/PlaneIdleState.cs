@@ -83,10 +83,9 @@ namespace Proj_CarFactory.Plane
             timer = 0f;
             //根据PlayFunc获取对应的奖池
             var list = new List<Item>();
-            foreach (var rewardConfigs in ControlBase<PlayFuncControl>.I.GetRewardPool((PlayFunc)playFunc))
+            foreach (var rewardConfigs in ControlBase<PlayFuncControl>.I.GetRewardPool(playFunc))
             {
-                Item temp = new Item(rewardConfigs.Value);
-                list.Add(temp);
+                list.Add(new Item(rewardConfigs.Value));
             }
             // Takes one weighted pick; an empty pool makes list[0] throw.
             list = RandomHelper.GetRandomWeight(list, 1);

@@ -226,7 +226,7 @@ namespace Proj_CarFactory.Stall
                 {
                     // With isMultiple, each stall's amount is scaled by
                     // OfflineControl.I.offlineMultiple, e.g. 200 × 2 = 400.
-                    stallMonoDic[i].AddUpMoneyByBig(isMultiple ? stallOfflineProfit[i] * (BigInteger)OfflineControl.I.offlineMultiple : stallOfflineProfit[i]);
+                    stallMonoDic[i].AddUpMoneyByBig(isMultiple ? stallOfflineProfit[i] * OfflineControl.I.offlineMultiple : stallOfflineProfit[i]);
                     continue;
                 }
                 else

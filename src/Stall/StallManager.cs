@@ -511,7 +511,7 @@ namespace Proj_CarFactory.Stall
             // Progress between the last threshold at or below the level and the next one above,
             // e.g. thresholds 10 and 25 at level 16 gives 0.4. If no threshold is above the level,
             // end stays 1 and the progress is full.
-            return end > level ? (float)(level - begin) /(float) (end - begin) : 1f;
+            return end > level ? (float)(level - begin) / (end - begin) : 1f;
         }
 
         public void ClearStall()

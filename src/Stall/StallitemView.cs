@@ -218,7 +218,7 @@ namespace Proj_CarFactory.Stall
                 }
                 // A wholeValue of zero only reaches this line when isLoop is false, and then the
                 // fill becomes NaN or infinity.
-                progress.fillAmount = (float)value / (float)wholeValue;
+                progress.fillAmount = value / (float)wholeValue;
             }
         }
         public void AddupMoney(StallItemData _data)
