@@ -141,7 +141,7 @@ namespace Proj_CarFactory.Stall
             MsgDispatcher.SendMessage("Module_Open");
         }
         
-        private bool collec;
+        private bool collected;
         private float timerT1 = 0;
         private bool collect;
         private float timerT2 = 0;
@@ -161,15 +161,15 @@ namespace Proj_CarFactory.Stall
         private void GainProfit()
         {
             view.CollectMoney(data);
-            // The manager returns the updated data; collec tells whether money was collected.
-            data = DataManagerPool.Instance.GetModel<StallManager>().GainStallAddupMoney(data, out collec);
+            // The manager returns the updated data; collected tells whether money was collected.
+            data = DataManagerPool.Instance.GetModel<StallManager>().GainStallAddupMoney(data, out collected);
             // The first collect from an idle stall switches it to one-off collection.
             if (data.collectState == StallCollectionStatu.Idle)
             {
                 data.collectState = StallCollectionStatu.Once;
                 action(data);
             }
-            else if (collec)
+            else if (collected)
             {
                 view.Refresh(data);
             }

@@ -120,13 +120,13 @@ namespace Proj_CarFactory.Stall
         {
             // Stall ids are assigned from child order under "StallBase": the first child is id 1,
             // the second id 2, and so on, so child order must match config ids.
-            var goes = GameObject.Find("StallBase").GetComponentsInChildren<Stall>();
+            var stalls = GameObject.Find("StallBase").GetComponentsInChildren<Stall>();
 
             stallDic = stallMgr.GetStallDic();
             stallMonoDic = new Dictionary<int, Stall>();
-            for (int i = 0; i < goes.Length; i++)
+            for (int i = 0; i < stalls.Length; i++)
             {
-                stallMonoDic.Add(i + 1, goes[i]);
+                stallMonoDic.Add(i + 1, stalls[i]);
             }
 
             foreach (var item in stallMonoDic)

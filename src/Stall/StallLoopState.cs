@@ -16,7 +16,7 @@ namespace Proj_CarFactory.Stall
         double timeCountDown;
 
         float minT;
-        float tTime;
+        float cycleCount;
 
         protected internal override void OnEnter(IFsm<IStallCollect> fsm)
         {
@@ -82,8 +82,8 @@ namespace Proj_CarFactory.Stall
                     timer = 0;
                     // Fast cycles pay once every minT seconds, scaled by the number of cycles in
                     // that span, e.g. minT 1 s and cycle 0.25 s pay ×4.
-                    tTime = minT /(float)timeCountDown;
-                    owner.Owner.AddupOnceMoney(tTime);
+                    cycleCount = minT /(float)timeCountDown;
+                    owner.Owner.AddupOnceMoney(cycleCount);
                 }
                 timer += realElapseSeconds;
             }            

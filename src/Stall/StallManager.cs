@@ -370,20 +370,20 @@ namespace Proj_CarFactory.Stall
             StallItemData data = GetStallItemDataById(stallid);
             // Solves gold ≥ cost × r^(L-1) × (1 - r^n) / (1 - r) for n: n = log_r(1 - gold × (1 -
             // r) / (cost × r^(L-1))).
-            BigInteger tmp1 = BigNumExtension.MulityWithFloat(Proj_CarFactory.Player.PlayerControl.I.glods, (1 - config.rate));            
-            BigInteger tmp2 = BigNumExtension.MulityWithFloat(BigNumExtension.GetPowByString(config.cost, true), Math.Pow(config.rate,data.level - 1));
-            var cosfeplus=GlobaDataManager.GetLvCostMultiple(stallid);
-            tmp1 = BigNumExtension.MulityWithFloat(tmp1, 1 / cosfeplus);
+            BigInteger scaledGold = BigNumExtension.MulityWithFloat(Proj_CarFactory.Player.PlayerControl.I.glods, (1 - config.rate));            
+            BigInteger levelCost = BigNumExtension.MulityWithFloat(BigNumExtension.GetPowByString(config.cost, true), Math.Pow(config.rate,data.level - 1));
+            var costMultiple=GlobaDataManager.GetLvCostMultiple(stallid);
+            scaledGold = BigNumExtension.MulityWithFloat(scaledGold, 1 / costMultiple);
             float n;
             // Ratios of at least 1 take the logarithm of the whole ratio, which holds past the range
             // of a double; smaller ones need fractional division and float Log.
-            if (Abs(tmp1) >= Abs(tmp2))
+            if (Abs(scaledGold) >= Abs(levelCost))
             {
-                n = (float)((BigInteger.Log(tmp2 - tmp1) - BigInteger.Log(tmp2)) / Math.Log(config.rate));
+                n = (float)((BigInteger.Log(levelCost - scaledGold) - BigInteger.Log(levelCost)) / Math.Log(config.rate));
             }
             else
             {
-                n = Mathf.Log(1 -BigNumExtension.Division(tmp1 , tmp2), (float)config.rate);
+                n = Mathf.Log(1 -BigNumExtension.Division(scaledGold , levelCost), (float)config.rate);
             }            
             int res = Mathf.FloorToInt(n);
             // Result is clamped to [1, 10000], so at least one level is always offered.
