@@ -36,13 +36,13 @@ namespace Proj_CarFactory.CarType
         private void GainCarTypeData(object[] arg) {
             List<CarTypeConfig> dataList = arg[0] as List<CarTypeConfig>;
             bool filter = Convert.ToBoolean(arg[1]);
-            PlayFunc itemconst = PlayFunc.Normal;
+            PlayFunc playFunc = PlayFunc.Normal;
             if (arg.Length > 2) {
                 // A direct cast, so arg[2] must hold a boxed PlayFunc; any other type throws here.
-                itemconst = (PlayFunc)arg[2];
+                playFunc = (PlayFunc)arg[2];
             }
             
-            carTypeMgr.GainCarList(dataList,filter,itemconst);
+            carTypeMgr.GainCarList(dataList,filter,playFunc);
         }
 
         public CarTypeConfig GetCarTypeConfigById(int carid) {

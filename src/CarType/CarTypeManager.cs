@@ -50,7 +50,7 @@ namespace Proj_CarFactory.CarType
                         // level, so one car per stall is usable at once. Later cars start at -1.
                         if (!carTypeDic.ContainsKey(item.Value.stallId))
                         {
-                            Dictionary<int, CarTypeItemData> carTypeDic = new Dictionary<int, CarTypeItemData>();
+                            Dictionary<int, CarTypeItemData> stallCars = new Dictionary<int, CarTypeItemData>();
                             dic.TryGetValue(item.Value.id, out var first);
                             if (first == null)
                             {
@@ -58,8 +58,8 @@ namespace Proj_CarFactory.CarType
                                 first.carId = item.Value.id;
                                 first.qualityId = ConfigMgr.Instance.dicQuality.First().Value.id;
                             }
-                            carTypeDic.Add(item.Value.id, first);
-                            this.carTypeDic.Add(item.Value.stallId,carTypeDic);
+                            stallCars.Add(item.Value.id, first);
+                            this.carTypeDic.Add(item.Value.stallId,stallCars);
                         }
                         else
                         {
@@ -108,24 +108,24 @@ namespace Proj_CarFactory.CarType
         /// added to inventory only through the callback handed to the popup; every other source
         /// adds them immediately.
         /// </summary>
-        public void GainCarList(List<CarTypeConfig> dataList,bool filter,PlayFunc itemconst)
+        public void GainCarList(List<CarTypeConfig> dataList,bool filter,PlayFunc playFunc)
         {
             rewardItems = new List<RewardItemData>();
             for (int i = 0; i < dataList.Count; i++)
             {
-                var item = GainCar(dataList[i],filter,itemconst);
+                var item = GainCar(dataList[i],filter,playFunc);
                 var count = item.itemCount;
                 rewardItems.Add(item);
             }
 
-            if(itemconst == PlayFunc.PlaneAD_A)
+            if(playFunc == PlayFunc.PlaneAD_A)
             {
-                GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(rewardItems,itemconst,planeChipFun);
+                GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(rewardItems,playFunc,planeChipFun);
             }
             else
             {
                 SaveCarChip();
-                GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(rewardItems,itemconst);
+                GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(rewardItems,playFunc);
             }
             
             OnSave();
@@ -161,7 +161,7 @@ namespace Proj_CarFactory.CarType
         /// Returns null when the stall or car is not in the dictionary, and the caller adds that
         /// null to the list.
         /// </summary>
-        private RewardItemData GainCar(CarTypeConfig data, bool filter, PlayFunc itemconst)
+        private RewardItemData GainCar(CarTypeConfig data, bool filter, PlayFunc playFunc)
         {
             
             if (carTypeDic.ContainsKey(data.stallId))
@@ -180,7 +180,7 @@ namespace Proj_CarFactory.CarType
                             CarTypeItemData rdata = Copy(cardData);
                             
                             RewardItemData rewardData =  new RewardItemData(ItemConst.RepeatChipId,rdata);
-                            ReportRepeatChip(itemconst);
+                            ReportRepeatChip(playFunc);
                             
                             return rewardData;
                         }
@@ -225,19 +225,19 @@ namespace Proj_CarFactory.CarType
                             CarTypeItemData rdata = Copy(cardData);
                                         
                             RewardItemData rewardData =  new RewardItemData(ItemConst.RepeatChipId,rdata);
-                            ReportRepeatChip(itemconst);
+                            ReportRepeatChip(playFunc);
                             
                             return rewardData;
                         }
 
-                        int conde = FilterRandomID(data,filter);
-                        if (carTypeDic[data.stallId][data.id].chipList.Contains(conde))
+                        int chipIndex = FilterRandomID(data,filter);
+                        if (carTypeDic[data.stallId][data.id].chipList.Contains(chipIndex))
                         {
                             // Duplicate chip. If the chip list is already full, the car moves up a
                             // level and gets one random chip of that level.
-                            var curQulity = GetChipQuality(data);
+                            var chipQuality = GetChipQuality(data);
                             if (carTypeDic[data.stallId][data.id].chipList.Count >=
-                                ConfigMgr.Instance.dicQuality[curQulity].chip)
+                                ConfigMgr.Instance.dicQuality[chipQuality].chip)
                             {
                                 int curQuality = carTypeDic[data.stallId][data.id].qualityId+1;
                                 // Strict <, so this path never promotes into the last quality; at
@@ -267,7 +267,7 @@ namespace Proj_CarFactory.CarType
                                     CarTypeItemData rdata = Copy(cardData);
                                         
                                     RewardItemData rewardData =  new RewardItemData(ItemConst.RepeatChipId,rdata);
-                                    ReportRepeatChip(itemconst);
+                                    ReportRepeatChip(playFunc);
                                     
                                     return rewardData;
                                 }
@@ -280,7 +280,7 @@ namespace Proj_CarFactory.CarType
                                 CarTypeItemData rdata = Copy(cardData);
                                         
                                 RewardItemData rewardData =  new RewardItemData(ItemConst.RepeatChipId,rdata);
-                                ReportRepeatChip(itemconst);
+                                ReportRepeatChip(playFunc);
                                 
                                 return rewardData;
                             }
@@ -288,12 +288,12 @@ namespace Proj_CarFactory.CarType
                         else
                         {
                             CarTypeItemData cardData = carTypeDic[data.stallId][data.id];
-                            cardData.chipList.Add(conde);
+                            cardData.chipList.Add(chipIndex);
                             cardData.tag = cardData.chipList.Last();
-                            var curQulity = GetChipQuality(data);
+                            var chipQuality = GetChipQuality(data);
                             // When the set is complete the car moves up one quality. The <= lets
                             // it reach the last quality here.
-                            if (cardData.chipList.Count == (ConfigMgr.Instance.dicQuality[curQulity].chip))
+                            if (cardData.chipList.Count == (ConfigMgr.Instance.dicQuality[chipQuality].chip))
                             {
                                 
                                 cardData.newPaper = true;
@@ -377,9 +377,9 @@ namespace Proj_CarFactory.CarType
         /// <summary>
         /// Only CuBox and SliverBox sources report duplicate chips.
         /// </summary>
-        public void ReportRepeatChip(PlayFunc itemconst)
+        public void ReportRepeatChip(PlayFunc playFunc)
         {
-            switch (itemconst)
+            switch (playFunc)
             {
                 case PlayFunc.CuBox:
                     ReportManager.ReportEvent(repeatChip + ItemConst.CuItemId,0,false);
