@@ -145,22 +145,22 @@ namespace Proj_CarFactory.Research
              OnceAllResearchCount++;
             // The active set is read again each round because finishing research can activate new
             // entries.
-            Dictionary<int, ResearchData> Research = dataManager.GetActiveResearchByCurrency(virtualCurrency);
+            Dictionary<int, ResearchData> activeResearch = dataManager.GetActiveResearchByCurrency(virtualCurrency);
           
-            List<ResearchData> List = new List<ResearchData>();
-            foreach (var item in Research.Values)
+            List<ResearchData> candidates = new List<ResearchData>();
+            foreach (var item in activeResearch.Values)
             {
                 // With ResearchType.None every item is taken; otherwise IsEquals chooses between
                 // items of that type and items of any other type.
                 if (researchType == ResearchType.None || (IsEquals && item.researchType == researchType || (!IsEquals && item.researchType != researchType)))
                 {
-                    List.Add(item);
+                    candidates.Add(item);
                 }
             }
 
             // Recursion continues only when this round bought at least one item, so it stops as
             // soon as the budget runs out.
-            if (CompleteResearch(List, virtualCurrency) && OnceAllResearchCount<6)//如果成功则继续
+            if (CompleteResearch(candidates, virtualCurrency) && OnceAllResearchCount<6)//如果成功则继续
             {
                 OnceAllResearch(virtualCurrency, IsEquals, researchType);
             }
@@ -168,20 +168,20 @@ namespace Proj_CarFactory.Research
         /// <summary>
         /// 完成指定研究并且自动购买
         /// </summary>
-        /// <param name="ResearchData">需要研究的类型</param>
+        /// <param name="researchList">需要研究的类型</param>
         /// <param name="virtualCurrency">消耗的货币种类</param>
         /// <returns>是否可以购买</returns>
-        private bool CompleteResearch(List<ResearchData> ResearchData, VirtualCurrency virtualCurrency)
+        private bool CompleteResearch(List<ResearchData> researchList, VirtualCurrency virtualCurrency)
         {
-            var CurratnReseach = new List<ResearchData>();
+            var selected = new List<ResearchData>();
 
             int ConsumeDiamond = 0;//定义总共消耗了多少钻石
 
             BigInteger ConsumeCurrency = BigInteger.Zero;//定义消耗的货币总量
-            bool Key = false;
+            bool anySelected = false;
             if (virtualCurrency == VirtualCurrency.Diamond)//钻石
             {
-                foreach (var item in ResearchData)
+                foreach (var item in researchList)
                 {
                     // Checks the running diamond total plus this item against the player's
                     // diamonds, so the whole batch stays affordable together.
@@ -190,13 +190,13 @@ namespace Proj_CarFactory.Research
                         break;
                     }
                     ConsumeDiamond += item.PriceInt;
-                    CurratnReseach.Add(item);
-                    Key = true;
+                    selected.Add(item);
+                    anySelected = true;
                 }
             }
             else//股票和金钱
             {
-                foreach (var item in ResearchData)
+                foreach (var item in researchList)
                 {
                     // Gold and stock are checked against AllCost, not the live balance, so a
                     // one-click budget smaller than the balance is honoured.
@@ -206,18 +206,18 @@ namespace Proj_CarFactory.Research
                     }
                     //加入消耗
                     ConsumeCurrency += item.PriceBigNum;
-                    CurratnReseach.Add(item);
-                    Key = true;
+                    selected.Add(item);
+                    anySelected = true;
                 }
             }
             // Effects are applied only after selection has finished, so a purchase's side effects
             // cannot change which items are selected.
-            for (int i = 0; i < CurratnReseach.Count; i++)
+            for (int i = 0; i < selected.Count; i++)
             {
-                dataManager.CompleteResearch(CurratnReseach[i], virtualCurrency);
+                dataManager.CompleteResearch(selected[i], virtualCurrency);
 
-                dataManager.ReshResearchValue(CurratnReseach[i].parkingID, CurratnReseach[i].researchType, CurratnReseach[i].value);
-                switch (CurratnReseach[i].researchType)
+                dataManager.ReshResearchValue(selected[i].parkingID, selected[i].researchType, selected[i].value);
+                switch (selected[i].researchType)
                 {
                     case ResearchType.ProfitMultiple:
                     case ResearchType.AddProfitMultiple:
@@ -233,12 +233,12 @@ namespace Proj_CarFactory.Research
                         GlobaDataManager.ReshLvCostMultiple();
                         break;
                     case ResearchType.ParkingLv:
-                        MsgDispatcher.SendMessage("Research_ParkingLv", CurratnReseach[i].parkingID, (int)CurratnReseach[i].value);
+                        MsgDispatcher.SendMessage("Research_ParkingLv", selected[i].parkingID, (int)selected[i].value);
                         break;
                     case ResearchType.GlodReward:
                         // The reward equals the whole production speed over value hours; value is
                         // multiplied by 3600 to turn hours into seconds.
-                        BigInteger RewardValue = StallGroup.I.GetProductSpeedWhole(CurratnReseach[i].value * 3600);
+                        BigInteger RewardValue = StallGroup.I.GetProductSpeedWhole(selected[i].value * 3600);
 
                         // Passes false so the gold display is not refreshed here; the reward popup
                         // shows the amount.
@@ -249,7 +249,7 @@ namespace Proj_CarFactory.Research
                         GameFrameEntry.GetModule<UIModule>().Show<PubRewardPopUI>(items, PlayFunc.Research_DiamondToGold);
                         break;
                     case ResearchType.AutoProduce:
-                        MsgDispatcher.SendMessage("Research_AutoProduce", CurratnReseach[i].parkingID);
+                        MsgDispatcher.SendMessage("Research_AutoProduce", selected[i].parkingID);
                         break;
                     default:
                         break;
@@ -264,7 +264,7 @@ namespace Proj_CarFactory.Research
             // ConsumeVirtualCurrency does nothing if the balance is too low, so the research
             // effects above stay applied without payment.
             PlayerControl.I.ConsumeVirtualCurrency(virtualCurrency, ConsumeCurrency, ConsumeDiamond);
-            return Key;
+            return anySelected;
         }
         /// <summary>
         /// 提供给车位系统获取 车位三种研究的结果
