@@ -84,8 +84,8 @@ namespace Proj_CarFactory.Box
         {
             // Price is A * P^buyTimes. For example, with P 1.1 and two purchases, the price is A *
             // 1.21.
-            double producTime = Math.Pow(P, data.buyTimes);
-            return BigNumExtension.MulityWithFloat(A, producTime);
+            double priceFactor = Math.Pow(P, data.buyTimes);
+            return BigNumExtension.MulityWithFloat(A, priceFactor);
         }
         public void AddBuyTimes()
         {

@@ -23,8 +23,8 @@ namespace Proj_CarFactory.CarShow
         /// Stock after the next car show: the current stock plus the gain from the last collected
         /// gold.
         /// </summary>
-        public BigInteger nextStok { get { return PlayerControl.I.stock + stockPercent; } }
-        private BigInteger stockPercent
+        public BigInteger nextStok { get { return PlayerControl.I.stock + stockGain; } }
+        private BigInteger stockGain
         {
             // Gain is A * gold^B. For example, CarShowA 20000 and CarShowB 5000000 give A 2 and B
             // 0.5, so gold 10000 yields 2 * 100 = 200.

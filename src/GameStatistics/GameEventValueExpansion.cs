@@ -40,8 +40,8 @@ namespace Proj_CarFactory.GameStatistics
             {
                 return 0;
             }
-            int cfgcarLevel = (int)Args[0];
-            return ControlBase<StallGroup>.I.openStallNum >= cfgcarLevel ? 1 : 0;
+            int needOpenCount = (int)Args[0];
+            return ControlBase<StallGroup>.I.openStallNum >= needOpenCount ? 1 : 0;
         }
 
         public static object GetStallLV(object[] Args)

@@ -16,9 +16,9 @@ namespace Proj_CarFactory.Plane
         /// </summary>
         protected override bool NeedCheck()
         {
-            var isMyOrder = GameFrameEntry.GetModule<UIModule>().GetUI<StallUpdateUI>() == null;
-            var top = GameFrameEntry.GetModule<UIModule>().GetUI<MainPanelUI>() == null;
-            needCheck = isMyOrder || !top;
+            var levelUpClosed = GameFrameEntry.GetModule<UIModule>().GetUI<StallUpdateUI>() == null;
+            var mainPanelClosed = GameFrameEntry.GetModule<UIModule>().GetUI<MainPanelUI>() == null;
+            needCheck = levelUpClosed || !mainPanelClosed;
             return needCheck;
         }
     }

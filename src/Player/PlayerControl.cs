@@ -30,7 +30,7 @@ namespace Proj_CarFactory.Player
 
         string ReportDigit;
 
-        private bool IsTrue;
+        private bool isEnough;
 
         float refreshMoneyTimer = 0f;
         public bool ActiveUpdate { get; set; }
@@ -118,16 +118,16 @@ namespace Proj_CarFactory.Player
             switch (virtualCurrency)
             {
                 case VirtualCurrency.Gold:
-                    IsTrue = glods >= Value;
+                    isEnough = glods >= Value;
                     break;
                 case VirtualCurrency.Stock:
-                    IsTrue = stock >= Value;
+                    isEnough = stock >= Value;
                     break;
                 case VirtualCurrency.Diamond:
-                    IsTrue = Diamond >= IntValue;
+                    isEnough = Diamond >= IntValue;
                     break;
             }
-            return IsTrue;
+            return isEnough;
         }
         /// <summary>
         /// 消耗虚拟货币

@@ -14,7 +14,7 @@ namespace Proj_CarFactory.TaskSystem
     {
         private TaskManager dataManager;
 
-        private float weekTimes = 0;//每周期检查一次进度
+        private float nextCheckTime = 0;//每周期检查一次进度
 
         public bool ActiveUpdate { get; set; }
         public TaskData ActiveTask { get { return dataManager.currActiveTask; } }
@@ -81,11 +81,11 @@ namespace Proj_CarFactory.TaskSystem
         {
             if (!ActiveUpdate) return;
             if (ActiveTask == null || ActiveTask.taskState != TaskState.Active) return;
-            // Time.time starts at zero and weekTimes at zero, so the first check runs on the first
+            // Time.time starts at zero and nextCheckTime at zero, so the first check runs on the first
             // update after start.
-            if (Time.time > weekTimes)
+            if (Time.time > nextCheckTime)
             {
-                weekTimes = Time.time + 1; //距离下次执行时间  1秒
+                nextCheckTime = Time.time + 1; //距离下次执行时间  1秒
                 // CheckTask reports true only when the task just finished, so the UI is refreshed
                 // once at completion, not every second.
                 if (ActiveTask.CheckTask())
