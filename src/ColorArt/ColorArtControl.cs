@@ -21,10 +21,10 @@ namespace Proj_CarFactory.ColorArt
             {
                 dicColorArt.Clear();
                 string tableName = typeof(ColorArtConfig).Name;
-                UnityEngine.Object texttableName = AssetBundleManager.LoadAssetAsync("Data/Config/".TrimEnd('/').ToLower() + ".unity3d", tableName, typeof(UnityEngine.Object)).GetAsset<UnityEngine.Object>();
-                if (texttableName != null)
+                UnityEngine.Object textAsset = AssetBundleManager.LoadAssetAsync("Data/Config/".TrimEnd('/').ToLower() + ".unity3d", tableName, typeof(UnityEngine.Object)).GetAsset<UnityEngine.Object>();
+                if (textAsset != null)
                 {
-                    List<ColorArtConfig> dataList = JsonMapper.ToObject<List<ColorArtConfig>>(texttableName.ToString());
+                    List<ColorArtConfig> dataList = JsonMapper.ToObject<List<ColorArtConfig>>(textAsset.ToString());
                     for (int i = 0; i < dataList.Count; i++)
                     {
                         if (dicColorArt.ContainsKey(dataList[i].UniqueID))

@@ -60,14 +60,14 @@ namespace Proj_CarFactory.Items
 			for (int i = 0; i < num; i++)
 			{
 				DataManagerPool.Instance.GetModel<BoxManager>().ReductGoldNum(1);
-				_carTypeConfigs.Add(Random3());
+				_carTypeConfigs.Add(Random());
 				ReportManager.ReportEvent($"Day0_Box_Use_{(int)BoxType.Gold}");
 			}
 			MsgDispatcher.SendMessage("GainCarTypeData", _carTypeConfigs, true, PlayFunc.GoldBox);
 			MsgDispatcher.SendMessage("GoldOpen");
 			MsgDispatcher.SendMessageGetKey("RefreshGold");
 		}
-		private CarTypeConfig Random3()
+		private CarTypeConfig Random()
 		{
 			return 
 			RandCarTypeConfig(); 

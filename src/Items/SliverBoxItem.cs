@@ -61,14 +61,14 @@ namespace Proj_CarFactory.Items
 			for (int i = 0; i < num; i++)
 			{
 				DataManagerPool.Instance.GetModel<BoxManager>().ReductSilverNum(1);
-				_carTypeConfigs.Add(Random2());
+				_carTypeConfigs.Add(Random());
 				ReportManager.ReportEvent($"Day0_Box_Use_{(int)BoxType.Silver}");
 			}
 			MsgDispatcher.SendMessage("GainCarTypeData", _carTypeConfigs, false, PlayFunc.SliverBox);
 			MsgDispatcher.SendMessage("SilverOpen");
 			MsgDispatcher.SendMessageGetKey("RefreshSilver");
 		}
-		private CarTypeConfig Random2()
+		private CarTypeConfig Random()
 		{
 
 			return RandCarTypeConfig();

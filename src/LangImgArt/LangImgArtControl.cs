@@ -23,10 +23,10 @@ namespace Proj_CarFactory.LangImgArt
                 string tableName = typeof(LangImgArtConfig).Name;
                 // The bundle name becomes "data/config.unity3d": trailing slash trimmed,
                 // lowercased, and the extension appended.
-                UnityEngine.Object texttableName = AssetBundleManager.LoadAssetAsync("Data/Config/".TrimEnd('/').ToLower() + ".unity3d", tableName, typeof(UnityEngine.Object)).GetAsset<UnityEngine.Object>();
-                if (texttableName != null)
+                UnityEngine.Object textAsset = AssetBundleManager.LoadAssetAsync("Data/Config/".TrimEnd('/').ToLower() + ".unity3d", tableName, typeof(UnityEngine.Object)).GetAsset<UnityEngine.Object>();
+                if (textAsset != null)
                 {
-                    List<LangImgArtConfig> dataList = JsonMapper.ToObject<List<LangImgArtConfig>>(texttableName.ToString());
+                    List<LangImgArtConfig> dataList = JsonMapper.ToObject<List<LangImgArtConfig>>(textAsset.ToString());
                     for (int i = 0; i < dataList.Count; i++)
                     {
                         if (dicLangImgArt.ContainsKey(dataList[i].UniqueID))
