@@ -12,8 +12,7 @@ namespace Proj_CarFactory.GameStatistics
         GameStatisticsManager dataManager;
 
         /// <summary>
-        /// Created here but filled through GameStatisticsExpansion; the shown code only allocates
-        /// it.
+        /// Created here and filled through GameStatisticsExpansion.RegisteredValueFunc.
         /// </summary>
         internal Dictionary<StatisticsEvent, Func<object[], object>> dicGameEventValues;
 
