@@ -21,10 +21,10 @@ namespace Proj_CarFactory.ColorArt
             {
                 dicColorArt.Clear();
                 string tableName = typeof(ColorArtConfig).Name;
-                UnityEngine.Object texttableName = AssetBundleManager.LoadAssetAsync("Data/Config/".TrimEnd('/').ToLower() + ".unity3d", tableName, typeof(UnityEngine.Object)).GetAsset<UnityEngine.Object>();
-                if (texttableName != null)
+                UnityEngine.Object textAsset = AssetBundleManager.LoadAssetAsync("Data/Config/".TrimEnd('/').ToLower() + ".unity3d", tableName, typeof(UnityEngine.Object)).GetAsset<UnityEngine.Object>();
+                if (textAsset != null)
                 {
-                    List<ColorArtConfig> dataList = JsonMapper.ToObject<List<ColorArtConfig>>(texttableName.ToString());
+                    List<ColorArtConfig> dataList = JsonMapper.ToObject<List<ColorArtConfig>>(textAsset.ToString());
                     for (int i = 0; i < dataList.Count; i++)
                     {
                         if (dicColorArt.ContainsKey(dataList[i].UniqueID))
@@ -73,7 +73,7 @@ namespace Proj_CarFactory.ColorArt
                     if (!string.IsNullOrEmpty(dicColorArt[key].cValue))
                         ColorUtility.TryParseHtmlString("#" + dicColorArt[key].cValue, out color);
                     else
-                        color = new Color((float)dicColorArt[key].cR / 255f, (float)dicColorArt[key].cG / 255f, (float)dicColorArt[key].cB / 255f, (float)dicColorArt[key].cA / 255f);
+                        color = new Color(dicColorArt[key].cR / 255f, dicColorArt[key].cG / 255f, dicColorArt[key].cB / 255f, dicColorArt[key].cA / 255f);
 
                 }
                 return color;
@@ -87,7 +87,7 @@ namespace Proj_CarFactory.ColorArt
                 if (!string.IsNullOrEmpty(dicColorArt[key].cValue))
                     ColorUtility.TryParseHtmlString("#" + dicColorArt[key].cValue, out color);
                 else
-                    color = new Color((float)dicColorArt[key].cR / 255f, (float)dicColorArt[key].cG / 255f, (float)dicColorArt[key].cB / 255f, (float)dicColorArt[key].cA / 255f);
+                    color = new Color(dicColorArt[key].cR / 255f, dicColorArt[key].cG / 255f, dicColorArt[key].cB / 255f, dicColorArt[key].cA / 255f);
                     
             }
 
