@@ -195,9 +195,9 @@ namespace Proj_CarFactory.Research
 
             // Types are 1-based; any type above the slot count is ignored.
             if (type > data.Length) return;
-            // Type 4 is a reduction: a value of 0.2 multiplies the slot by 0.8.
+            // LvCost is a reduction: a value of 0.2 multiplies the slot by 0.8.
             if (researchType == ResearchType.LvCost) value = 1 - value;
-            // Types 3 and 5 add to their slot; the rest multiply theirs.
+            // StockMultiple and AddProfitMultiple add to their slot; the rest multiply theirs.
             if (researchType == ResearchType.StockMultiple || researchType == ResearchType.AddProfitMultiple)
             {
                 data[type - 1] += value;
